@@ -1,0 +1,51 @@
+using System.Data;
+using Melrorel.Pos.Data.Model;
+namespace Melrorel.Pos.Data.IDAL
+{
+	/// <summary>
+	/// 接口层IMessage 的摘要说明。
+	/// </summary>
+	public interface IMessage
+	{
+		#region  BasicMethod
+		
+		/// <summary>
+		/// 得到最大ID
+		/// </summary>
+		int GetMaxId();
+
+		/// <summary>
+		/// 是否存在该记录
+		/// </summary>
+		bool Exists(int Id);
+		/// <summary>
+		/// 增加一条数据
+		/// </summary>
+		int Add(Melrorel.Pos.Data.Model.Message model);
+		/// <summary>
+		/// 更新一条数据
+		/// </summary>
+		void Update(Melrorel.Pos.Data.Model.Message model);
+		/// <summary>
+		/// 删除一条数据
+		/// </summary>
+		void Delete(int Id);
+		/// <summary>
+		/// 得到一个对象实体
+		/// </summary>
+		Melrorel.Pos.Data.Model.Message GetModel(int Id);
+		/// <summary>
+		/// 获得数据列表
+		/// </summary>
+		DataSet GetList();
+        /// <summary>
+        /// Filtered by a type code and a user id string.
+        /// </summary>
+        DataSet GetList(int type,string userId);
+        /// <summary>
+        /// Selects by a string number rather than the int Id.
+        /// </summary>
+        DataSet GetUploadList(string no);
+		#endregion  BasicMethod
+	}
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Data;
+using Melrorel.Pos.Data.Model;
+namespace Melrorel.Pos.Data.IDAL
+{
+	/// <summary>
+	/// 接口层Ivip_order 的摘要说明。
+	/// </summary>
+	public interface Ivip_order
+	{
+		#region  BasicMethod
+		/// <summary>
+		/// 得到最大ID
+		/// </summary>
+		int GetMaxId();
+
+		/// <summary>
+		/// 是否存在该记录
+		/// </summary>
+		bool Exists(int ID);
+		/// <summary>
+		/// 增加一条数据
+		/// </summary>
+		int Add(Melrorel.Pos.Data.Model.vip_order model);
+		/// <summary>
+		/// 更新一条数据
+		/// </summary>
+		void Update(Melrorel.Pos.Data.Model.vip_order model);
+		/// <summary>
+		/// 删除一条数据
+		/// </summary>
+		void Delete(int ID);
+		/// <summary>
+		/// 得到一个对象实体
+		/// </summary>
+		Melrorel.Pos.Data.Model.vip_order GetModel(int id);
+		/// <summary>
+		/// 获得数据列表
+		/// </summary>
+		DataSet GetList();
+        /// <summary>
+        /// Filtered by type only, beside the parameterless and paged overloads.
+        /// </summary>
+        DataSet GetList(int type);
+		/// <summary>
+		/// 分页获取数据列表
+		/// </summary>
+		DataSet GetList(int PageSize,int PageIndex,string strWhere);
+		/// <summary>
+		/// Searches by order number, card number, name and phone within a date range.
+		/// </summary>
+		DataSet GetList(string order_no, string vip_cardno, string name, string tel, DateTime sdate, DateTime edate);
+		#endregion  BasicMethod
+	}
+}
