@@ -8,7 +8,7 @@ namespace PosClient
     /// part today and 0 otherwise. Every date test compares whole dates, so both ends of a window
     /// count as included.
     /// </summary>
-    public class Activity
+    public partial class Activity
     {
         //0 不是 1是
         public static int huodong602(string dt, string _ShopNo)

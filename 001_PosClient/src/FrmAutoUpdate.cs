@@ -90,7 +90,7 @@ namespace PosClient
         {
             try
             {
-                string path = Application.StartupPath;
+                string path = System.Windows.Forms.Application.StartupPath;
                 path = path.Substring(0, path.LastIndexOf(@"\"));
                 DirectoryInfo di = new DirectoryInfo(path);
                 DirectoryInfo[] diChildren = di.GetDirectories();

@@ -485,6 +485,7 @@ namespace PosClient
                 // shows a copy rather than a live surface.
                 int dc = g.GetHdc().ToInt32();
                 axZKFPEngX1.PrintImageAt(dc, 0, 0, bitmap.Width, bitmap.Height);
+                g.ReleaseHdc();
                 g.Dispose();
                 this.pic_Box.Image = bitmap;
             }
@@ -519,7 +520,7 @@ namespace PosClient
             Ping p = new Ping();
             try
             {
-                PingReply rt = p.Send("203.0.113.14");
+                PingReply rt = p.Send(ConfigurationSettings.AppSettings["PingHost"]);
                 if (rt.Status != IPStatus.Success)
                 {
                     MessageBox.Show("网络连接失败,请检查宽带是否已连接。", "操作提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

@@ -14,7 +14,6 @@ using AForge.Controls;
 using AForge.Video;
 using AForge.Video.DirectShow;
 using AxZKFPEngXControl;
-using OtherProject;
 using Melrorel.Pos.Data;
 #endregion
 
@@ -277,11 +276,9 @@ namespace PosClient
             {
                 if (videoSourcePlayer1.IsRunning)
                 {
-                    // The current preview frame is converted to a WPF bitmap so it can be encoded
-                    // as PNG.
-                    BitmapSource bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(videoSourcePlayer1.GetCurrentVideoFrame().GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-                    PngBitmapEncoder encoder = new PngBitmapEncoder();
-                    encoder.Frames.Add(BitmapFrame.Create(bitmapSource));
+                    // The current preview frame is encoded as PNG with GDI+ (System.Drawing), which
+                    // also runs under Mono, where the WPF encoder is missing.
+                    Bitmap frame = videoSourcePlayer1.GetCurrentVideoFrame();
                     // The file name is stamped only to the second. A second shot within the same
                     // second replaces the earlier file, which is why any existing file is deleted
                     // first.
@@ -292,7 +289,7 @@ namespace PosClient
                     }
                     using (Stream stream = File.Create(fName))
                     {
-                        encoder.Save(stream);
+                        frame.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
                     }
                     // The PNG just written is read back from disk, so the bytes stored in the
                     // database match the saved file.
@@ -385,6 +382,7 @@ namespace PosClient
                 myGraphics = Graphics.FromImage(bitmap);
                 int img_dc = myGraphics.GetHdc().ToInt32();
                 axZKFPEngX1.PrintImageAt(img_dc, 0, 0, bitmap.Width, bitmap.Height);
+                myGraphics.ReleaseHdc();
                 myGraphics.Dispose();
                 pic_Box.Image = bitmap;
             }
@@ -424,7 +422,7 @@ namespace PosClient
             Ping p = new Ping();
             try
             {
-                PingReply pr = p.Send("203.0.113.14");
+                PingReply pr = p.Send(ConfigurationSettings.AppSettings["PingHost"]);
                 if (pr.Status != IPStatus.Success)
                 {
                     MessageBox.Show("网络连接失败,请检查宽带是否已连接。", "操作提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);

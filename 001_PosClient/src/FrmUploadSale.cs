@@ -159,7 +159,7 @@ namespace PosClient
                 {
                     UploadData.UploadSales(ds);
                     // Lets queued paint and tick messages run before the bar is set to full.
-                    Application.DoEvents();
+                    System.Windows.Forms.Application.DoEvents();
                     this.progressBar1.Value = this.progressBar1.Maximum;
                     this.timer1.Enabled = false;
                     MessageBox.Show("上传成功！");
@@ -394,7 +394,7 @@ namespace PosClient
                 try
                 {
                     UploadData.UploadOrder(ds);
-                    Application.DoEvents();
+                    System.Windows.Forms.Application.DoEvents();
                     this.progressBar1.Value = this.progressBar1.Maximum;
                     this.timer1.Enabled = false;
                     MessageBox.Show("上传成功！");

@@ -1,0 +1,227 @@
+// Stand-in for the fingerprint reader's ActiveX control (ZKFPEngX.ocx, used through its aximp wrapper
+// AxZKFPEngXControl.AxZKFPEngX). It is a device, so this is a plain control: a small panel where a person
+// "places a finger" (number 1-10, button 按手指); tests call PlaceFinger(n). Templates are deterministic per
+// finger, so the same finger always gives the same template (see ZKFPEngXControl.FingerTemplates).
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace ZKFPEngXControl
+{
+    /// <summary>The stand-in reader's templates: 96 bytes ("ZKSI", finger number, pseudo-random bytes seeded by it), Base64.</summary>
+    public static class FingerTemplates
+    {
+        public static byte[] Bytes(int finger)
+        {
+            var b = new byte[96];
+            b[0] = (byte)'Z'; b[1] = (byte)'K'; b[2] = (byte)'S'; b[3] = (byte)'I'; b[4] = (byte)finger;
+            uint x = (uint)finger * 2654435761u + 12345u;
+            for (int i = 5; i < b.Length; i++) { x ^= x << 13; x ^= x >> 17; x ^= x << 5; b[i] = (byte)x; }
+            return b;
+        }
+        public static string Of(int finger) { return Convert.ToBase64String(Bytes(finger)); }
+    }
+}
+
+namespace AxZKFPEngXControl
+{
+    public class IZKFPEngXEvents_OnImageReceivedEvent
+    {
+        public bool aImageValid;
+        public IZKFPEngXEvents_OnImageReceivedEvent(bool aImageValid) { this.aImageValid = aImageValid; }
+    }
+    public class IZKFPEngXEvents_OnFeatureInfoEvent
+    {
+        public int aQuality; // 0 good, 1 too few feature points, other bad
+        public IZKFPEngXEvents_OnFeatureInfoEvent(int aQuality) { this.aQuality = aQuality; }
+    }
+    public class IZKFPEngXEvents_OnCaptureEvent
+    {
+        public bool actionResult;
+        public object aTemplate; // byte[]
+        public IZKFPEngXEvents_OnCaptureEvent(bool actionResult, object aTemplate) { this.actionResult = actionResult; this.aTemplate = aTemplate; }
+    }
+    public class IZKFPEngXEvents_OnEnrollEvent
+    {
+        public bool actionResult;
+        public object aTemplate; // byte[], null when enrolment failed
+        public IZKFPEngXEvents_OnEnrollEvent(bool actionResult, object aTemplate) { this.actionResult = actionResult; this.aTemplate = aTemplate; }
+    }
+    public delegate void IZKFPEngXEvents_OnImageReceivedEventHandler(object sender, IZKFPEngXEvents_OnImageReceivedEvent e);
+    public delegate void IZKFPEngXEvents_OnFeatureInfoEventHandler(object sender, IZKFPEngXEvents_OnFeatureInfoEvent e);
+    public delegate void IZKFPEngXEvents_OnCaptureEventHandler(object sender, IZKFPEngXEvents_OnCaptureEvent e);
+    public delegate void IZKFPEngXEvents_OnEnrollEventHandler(object sender, IZKFPEngXEvents_OnEnrollEvent e);
+
+    public class AxZKFPEngX : UserControl, ISupportInitialize
+    {
+        /// <summary>Whether a reader is plugged in; InitEngine returns 2 (no device) when false.</summary>
+        public static bool DevicePresent = true;
+
+        readonly NumericUpDown finger = new NumericUpDown { Minimum = 1, Maximum = 10, Value = 1 };
+        readonly Button press = new Button { Text = "按手指", Enabled = false };
+        bool running;
+        int lastFinger;             // 0 = nothing captured yet
+        string template = "";       // last captured / enrolled template
+        int enrolFinger;
+        readonly Dictionary<int, Dictionary<int, string>> caches = new Dictionary<int, Dictionary<int, string>>();
+        int nextCache = 1;
+
+        public event IZKFPEngXEvents_OnImageReceivedEventHandler OnImageReceived;
+        public event IZKFPEngXEvents_OnFeatureInfoEventHandler OnFeatureInfo;
+        public event IZKFPEngXEvents_OnCaptureEventHandler OnCapture;
+        public event IZKFPEngXEvents_OnEnrollEventHandler OnEnroll;
+
+        public AxZKFPEngX()
+        {
+            var font = new Font(FontFamily.GenericSansSerif, 7.5f);
+            finger.Font = font; press.Font = font;
+            finger.SetBounds(0, 0, 44, 20);
+            press.SetBounds(0, 21, 44, 26);
+            press.Margin = Padding.Empty;
+            press.Click += (s, e) => PlaceFinger((int)finger.Value);
+            BackColor = SystemColors.Control;
+            Controls.Add(finger); Controls.Add(press);
+        }
+
+        // The designer gives the OCX 24x24; the panel needs a little more room.
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            base.SetBoundsCore(x, y, Math.Max(width, 44), Math.Max(height, 47), specified);
+        }
+
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public AxHost.State OcxState { get; set; }
+        public void BeginInit() { }
+        public void EndInit() { if (Parent != null) BringToFront(); }
+        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); BringToFront(); }
+
+        public int SensorIndex { get; set; }
+        public int SensorCount { get { return DevicePresent ? 1 : 0; } }
+        public string SensorSN { get { return DevicePresent ? "STANDIN-0001" : ""; } }
+        /// <summary>"9" by default, so the forms match with process(); set "10" to use process10().</summary>
+        public string FPEngineVersion { get; set; } = "9";
+        public int Threshold { get; set; } = 10;
+        public int EnrollCount { get; set; } = 3;
+        public int EnrollIndex { get; private set; }
+        public bool IsRegister { get; private set; }
+        public bool Active { get { return running; } }
+
+        /// <summary>0 = OK, 2 = no device.</summary>
+        public int InitEngine()
+        {
+            if (!DevicePresent || SensorIndex < 0 || SensorIndex >= SensorCount) return 2;
+            running = true; press.Enabled = true;
+            return 0;
+        }
+        public void EndEngine() { running = false; IsRegister = false; press.Enabled = false; caches.Clear(); }
+
+        public void BeginEnroll() { IsRegister = true; EnrollIndex = EnrollCount; enrolFinger = 0; }
+        public void CancelEnroll() { IsRegister = false; EnrollIndex = 0; }
+
+        public string GetTemplateAsString() { return template; }
+        public object GetTemplate() { return template.Length == 0 ? null : Convert.FromBase64String(template); }
+
+        /// <summary>A finger (1-10) is put on the sensor: OnImageReceived, OnFeatureInfo(quality), then OnCapture
+        /// (quality 0 only), or during enrolment, after EnrollCount presses of the same finger, OnEnroll.
+        /// Returns false when the engine is not running.</summary>
+        public bool PlaceFinger(int finger, int quality = 0)
+        {
+            if (finger < 1 || finger > 10) throw new ArgumentOutOfRangeException("finger");
+            if (!running) return false;
+            lastFinger = finger;
+            OnImageReceived?.Invoke(this, new IZKFPEngXEvents_OnImageReceivedEvent(true));
+            OnFeatureInfo?.Invoke(this, new IZKFPEngXEvents_OnFeatureInfoEvent(quality));
+            if (quality != 0) return true;
+            string t = ZKFPEngXControl.FingerTemplates.Of(finger);
+            if (IsRegister)
+            {
+                if (enrolFinger == 0) enrolFinger = finger;
+                if (enrolFinger != finger) { IsRegister = false; RaiseEnroll(false, null); return true; }
+                if (--EnrollIndex > 0) return true;
+                IsRegister = false; template = t;
+                RaiseEnroll(true, Convert.FromBase64String(t));
+                return true;
+            }
+            template = t;
+            OnCapture?.Invoke(this, new IZKFPEngXEvents_OnCaptureEvent(true, Convert.FromBase64String(t)));
+            return true;
+        }
+        void RaiseEnroll(bool ok, byte[] t) { OnEnroll?.Invoke(this, new IZKFPEngXEvents_OnEnrollEvent(ok, t)); }
+
+        /// <summary>The last finger's image (a drawn ridge pattern), w x h.</summary>
+        public Bitmap GetFingerImage(int w, int h)
+        {
+            var bmp = new Bitmap(Math.Max(w, 1), Math.Max(h, 1));
+            using (var g = Graphics.FromImage(bmp)) DrawFinger(g, 0, 0, bmp.Width, bmp.Height);
+            return bmp;
+        }
+        void DrawFinger(Graphics g, int x, int y, int w, int h)
+        {
+            g.FillRectangle(Brushes.White, x, y, w, h);
+            if (lastFinger == 0) return;
+            using (var pen = new Pen(Color.DimGray, 2))
+                for (int r = 6 + lastFinger; r < Math.Max(w, h); r += 7)
+                    g.DrawEllipse(pen, x + w / 2 - r * 2 / 3, y + h / 2 - r, r * 4 / 3, r * 2);
+            g.DrawString(lastFinger.ToString(), SystemFonts.DefaultFont, Brushes.Red, x + 2, y + 2);
+        }
+
+        /// <summary>Draws the last image into a device context. Under Mono an hdc is libgdiplus's Graphics pointer,
+        /// which an int holds whole only in a 32-bit process: on 64-bit nothing is drawn (use GetFingerImage).</summary>
+        public void PrintImageAt(int hdc, int x, int y, int w, int h)
+        {
+            if (hdc == 0 || IntPtr.Size != 4) return;
+            using (var g = Graphics.FromHdc(new IntPtr(hdc))) DrawFinger(g, x, y, w, h);
+        }
+
+        // Cache DB (1:N in the engine): the forms only create one; matching is equality of templates.
+        public int CreateFPCacheDB() { caches[nextCache] = new Dictionary<int, string>(); return nextCache++; }
+        public void FreeFPCacheDB(int fpcHandle) { caches.Remove(fpcHandle); }
+        public int AddRegTemplateStrToFPCacheDB(int fpcHandle, int FPID, string ARegTemplate)
+        {
+            Dictionary<int, string> c;
+            if (!caches.TryGetValue(fpcHandle, out c) || string.IsNullOrEmpty(ARegTemplate)) return -1;
+            c[FPID] = ARegTemplate.Trim(); return 1;
+        }
+        public int AddRegTemplateToFPCacheDB(int fpcHandle, int FPID, object pRegTemplate)
+        { return AddRegTemplateStrToFPCacheDB(fpcHandle, FPID, AsString(pRegTemplate)); }
+        public int RemoveRegTemplateFromFPCacheDB(int fpcHandle, int FPID)
+        {
+            Dictionary<int, string> c;
+            return caches.TryGetValue(fpcHandle, out c) && c.Remove(FPID) ? 1 : -1;
+        }
+        /// <summary>Returns the matching FPID, or -1.</summary>
+        public int IdentificationFromStrInFPCacheDB(int fpcHandle, string AVerTemplate, ref int Score, ref int ProcessedFPNumber)
+        {
+            Score = 0; ProcessedFPNumber = 0;
+            Dictionary<int, string> c;
+            if (!caches.TryGetValue(fpcHandle, out c) || AVerTemplate == null) return -1;
+            foreach (var kv in c)
+            {
+                ProcessedFPNumber++;
+                if (kv.Value == AVerTemplate.Trim()) { Score = 100; return kv.Key; }
+            }
+            return -1;
+        }
+        public int IdentificationInFPCacheDB(int fpcHandle, object pVerTemplate, ref int Score, ref int ProcessedFPNumber)
+        { return IdentificationFromStrInFPCacheDB(fpcHandle, AsString(pVerTemplate), ref Score, ref ProcessedFPNumber); }
+        public bool VerFingerFromStr(ref string ARegTemplate, string AVerTemplate, bool ADoLearning, ref bool ARegFeatureChanged)
+        {
+            ARegFeatureChanged = false;
+            return ARegTemplate != null && AVerTemplate != null && ARegTemplate.Trim() == AVerTemplate.Trim() && ARegTemplate.Trim().Length > 0;
+        }
+        public bool VerFinger(ref object regTemplate, object verTemplate, bool ADoLearning, ref bool ARegFeatureChanged)
+        {
+            string r = AsString(regTemplate);
+            return VerFingerFromStr(ref r, AsString(verTemplate), ADoLearning, ref ARegFeatureChanged);
+        }
+        static string AsString(object t)
+        {
+            var b = t as byte[];
+            return b != null ? Convert.ToBase64String(b) : t as string;
+        }
+
+        protected override void Dispose(bool disposing) { if (disposing) running = false; base.Dispose(disposing); }
+    }
+}
