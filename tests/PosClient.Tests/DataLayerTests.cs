@@ -99,7 +99,7 @@ namespace PosClient.Tests
             Assert.NotEqual(0, pre.IsPayFinish(no));
             DataSet found = pre.GetList("王芳", "13900001111");
             Assert.Equal(no, found.Tables[0].Rows[0]["No"].ToString());
-            Assert.Equal(1, found.Tables[1].Select("SaleNo='" + no + "'").Length);
+            Assert.Single(found.Tables[1].Select("SaleNo='" + no + "'"));
         }
 
         [Fact]
@@ -108,10 +108,10 @@ namespace PosClient.Tests
             string first = AddSale("BF-28600120261201" + "0001", 1);
             string second = AddSale("BF-28600120261201" + "0002", 2);
             DataSet all = new Sales().GetUploadList(0, "");
-            Assert.Equal(1, all.Tables[0].Select("No='" + first + "'").Length);
+            Assert.Single(all.Tables[0].Select("No='" + first + "'"));
             DataSet after = new Sales().GetUploadList(0, first);
-            Assert.Equal(0, after.Tables[0].Select("No='" + first + "'").Length);
-            Assert.Equal(1, after.Tables[0].Select("No='" + second + "'").Length);
+            Assert.Empty(after.Tables[0].Select("No='" + first + "'"));
+            Assert.Single(after.Tables[0].Select("No='" + second + "'"));
             Assert.Equal(2, after.Tables[1].Select("SaleNo='" + second + "'").Length);
         }
 
