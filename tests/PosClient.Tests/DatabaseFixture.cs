@@ -8,12 +8,15 @@ using Xunit;
 namespace PosClient.Tests
 {
     /// <summary>
-    /// Starts stubs/SqlServer on the port of the test App.config with a fresh database made from POS.sql.
+    /// Starts stubs/SqlServer and stubs/Hq on the ports of the test App.config, with a fresh database
+    /// made from POS.sql and a fresh head-office store made from stubs/Hq/seed.xml.
     /// </summary>
     public class DatabaseFixture : IDisposable
     {
         public const int Port = 14331;
-        private readonly Process server;
+        public const int HqPort = 8086;
+        public static readonly string HqStore = Path.Combine(Path.GetTempPath(), "pos-hq-" + Guid.NewGuid().ToString("N"));
+        private readonly Process server, hq;
 
         public DatabaseFixture()
         {
@@ -24,17 +27,30 @@ namespace PosClient.Tests
                 string.Format("\"{0}\" {1} \"{2}\" \"{3}\"", dll, Port, db, Path.Combine(root, "002_MelrorelPosData/sql/POS.sql")));
             info.UseShellExecute = false;
             server = Process.Start(info);
+            info = new ProcessStartInfo("mono", string.Format("\"{0}\" {1} \"{2}\" \"{3}\"",
+                Path.Combine(root, "stubs/Hq/bin/Debug/net48/Hq.exe"), HqPort, HqStore, Path.Combine(root, "stubs/Hq/seed.xml")));
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            hq = Process.Start(info);
+            hq.BeginOutputReadLine();
+            WaitFor(Port);
+            WaitFor(HqPort);
+        }
+
+        private static void WaitFor(int port)
+        {
             for (int i = 0; i < 300; i++)
             {
-                try { using (new TcpClient("127.0.0.1", Port)) return; }
+                try { using (new TcpClient("127.0.0.1", port)) return; }
                 catch (SocketException) { Thread.Sleep(100); }
             }
-            throw new InvalidOperationException("the SQL Server stand-in did not start");
+            throw new InvalidOperationException("a stand-in did not start on port " + port);
         }
 
         public void Dispose()
         {
             if (!server.HasExited) server.Kill();
+            if (!hq.HasExited) hq.Kill();
         }
     }
 
