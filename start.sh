@@ -16,5 +16,15 @@ if ! up 8085; then
 fi
 trap '[ ${#pids[@]} -gt 0 ] && kill "${pids[@]}" 2>/dev/null' EXIT
 for i in $(seq 50); do up 14330 && up 8085 && break; sleep 0.2; done
+# Printing: Debian's CUPS with cups-pdf as the default queue "PDF"; each printed job lands as a PDF in ~/PDF.
+need=""
+for p in cups printer-driver-cups-pdf fonts-wqy-microhei; do dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"; done
+[ -z "$need" ] || { apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null; }
+lpstat -r 2>/dev/null | grep -q "scheduler is running" || cupsd
+for i in $(seq 50); do lpstat -r 2>/dev/null | grep -q "scheduler is running" && break; sleep 0.2; done
+lpstat -v PDF >/dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null
+lpadmin -d PDF
+# explorer.exe (the daily-sales page) is stubs/explorer/explorer.exe: it records the address in var/explorer.log.
+export PATH="$PWD/stubs/explorer:$PATH" EXPLORER_LOG="$PWD/var/explorer.log"
 export MONO_IOMAP=all
 mono 001_PosClient/bin/Debug/net48/PosClient.exe

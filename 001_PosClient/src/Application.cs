@@ -47,15 +47,11 @@ namespace PosClient
     [WebServiceBinding(Name = "DataServiceSoap", Namespace = "http://tempuri.org/")]
     public class DataService : SoapHttpClientProtocol
     {
-        /// <summary>Default address when appSettings has no DataServiceUrl.</summary>
-        public const string DefaultUrl = "http://127.0.0.1:8085/DataService.asmx";
-
         public DataService()
         {
 #pragma warning disable 618
-            string url = System.Configuration.ConfigurationSettings.AppSettings["DataServiceUrl"];
+            this.Url = System.Configuration.ConfigurationSettings.AppSettings["DataServiceUrl"];
 #pragma warning restore 618
-            this.Url = (url == null || url.Trim().Length == 0) ? DefaultUrl : url.Trim();
         }
 
         public DataService(string url)

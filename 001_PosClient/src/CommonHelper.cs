@@ -60,11 +60,20 @@ namespace PosClient
         /// <summary>预售单已付款</summary>
         public static bool IsPay;
 
-        #region 最后记录号（下载的记录号本地不记，从头下载）
+        #region 最后记录号
+        /// <summary>资料下载每次全部下载</summary>
         public static string LastMaxNo = "";
-        public static string InOrderLastNo = "";
-        public static string MessageLastNo = "";
-        public static string OrderRecordNo = "";
+        /// <summary>最后载入的库存调整单号</summary>
+        public static string InOrderLastNo { get { return LastNo("select top 1 Ch_Id from [Order] where Type=1 order by ID desc"); } }
+        /// <summary>最后载入的入库单号</summary>
+        public static string OrderRecordNo { get { return LastNo("select top 1 Ch_Id from [Order] where Type=0 order by ID desc"); } }
+        /// <summary>最后下载的留言号</summary>
+        public static string MessageLastNo { get { return LastNo("select top 1 MsgNo from Message where MsgNo<>'' order by Id desc"); } }
+
+        private static string LastNo(string sql)
+        {
+            return Convert.ToString(Melrorel.Pos.Data.SQLServerDAL.DbHelperSQL.GetSingle(sql));
+        }
 
         public static string SaleLastUploadNo { get { return GetLastUploadNo(enumLastUploadkind.Sale); } }
         public static string OrderLastUploadNo { get { return GetLastUploadNo(enumLastUploadkind.Order); } }

@@ -91,7 +91,7 @@ namespace PosClient
             try
             {
                 string path = System.Windows.Forms.Application.StartupPath;
-                path = path.Substring(0, path.LastIndexOf(@"\"));
+                path = Path.GetDirectoryName(path);
                 DirectoryInfo di = new DirectoryInfo(path);
                 DirectoryInfo[] diChildren = di.GetDirectories();
                 foreach (DirectoryInfo child in diChildren)

@@ -361,11 +361,12 @@ namespace PosClient
         private string GetImagePath()
         {
             // The folder is created on first use, so ph and Photograph_Click can write without
-            // checking.
+            // checking. Under Mono (MONO_IOMAP) file names map '\\' to '/', so the folder is made
+            // with the platform's separator.
             string path = "D:\\PersonImg";
             if (!Directory.Exists(path))
             {
-                Directory.CreateDirectory(path);
+                Directory.CreateDirectory(path.Replace('\\', Path.DirectorySeparatorChar));
             }
             return path;
         }

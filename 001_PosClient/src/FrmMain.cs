@@ -42,6 +42,8 @@ namespace PosClient
             {
                 FrmCouponPay pay = new FrmCouponPay();
                 pay.AccountDue = Chill.Framework.Common.Validator.ConvertToDecimal(txtAmount.Text);
+                pay.Minagio = 1;
+                pay.AgoDs = 1;
                 pay.Show();
             });
             Add(sale, "抽奖码（单号）", delegate

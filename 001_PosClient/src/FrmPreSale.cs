@@ -89,6 +89,7 @@ namespace PosClient
 		void PreSaleNew()
 		{
 			sale = new PreSales();
+			CommonHelper.IsPay		= false;
 			// GetSaleNo returns the new sale number and also fills saleDS through the ref
 			// argument. Table 1 holds the detail rows bound to the grid.
 			txtSaleNo.Text			= sale.GetSaleNo(CommonHelper.ShpNo,ref saleDS);
@@ -727,6 +728,8 @@ namespace PosClient
 
 		private void btnStock_Click(object sender, System.EventArgs e)
 		{
+			Form FrmRpt			= new FrmRpt("stock","库存查询");
+			FrmRpt.Show();
 		}
 		#endregion
 
@@ -1245,7 +1248,6 @@ namespace PosClient
 			this.gridSale.TabIndex = 53;
 			this.gridSale.CurrentCellChanged += new System.EventHandler(this.gridSale_CurrentCellChanged);
 			this.gridSale.GotFocus += new System.EventHandler(this.gridSale_GotFocus);
-			this.gridSale.KeyDown += new System.Windows.Forms.KeyEventHandler(this.gridSale_KeyDown);
 			this.gridSale.MouseDown += new System.Windows.Forms.MouseEventHandler(this.gridSale_MouseDown);
 			this.gridSale.ChangeUICues += new System.Windows.Forms.UICuesEventHandler(this.gridSale_ChangeUICues);
 			// 

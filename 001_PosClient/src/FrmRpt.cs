@@ -191,6 +191,7 @@ namespace PosClient
             if (this.action == "vipinfo")
             {
                 DataSet ds = new Melrorel.Pos.Data.Model.vipInfo().GetList();
+                DecryptVip(ds.Tables[0]);
                 this.gridDetail.DataSource = ds.Tables[0]; 
                 
             }
@@ -225,6 +226,7 @@ namespace PosClient
        private void ViewVipPointsInit()
         {
             DataSet ds = new Melrorel.Pos.Data.Model.vipInfo().GetVipPoints();
+            DecryptVip(ds.Tables[0]);
             this.gridDetail.DataSource = ds.Tables[0];
         }
 
@@ -491,17 +493,21 @@ namespace PosClient
             if (action == "vipsalesort")
             {
                 ds = new Melrorel.Pos.Data.Model.vipInfo().GetVipSaleSort(txtVipNo.Text, txtTel.Text, txtIdCard.Text, Validator.ConvertDateTime(this.dateAfter.Text), Validator.ConvertDateTime(this.dateBefore.Text));
+                TotalRow(ds, "Price", "Quantity");
             }
              if (action == "vipinfo")
               {
-                 ds = new Melrorel.Pos.Data.Model.vipInfo().GetList(txtVipNo.Text,txtTel.Text,txtIdCard.Text);
+                 // 姓名、电话加密保存(vipInfo.Delete1)：按密文查，显示时解密
+                 ds = new Melrorel.Pos.Data.Model.vipInfo().GetList(txtVipNo.Text,Security.Encrypt(txtTel.Text),txtIdCard.Text);
+                 DecryptVip(ds.Tables[0]);
               }
             if (action == "vippoints")
               {
                 // The first argument is empty and the last three are zero. txtIdCard, which is
                 // labelled as the birth month, is passed third, while the phone number is passed
                 // last.
-                ds = new Melrorel.Pos.Data.Model.vipInfo().GetVipPoints(string.Empty, txtVipNo.Text, txtIdCard.Text, txtTel.Text, 0, 0, 0);
+                ds = new Melrorel.Pos.Data.Model.vipInfo().GetVipPoints(string.Empty, txtVipNo.Text, txtIdCard.Text, Security.Encrypt(txtTel.Text), 0, 0, 0);
+                DecryptVip(ds.Tables[0]);
               }
             if (action == "salesort")
             {
@@ -614,6 +620,15 @@ namespace PosClient
                 string v=gridDetail[gridDetail.CurrentRowIndex,2].ToString();
                 Form f = new frmVipNumber(v);
                 f.ShowDialog();
+            }
+        }
+
+        private void DecryptVip(DataTable dt)
+        {
+            foreach (DataRow row in dt.Rows)
+            {
+                row["CnName"] = Security.Decrypt(row["CnName"].ToString());
+                row["Phone"] = Security.Decrypt(row["Phone"].ToString());
             }
         }
 

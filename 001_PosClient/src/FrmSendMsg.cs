@@ -76,7 +76,7 @@ namespace PosClient
             // 
             this.btnSend.Location = new System.Drawing.Point(160, 342);
             this.btnSend.Name = "btnSend";
-            this.btnSend.Size = new System.Drawing.Size(62, 21);
+            this.btnSend.Size = new System.Drawing.Size(62, 22);
             this.btnSend.TabIndex = 6;
             this.btnSend.Text = "保存 (&S)";
             this.btnSend.Click += new System.EventHandler(this.btnSend_Click);
@@ -114,7 +114,7 @@ namespace PosClient
             // 
             this.btnDetail.Location = new System.Drawing.Point(313, 342);
             this.btnDetail.Name = "btnDetail";
-            this.btnDetail.Size = new System.Drawing.Size(63, 21);
+            this.btnDetail.Size = new System.Drawing.Size(63, 22);
             this.btnDetail.TabIndex = 16;
             this.btnDetail.Text = "详细 (&D)";
             this.btnDetail.Click += new System.EventHandler(this.btnDetail_Click);
@@ -123,7 +123,7 @@ namespace PosClient
             // 
             this.btnClose.Location = new System.Drawing.Point(7, 342);
             this.btnClose.Name = "btnClose";
-            this.btnClose.Size = new System.Drawing.Size(62, 21);
+            this.btnClose.Size = new System.Drawing.Size(62, 22);
             this.btnClose.TabIndex = 8;
             this.btnClose.Text = "关闭 (&C)";
             this.btnClose.Click += new System.EventHandler(this.btnClose_Click);

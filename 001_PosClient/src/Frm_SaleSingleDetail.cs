@@ -637,9 +637,9 @@ namespace PosClient
 
         private void btn_Trans_Click(object sender, EventArgs e)
         {
-            this.Close();
+            AttendClass.UpdateSingle(txt_SalesNo.Text.Trim());
 
-            AttendClass.UpdateSingle(txt_SalesNo.Text.Trim());         
+            this.Close();
         }
 
         /// <summary>

@@ -335,14 +335,13 @@ namespace PosClient
 
                                 order.AddProfitDetail(dr["pl_id"].ToString(), dsInSt.Tables[1], lblMsg);
                                 if (h != null)
-                                    h(dsInSt.Tables[0].Rows.Count, i, m_sContent);
+                                    h(dsInSt.Tables[0].Rows.Count, ++i, m_sContent);
                                 System.Threading.Thread.Sleep(50);
                             }
                             lblContent.Text = "库存调整单更新完成。";
                         }
                         catch (Exception e)
                         {
-                            i++;
                             lblContent.Text = e.Message;
                         }
                     }
@@ -488,7 +487,8 @@ namespace PosClient
 
         private void InitForm()
         {
-            action = "";
+            // Only admin123 downloads the full set into ds; everyone else steps through dsInfo.
+            action = CommonHelper.UserName.ToLower() == "admin123" ? "" : "diff";
             classType = 0;
             KeyPreview = true;
             btnUpdate.Enabled = false;
@@ -972,6 +972,8 @@ namespace PosClient
 
         private void btnMessage_Click(object sender, EventArgs e)
         {
+            Form frm = new FrmvipOrder(dsStock, "order");
+            frm.Show();
         }
 
         private void frmInit_Closing(object sender, CancelEventArgs e)
@@ -1193,9 +1195,9 @@ namespace PosClient
             // 
             // splitContainerDownload
             // 
-            this.splitContainerDownload.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainerDownload.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.splitContainerDownload.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
-            this.splitContainerDownload.Location = new System.Drawing.Point(0, 0);
+            this.splitContainerDownload.Location = new System.Drawing.Point(0, 96);
             this.splitContainerDownload.Name = "splitContainerDownload";
             this.splitContainerDownload.Orientation = System.Windows.Forms.Orientation.Horizontal;
             // 
@@ -1207,7 +1209,7 @@ namespace PosClient
             // 
             this.splitContainerDownload.Panel2.Controls.Add(this.gridListInfo);
             this.splitContainerDownload.Panel2.Controls.Add(this.bindingNavigatorListInfo);
-            this.splitContainerDownload.Size = new System.Drawing.Size(791, 585);
+            this.splitContainerDownload.Size = new System.Drawing.Size(791, 489);
             this.splitContainerDownload.SplitterDistance = 104;
             this.splitContainerDownload.TabIndex = 12;
             // 

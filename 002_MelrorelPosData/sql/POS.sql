@@ -2130,3 +2130,323 @@ AS
     FROM vipInfo v
     WHERE v.CardNo = isnull(@VipNo, '')
 GO
+
+-- ===== E. Stock count 盘点 (AttendClass.InsertInventData / InsertInventCWData / SelectInventMain / GetDataByID /
+-- GetDetailDataByID / UpdateByID / GetUPNO / GetInvenMainData / GetDetailData) =====
+-- InventoryMain: one count sheet. MainID is the sheet number: @strDate (6 characters) and a 4-digit sequence
+-- within it; it is also the upload number (GetUPNO: MainID > last number, SysLog Type 88).
+CREATE TABLE InventoryMain (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    MainID nvarchar(50) NULL,
+    Single nvarchar(50) NULL,
+    ShopName nvarchar(100) NULL,
+    InDate datetime NULL,
+    Remark nvarchar(500) NULL,
+    TotalQty int NULL DEFAULT 0,
+    TotalAmount decimal(18,2) NULL DEFAULT 0,
+    CreateDate datetime NULL DEFAULT getdate()
+)
+GO
+
+-- Inventory: the lines of a sheet (InMainID = InventoryMain.ID).
+CREATE TABLE Inventory (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    InMainID int NOT NULL,
+    ItemNum nvarchar(50) NULL,
+    Color nvarchar(50) NULL,
+    Size nvarchar(50) NULL,
+    Qty int NULL DEFAULT 0,
+    RetailPrice decimal(18,2) NULL DEFAULT 0,
+    RetailAmount decimal(18,2) NULL DEFAULT 0,
+    str_no nvarchar(50) NULL
+)
+GO
+
+-- 账物盘点: CWJL holds the sheet numbers used (upstrCW, an integer; the next is the latest plus one),
+-- CWInfo their lines.
+CREATE TABLE CWJL (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    upstrCW nvarchar(50) NULL,
+    uptime datetime NULL DEFAULT getdate()
+)
+GO
+
+CREATE TABLE CWInfo (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    InMainID int NOT NULL,
+    ItemNum nvarchar(50) NULL,
+    Color nvarchar(50) NULL,
+    Size nvarchar(50) NULL,
+    Qty int NULL DEFAULT 0,
+    str_no nvarchar(50) NULL
+)
+GO
+
+-- Returns the new sheet's ID (AttendClass.InsertData reads it as a scalar).
+CREATE PROCEDURE Pro_InventoryMain_InsertData
+    @Single nvarchar(50) = NULL,
+    @strDate nvarchar(20) = NULL,
+    @DateTime datetime = NULL,
+    @Remark nvarchar(500) = NULL
+AS
+    DECLARE @n int
+    SET @n = (SELECT count(*) FROM InventoryMain WHERE MainID LIKE isnull(@strDate, '') + '%') + 1
+    INSERT INTO InventoryMain (MainID, Single, ShopName, InDate, Remark)
+    VALUES (isnull(@strDate, '') + right('0000' + cast(@n AS nvarchar(10)), 4), @Single,
+        (SELECT top 1 Name FROM Shop WHERE Name <> ''), isnull(@DateTime, getdate()), @Remark)
+    SELECT SCOPE_IDENTITY()
+GO
+
+CREATE PROCEDURE Pro_InventoryInfo_InsertData
+    @ItemNum nvarchar(50),
+    @Color nvarchar(50) = NULL,
+    @Size nvarchar(50) = NULL,
+    @Qty int = 0,
+    @RetailPrice decimal(18,2) = 0,
+    @RetailAmount decimal(18,2) = 0,
+    @InMainID int,
+    @str_no nvarchar(50) = NULL
+AS
+    INSERT INTO Inventory (InMainID, ItemNum, Color, Size, Qty, RetailPrice, RetailAmount, str_no)
+    VALUES (@InMainID, @ItemNum, @Color, @Size, @Qty, @RetailPrice, @RetailAmount, @str_no)
+GO
+
+CREATE PROCEDURE Pro_InventoryMain_UpdateData
+    @ID int,
+    @TotalQty int = 0,
+    @TotatAmount decimal(18,2) = 0
+AS
+    UPDATE InventoryMain SET TotalQty = @TotalQty, TotalAmount = @TotatAmount WHERE ID = @ID
+GO
+
+CREATE PROCEDURE Pro_CWInfo_InsertData
+    @ItemNum nvarchar(50),
+    @Color nvarchar(50) = NULL,
+    @Size nvarchar(50) = NULL,
+    @Qty int = 0,
+    @InMainID int,
+    @str_no nvarchar(50) = NULL
+AS
+    INSERT INTO CWInfo (InMainID, ItemNum, Color, Size, Qty, str_no)
+    VALUES (@InMainID, @ItemNum, @Color, @Size, @Qty, @str_no)
+    IF NOT EXISTS (SELECT 1 FROM CWJL WHERE upstrCW = cast(@InMainID AS nvarchar(50)))
+        INSERT INTO CWJL (upstrCW, uptime) VALUES (cast(@InMainID AS nvarchar(50)), getdate())
+GO
+
+-- Paged list of sheets; @Num / @ShopName / @Singer / dates ('yyyy-MM-dd') NULL or '' = any.
+CREATE PROCEDURE Pro_InventoryMain_SelectData
+    @Num nvarchar(50) = NULL,
+    @ShopName nvarchar(100) = NULL,
+    @Singer nvarchar(50) = NULL,
+    @StartDate nvarchar(20) = NULL,
+    @EndDate nvarchar(20) = NULL,
+    @PageSize int = 20,
+    @PageIndex int = 1,
+    @iRowCount int = 0 OUTPUT
+AS
+    SELECT @iRowCount = count(*) FROM InventoryMain m
+    WHERE (isnull(@Num, '') = '' OR m.MainID LIKE '%' + @Num + '%')
+      AND (isnull(@ShopName, '') = '' OR m.ShopName LIKE '%' + @ShopName + '%')
+      AND (isnull(@Singer, '') = '' OR m.Single LIKE '%' + @Singer + '%')
+      AND (isnull(@StartDate, '') = '' OR m.InDate >= CAST(@StartDate AS datetime))
+      AND (isnull(@EndDate, '') = '' OR m.InDate < DATEADD(day, 1, CAST(@EndDate AS datetime)))
+    SELECT ID, MainID, Single, ShopName, InDate, Remark, TotalQty, TotalAmount FROM (
+        SELECT ROW_NUMBER() OVER (ORDER BY m.ID DESC) AS RowNo, m.* FROM InventoryMain m
+        WHERE (isnull(@Num, '') = '' OR m.MainID LIKE '%' + @Num + '%')
+          AND (isnull(@ShopName, '') = '' OR m.ShopName LIKE '%' + @ShopName + '%')
+          AND (isnull(@Singer, '') = '' OR m.Single LIKE '%' + @Singer + '%')
+          AND (isnull(@StartDate, '') = '' OR m.InDate >= CAST(@StartDate AS datetime))
+          AND (isnull(@EndDate, '') = '' OR m.InDate < DATEADD(day, 1, CAST(@EndDate AS datetime)))
+    ) x
+    WHERE RowNo > (@PageIndex - 1) * @PageSize AND RowNo <= @PageIndex * @PageSize
+    ORDER BY RowNo
+GO
+
+CREATE PROCEDURE Pro_InventoryMain_UploadData
+    @UploadNo nvarchar(50) = NULL
+AS
+    SELECT ID, MainID, Single, ShopName, InDate, Remark, TotalQty, TotalAmount FROM InventoryMain
+    WHERE isnull(@UploadNo, '') = '' OR MainID > @UploadNo
+    ORDER BY MainID
+GO
+
+CREATE PROCEDURE Pro_InventoryInfo_UnloadData
+    @MainID int
+AS
+    SELECT i.ID, m.MainID, i.ItemNum, i.Color, i.Size, i.Qty, i.RetailPrice, i.RetailAmount, i.str_no
+    FROM Inventory i INNER JOIN InventoryMain m ON m.ID = i.InMainID
+    WHERE i.InMainID = @MainID
+GO
+
+-- ===== F. VIP list (AttendClass.GetVIPInfoData): card number, phone, third field (IDCard); NULL = any =====
+CREATE PROCEDURE UP_vipInfo_GetVipData_Select
+    @CardNo nvarchar(50) = NULL,
+    @Phone nvarchar(100) = NULL,
+    @IDCard nvarchar(20) = NULL,
+    @PageSize int = 20,
+    @PageIndex int = 1,
+    @iRowCount int = 0 OUTPUT
+AS
+    SELECT @iRowCount = count(*) FROM vipInfo v
+    WHERE (isnull(@CardNo, '') = '' OR v.CardNo LIKE '%' + @CardNo + '%')
+      AND (isnull(@Phone, '') = '' OR v.Phone LIKE '%' + @Phone + '%')
+      AND (isnull(@IDCard, '') = '' OR v.IDCard LIKE '%' + @IDCard + '%')
+    SELECT CardNo, CnName, Phone, IDCard, Birthday, Sex, vip_cardtype, CurrPoints, Status, shp_no FROM (
+        SELECT ROW_NUMBER() OVER (ORDER BY v.CardNo) AS RowNo, v.* FROM vipInfo v
+        WHERE (isnull(@CardNo, '') = '' OR v.CardNo LIKE '%' + @CardNo + '%')
+          AND (isnull(@Phone, '') = '' OR v.Phone LIKE '%' + @Phone + '%')
+          AND (isnull(@IDCard, '') = '' OR v.IDCard LIKE '%' + @IDCard + '%')
+    ) x
+    WHERE RowNo > (@PageIndex - 1) * @PageSize AND RowNo <= @PageIndex * @PageSize
+    ORDER BY RowNo
+GO
+
+-- ===== G. Sales lines, discount slips 打折销售单, goods receipts (AttendClass.SelectSalesInfo, InsertSaleSingle,
+-- InsertDetailInfo, SelectSales_Single_Info, SelectEntryInfo); filters NULL = any, times 'yyyy-MM-dd[ HH:mm:ss]' =====
+CREATE PROCEDURE Pro_Sales_SelectDataInfo
+    @Number nvarchar(50) = NULL,
+    @ItemNo nvarchar(50) = NULL,
+    @Color nvarchar(50) = NULL,
+    @Size nvarchar(50) = NULL,
+    @StartTime nvarchar(30) = NULL,
+    @EndTime nvarchar(30) = NULL,
+    @PageSize int = 20,
+    @PageIndex int = 1,
+    @iRowCount int = 0 OUTPUT
+AS
+    SELECT @iRowCount = count(*) FROM Sales s INNER JOIN SaleDetail d ON d.SaleNo = s.[No]
+    WHERE (isnull(@Number, '') = '' OR s.[No] LIKE '%' + @Number + '%')
+      AND (isnull(@ItemNo, '') = '' OR d.CargoNo LIKE '%' + @ItemNo + '%')
+      AND (isnull(@Color, '') = '' OR d.Color = @Color) AND (isnull(@Size, '') = '' OR d.Size = @Size)
+      AND (isnull(@StartTime, '') = '' OR s.SaleDate >= CAST(@StartTime AS datetime))
+      AND (isnull(@EndTime, '') = '' OR s.SaleDate <= CAST(@EndTime AS datetime))
+    SELECT [No], SaleDate, Saller, VipNo, CargoNo, Color, Size, Quantity, Price, Agio, Total, ReceTotal FROM (
+        SELECT ROW_NUMBER() OVER (ORDER BY s.SaleDate DESC, d.ID) AS RowNo, s.[No], s.SaleDate, s.Saller, s.VipNo,
+            d.CargoNo, d.Color, d.Size, d.Quantity, d.Price, d.Agio, d.Total, d.ReceTotal
+        FROM Sales s INNER JOIN SaleDetail d ON d.SaleNo = s.[No]
+        WHERE (isnull(@Number, '') = '' OR s.[No] LIKE '%' + @Number + '%')
+          AND (isnull(@ItemNo, '') = '' OR d.CargoNo LIKE '%' + @ItemNo + '%')
+          AND (isnull(@Color, '') = '' OR d.Color = @Color) AND (isnull(@Size, '') = '' OR d.Size = @Size)
+          AND (isnull(@StartTime, '') = '' OR s.SaleDate >= CAST(@StartTime AS datetime))
+          AND (isnull(@EndTime, '') = '' OR s.SaleDate <= CAST(@EndTime AS datetime))
+    ) x
+    WHERE RowNo > (@PageIndex - 1) * @PageSize AND RowNo <= @PageIndex * @PageSize
+    ORDER BY RowNo
+GO
+
+CREATE PROCEDURE Pro_Sales_Single_Insert
+    @NO nvarchar(50),
+    @Toltal decimal(18,2) = 0,
+    @Sumprice money = 0,
+    @Saller nvarchar(50) = NULL,
+    @Remark nvarchar(500) = NULL,
+    @Rcvmoney money = 0,
+    @Totalmoney money = 0
+AS
+    INSERT INTO Sales_Single ([NO], SaleDate, Total, SumPrice, Saller, Remark, RcvMoney, TotalMoney)
+    VALUES (@NO, getdate(), @Toltal, @Sumprice, @Saller, @Remark, @Rcvmoney, @Totalmoney)
+GO
+
+CREATE PROCEDURE Pro_Sales_Single_Detail_Insert
+    @SalesNo nvarchar(50),
+    @CargoNo nvarchar(50) = NULL,
+    @Color nvarchar(50) = NULL,
+    @Size nvarchar(50) = NULL,
+    @Quantity int = 0,
+    @Price money = 0,
+    @Agio decimal(18,4) = 1,
+    @Total money = 0,
+    @ReceTotal money = 0,
+    @Flag char(1) = '0'
+AS
+    INSERT INTO Sales_Single_Detail (SalesNo, CargoNo, Color, Size, Quantity, Price, Agio, Total, ReceTotal, Flag)
+    VALUES (@SalesNo, @CargoNo, @Color, @Size, @Quantity, @Price, @Agio, @Total, @ReceTotal, @Flag)
+GO
+
+CREATE PROCEDURE Pro_Sales_Single_SelectData
+    @Number nvarchar(50) = NULL,
+    @ItemNo nvarchar(50) = NULL,
+    @Color nvarchar(50) = NULL,
+    @Size nvarchar(50) = NULL,
+    @StartTime nvarchar(30) = NULL,
+    @EndTime nvarchar(30) = NULL,
+    @PageSize int = 20,
+    @PageIndex int = 1,
+    @iRowCount int = 0 OUTPUT
+AS
+    SELECT @iRowCount = count(*) FROM Sales_Single s INNER JOIN Sales_Single_Detail d ON d.SalesNo = s.[NO]
+    WHERE (isnull(@Number, '') = '' OR s.[NO] LIKE '%' + @Number + '%')
+      AND (isnull(@ItemNo, '') = '' OR d.CargoNo LIKE '%' + @ItemNo + '%')
+      AND (isnull(@Color, '') = '' OR d.Color = @Color) AND (isnull(@Size, '') = '' OR d.Size = @Size)
+      AND (isnull(@StartTime, '') = '' OR s.SaleDate >= CAST(@StartTime AS datetime))
+      AND (isnull(@EndTime, '') = '' OR s.SaleDate <= CAST(@EndTime AS datetime))
+    SELECT [NO], SaleDate, Saller, Remark, Flag, CargoNo, Color, Size, Quantity, Price, Agio, Total, ReceTotal FROM (
+        SELECT ROW_NUMBER() OVER (ORDER BY s.SaleDate DESC, d.ID) AS RowNo, s.[NO], s.SaleDate, s.Saller, s.Remark, s.Flag,
+            d.CargoNo, d.Color, d.Size, d.Quantity, d.Price, d.Agio, d.Total, d.ReceTotal
+        FROM Sales_Single s INNER JOIN Sales_Single_Detail d ON d.SalesNo = s.[NO]
+        WHERE (isnull(@Number, '') = '' OR s.[NO] LIKE '%' + @Number + '%')
+          AND (isnull(@ItemNo, '') = '' OR d.CargoNo LIKE '%' + @ItemNo + '%')
+          AND (isnull(@Color, '') = '' OR d.Color = @Color) AND (isnull(@Size, '') = '' OR d.Size = @Size)
+          AND (isnull(@StartTime, '') = '' OR s.SaleDate >= CAST(@StartTime AS datetime))
+          AND (isnull(@EndTime, '') = '' OR s.SaleDate <= CAST(@EndTime AS datetime))
+    ) x
+    WHERE RowNo > (@PageIndex - 1) * @PageSize AND RowNo <= @PageIndex * @PageSize
+    ORDER BY RowNo
+GO
+
+CREATE PROCEDURE Pro_Order_EntryInfo_select
+    @NO nvarchar(50) = NULL,
+    @CargoNo nvarchar(50) = NULL,
+    @Color nvarchar(50) = NULL,
+    @Size nvarchar(50) = NULL,
+    @StartTime nvarchar(30) = NULL,
+    @EndTime nvarchar(30) = NULL,
+    @PageSize int = 20,
+    @PageIndex int = 1,
+    @iRowCount int = 0 OUTPUT
+AS
+    SELECT @iRowCount = count(*) FROM [Order] o INNER JOIN OrderDetail d ON d.Ch_Id = o.Ch_Id
+    WHERE (isnull(@NO, '') = '' OR o.Ch_Id LIKE '%' + @NO + '%')
+      AND (isnull(@CargoNo, '') = '' OR d.CargoNo LIKE '%' + @CargoNo + '%')
+      AND (isnull(@Color, '') = '' OR d.Color = @Color) AND (isnull(@Size, '') = '' OR d.Size = @Size)
+      AND (isnull(@StartTime, '') = '' OR o.OrderDate >= CAST(@StartTime AS datetime))
+      AND (isnull(@EndTime, '') = '' OR o.OrderDate <= CAST(@EndTime AS datetime))
+    SELECT Ch_Id, OrderDate, Type, UserName, CargoNo, Color, Size, Quantity, Price, TotalMoney FROM (
+        SELECT ROW_NUMBER() OVER (ORDER BY o.OrderDate DESC, d.Id) AS RowNo, o.Ch_Id, o.OrderDate, o.Type, o.UserName,
+            d.CargoNo, d.Color, d.Size, d.Quantity, d.Price, d.TotalMoney
+        FROM [Order] o INNER JOIN OrderDetail d ON d.Ch_Id = o.Ch_Id
+        WHERE (isnull(@NO, '') = '' OR o.Ch_Id LIKE '%' + @NO + '%')
+          AND (isnull(@CargoNo, '') = '' OR d.CargoNo LIKE '%' + @CargoNo + '%')
+          AND (isnull(@Color, '') = '' OR d.Color = @Color) AND (isnull(@Size, '') = '' OR d.Size = @Size)
+          AND (isnull(@StartTime, '') = '' OR o.OrderDate >= CAST(@StartTime AS datetime))
+          AND (isnull(@EndTime, '') = '' OR o.OrderDate <= CAST(@EndTime AS datetime))
+    ) x
+    WHERE RowNo > (@PageIndex - 1) * @PageSize AND RowNo <= @PageIndex * @PageSize
+    ORDER BY RowNo
+GO
+
+-- ===== H. Shop discount periods (AttendClass.AddDiscount) and lottery pins (AttendClass.GetDataPin) =====
+CREATE TABLE Agio (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    StartDate datetime NULL,
+    EndDate datetime NULL,
+    Discount decimal(18,4) NULL
+)
+GO
+
+CREATE PROCEDURE Pro_AgioAddDataInfo
+    @StartDate datetime,
+    @EndDate datetime,
+    @Discount decimal(18,4) = 1
+AS
+    INSERT INTO Agio (StartDate, EndDate, Discount) VALUES (@StartDate, @EndDate, @Discount)
+GO
+
+CREATE TABLE Lottery (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    PinNo nvarchar(100) NULL,
+    SalesNo nvarchar(50) NULL,
+    Amount money NULL DEFAULT 0,
+    RDate datetime NULL DEFAULT getdate()
+)
+GO

@@ -20,8 +20,8 @@ namespace Hq
     public class Store
     {
         /// <summary>A download kind: its number column ("" = always in full) and its tables, in the
-        /// order the client reads them. "Stock" (the goods the lines use) and "Price" (the price
-        /// list) are made from the seed's goods table "initstock".</summary>
+        /// order the client reads them. "Stock" (the goods the lines use, with goo_qty 0) and "Price"
+        /// (the price list) are made from the seed's goods table "initstock".</summary>
         class Kind
         {
             public string Name, NumCol; public string[] Tables;
@@ -62,6 +62,8 @@ namespace Hq
                     if (!seed.Tables.Contains(from)) throw new InvalidDataException(seedFile + ": no table " + from);
                     DataTable t = seed.Tables[from].Copy();
                     t.TableName = name;
+                    // the goods of an order carry no opening stock: Cargo.Add adds goo_qty to the stock
+                    if (name == "Stock" && t.Columns.Contains("goo_qty")) foreach (DataRow r in t.Rows) r["goo_qty"] = 0;
                     ds.Tables.Add(t);
                 }
                 Write(KindPath(k.Name), ds);

@@ -25,5 +25,41 @@ namespace PosClient.Tests
             Assert.Equal(460m, Activity.SurpriseSales(cart));
             Assert.Equal(0.9, Activity.Surpriseminagio(cart), 3);
         }
+
+        // The cart the promotion rules read by position: col0 code, col3 price, col4 agio, col5 quantity, col10 category.
+        private static DataTable Cart11(params object[][] rows)
+        {
+            DataTable dt = new DataTable();
+            for (int i = 0; i < 11; i++) dt.Columns.Add("c" + i);
+            foreach (object[] r in rows)
+                dt.Rows.Add(r[0], "", "", r[1], r[2], r[3], "", "", "", "", r[4]);
+            return dt;
+        }
+
+        [Fact]
+        public void CartTotalsKeepOnlyTheAgioAndCategoryOfEachRule()
+        {
+            DataTable cart = Cart11(new object[] { "U100", "100", "0.9", "2", "內衣類" },
+                                    new object[] { "U200", "100", "0.8", "1", "內衣類" },
+                                    new object[] { "O300", "500", "0.6", "1", "外衣類" },
+                                    new object[] { "F400", "1000", "0.3", "1", "正裝類" },
+                                    new object[] { "MW721", "200", "1", "1", "外衣類" },
+                                    new object[] { "#C00", "50", "1", "4", "贈品類" });
+            Assert.Equal(180m, Activity.SurpriseSales2016(cart));
+            Assert.Equal(600m, Activity.SurpriseSales37(cart));
+            Assert.Equal(760m, Activity.SurpriseSales5(cart));
+            Assert.Equal(260m, Activity.SurpriseSales7(cart));
+            Assert.Equal(0.3, Activity.Surpriseminagio(cart), 3);
+        }
+
+        [Fact]
+        public void GiftLimitRulesGiveNothingOutsideTheirShopAndWindow()
+        {
+            DataTable cart = Cart11(new object[] { "U100", "100", "0.6", "1", "內衣類" },
+                                    new object[] { "#C05", "0", "1", "9", "贈品類" },
+                                    new object[] { "#C00", "0", "1", "9", "贈品類" });
+            Assert.Equal(0, Activity.ven2016(cart, 1000m));
+            Assert.Equal(0, Activity.HK053(cart, 500m));
+        }
     }
 }

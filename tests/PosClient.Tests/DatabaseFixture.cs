@@ -35,6 +35,15 @@ namespace PosClient.Tests
             hq.BeginOutputReadLine();
             WaitFor(Port);
             WaitFor(HqPort);
+            // Under the test host, Mono's first SOAP proxy swaps the configuration system for System.Web's,
+            // which does not read this assembly's config: make one (its own constructor then finds no URL)
+            // and put the old one back.
+            System.Reflection.FieldInfo fi = typeof(System.Configuration.ConfigurationManager).GetField("configSystem",
+                System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            object saved = fi.GetValue(null);
+            try { new DataService(); }
+            catch (ArgumentNullException) { }
+            fi.SetValue(null, saved);
         }
 
         private static void WaitFor(int port)
