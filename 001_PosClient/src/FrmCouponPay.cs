@@ -105,7 +105,8 @@ namespace PosClient
             System.Drawing.SolidBrush senderColor = new System.Drawing.SolidBrush(((DataGridView)sender).RowHeadersDefaultCellStyle.ForeColor);
             int rowNumber = e.RowIndex + 1;
             string Number = rowNumber.ToString();
-            e.Graphics.DrawString(Number, e.InheritedRowStyle.Font, senderColor, e.RowBounds.Location.X, e.RowBounds.Location.Y + 5);
+            // Mono leaves the inherited row style without a font: the grid's own font stands in.
+            e.Graphics.DrawString(Number, e.InheritedRowStyle.Font ?? ((DataGridView)sender).Font, senderColor, e.RowBounds.Location.X, e.RowBounds.Location.Y + 5);
         }
 
         //窗口载入
