@@ -114,11 +114,15 @@ namespace PosClient
             this.gridOrder.DataMember = "Table";
             InitInfoGridStyle initInfo = new InitInfoGridStyle();
             initInfo.SetDataGridStyle(this.gridOrder);
-            this.gridDetail.DataSource = ds;
             // Binding through the relation path makes the line grid follow the selected header
-            // row.
-            this.gridDetail.DataMember = "Table.dsRelation";
-            new InitInfoGridStyle().SetDataGridStyle(this.gridDetail);
+            // row. Mono's relation binding needs a header row to follow, so with none the line
+            // grid stays unbound.
+            if (ds.Tables["Table"].Rows.Count > 0)
+            {
+                this.gridDetail.DataSource = ds;
+                this.gridDetail.DataMember = "Table.dsRelation";
+                new InitInfoGridStyle().SetDataGridStyle(this.gridDetail);
+            }
         }
 
 		/// <summary>

@@ -83,12 +83,16 @@ namespace PosClient
 			InitInfoGridStyle objInitStyle = new InitInfoGridStyle();
 			objInitStyle.SetDataGridStyle(gridOrder);
 
-			gridDetail.DataSource = ds;
 			// Binding through the relation path makes the detail grid show only the lines of the
-			// order selected in the upper grid.
-			gridDetail.DataMember = "Table.dsRelation";
-			InitInfoGridStyle detailStyle = new InitInfoGridStyle();
-			detailStyle.SetDataGridStyle(gridDetail);
+			// order selected in the upper grid. Mono's relation binding needs an order row to
+			// follow, so with none the detail grid stays unbound.
+			if (ds.Tables["Table"].Rows.Count > 0)
+			{
+				gridDetail.DataSource = ds;
+				gridDetail.DataMember = "Table.dsRelation";
+				InitInfoGridStyle detailStyle = new InitInfoGridStyle();
+				detailStyle.SetDataGridStyle(gridDetail);
+			}
 		}
 
 		#endregion

@@ -14,8 +14,8 @@ using Melrorel.Pos.Data.Model;
 namespace PosClient
 {
     /// <summary>
-    /// Data update screen. Downloading and writing to the local database run on a worker thread
-    /// started in frmInit_Load. Progress reaches the UI through the onDownLoadProgress event, which
+    /// Data update screen. Downloading and writing to the local database run on the form's own
+    /// thread, started from frmInit_Load. Progress reaches the UI through the onDownLoadProgress event, which
     /// is handled in frmInit_onDownLoadProgress.
     /// </summary>
     public class frmInit : Form
@@ -80,8 +80,8 @@ namespace PosClient
             InitializeComponent();
             InitForm();
             // Turns off the cross-thread check for every control in the process. Start and
-            // StartDownload set label text and progress values from the worker thread, and this is
-            // what lets them run without an InvalidOperationException.
+            // StartDownload set label text and progress values directly, as they did from a worker
+            // thread.
             Control.CheckForIllegalCrossThreadCalls = false;
         }
 
@@ -103,7 +103,7 @@ namespace PosClient
         }
 
         /// <summary>
-        /// Runs on the worker thread. It downloads everything, then writes coupons, prices, the
+        /// Runs from StartDownload. It downloads everything, then writes coupons, prices, the
         /// table sets and stock adjustments into the local database, in that order. It returns the
         /// download status, so a failure while writing does not turn the result false unless it
         /// throws.
@@ -438,6 +438,7 @@ namespace PosClient
                     ShowInformation(classType, ds);
                 else
                     ShowInformation(classType, dsInfo);
+                this.Refresh();
             }
         }
 
@@ -445,10 +446,9 @@ namespace PosClient
         {
             btnInOrder.Enabled = false;
             tsbtnPageTurning.Enabled = false;
-            // A background download keeps the form responsive. Closing the form does not stop this
-            // thread because IsBackground is not set.
-            Thread thread = new Thread(new ThreadStart(StartDownload));
-            thread.Start();
+            // The download touches the form's controls throughout, which Mono's controls do not
+            // allow from another thread, so it runs on the form's own thread once it is shown.
+            this.BeginInvoke(new ThreadStart(StartDownload));
         }
 
         public void StartDownload()
@@ -464,8 +464,8 @@ namespace PosClient
                     MessageBox.Show("数据更新完成!");
                     lblContent.Text = "数据已完成更新";
                     label2.Text = "数据更新成功。";
-                    // Only offered after a successful run. ShowDialog on the worker thread makes
-                    // the order screen modal there while the worker waits for it.
+                    // Only offered after a successful run. ShowDialog makes the order screen modal
+                    // while the download waits for it.
                     if (dsStock.Tables[0].Rows.Count > 0)
                     {
                         DialogResult dr = MessageBox.Show("有新的入库单需要更新，是否进入入库单更新界面？", "操作提示", MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
