@@ -38,12 +38,6 @@ namespace PosClient
         /// </summary>
         public bool IsClose { get; set; }
 
-        /// <summary>上传的数据种类（总部 UploadDataInfo 的 kind），与 UploadData.Uploadtimecard 相同</summary>
-        protected virtual string UploadKind
-        {
-            get { return "timecard"; }
-        }
-
         /// <summary>未上传的打卡明细</summary>
         protected virtual DataSet GetAttendData()
         {
@@ -51,24 +45,18 @@ namespace PosClient
         }
 
         /// <summary>
-        /// 上传未上传的打卡明细并记下总部返回的最后记录号。
-        /// 返回该记录号；没有新的打卡数据时不上传，返回 ""。出错时抛出异常（窗口里由调用者处理）。
+        /// 上传未上传的打卡明细（UploadData.Uploadtimecard 记下总部返回的最后记录号）；没有新的打卡数据时不上传。
+        /// 出错时抛出异常（窗口里由调用者处理）。
         /// </summary>
-        public string UploadAttendData()
+        public void UploadAttendData()
         {
             DataSet ds = GetAttendData();
             if (ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
             {
-                return "";
+                return;
             }
             ds.Tables[0].TableName = "WorkAttendDetail";
-            string lastNo = Application.DataService.UploadDataInfo(CommonHelper.ShpNo, CommonHelper.timecardLastNo, UploadKind, ds);
-            // 明细的 ID 递增，存储过程只取大于最后记录号的行，所以记下记录号即标记为已上传
-            if (lastNo != null && lastNo.Trim().Length > 0)
-            {
-                UploadData.AddLastUploadNo(lastNo.Trim(), (int)enumLastUploadkind.timecard);
-            }
-            return lastNo ?? "";
+            UploadData.Uploadtimecard(ds);
         }
 
         #region Windows 窗体设计器生成的代码
@@ -151,7 +139,7 @@ namespace PosClient
 
         private void bgw_Upload_DoWork(object sender, DoWorkEventArgs e)
         {
-            e.Result = UploadAttendData();
+            UploadAttendData();
         }
 
         private void bgw_Upload_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)

@@ -21,13 +21,10 @@ namespace AForge.Video
     public interface IVideoSource
     {
         event NewFrameEventHandler NewFrame;
-        string Source { get; }
-        int FramesReceived { get; }
         bool IsRunning { get; }
         void Start();
         void SignalToStop();
         void WaitForStop();
-        void Stop();
     }
 }
 
@@ -38,7 +35,6 @@ namespace AForge.Video.DirectShow
     public static class FilterCategory
     {
         public static readonly Guid VideoInputDevice = new Guid("860BB310-5D01-11d0-BD3B-00A0C911CE86");
-        public static readonly Guid AudioInputDevice = new Guid("33D9A762-90C8-11d0-BD43-00A0C911CE86");
     }
 
     public class FilterInfo
@@ -48,26 +44,16 @@ namespace AForge.Video.DirectShow
         public string MonikerString { get; private set; }
     }
 
-    /// <summary>The devices of a category: the one stand-in camera for VideoInputDevice (none when CameraPresent is false).</summary>
+    /// <summary>The devices of a category: the one stand-in camera for VideoInputDevice.</summary>
     public class FilterInfoCollection : ReadOnlyCollection<FilterInfo>
     {
-        public static bool CameraPresent = true;
         public FilterInfoCollection(Guid category) : base(List(category)) { }
         static IList<FilterInfo> List(Guid category)
         {
             var l = new List<FilterInfo>();
-            if (CameraPresent && category == FilterCategory.VideoInputDevice) l.Add(new FilterInfo(VideoCaptureDevice.CameraMoniker));
+            if (category == FilterCategory.VideoInputDevice) l.Add(new FilterInfo(VideoCaptureDevice.CameraMoniker));
             return l;
         }
-    }
-
-    public class VideoCapabilities
-    {
-        internal VideoCapabilities(Size s, int fps) { FrameSize = s; AverageFrameRate = MaximumFrameRate = fps; BitCount = 24; }
-        public Size FrameSize { get; private set; }
-        public int AverageFrameRate { get; private set; }
-        public int MaximumFrameRate { get; private set; }
-        public int BitCount { get; private set; }
     }
 
     public class VideoCaptureDevice : IVideoSource
@@ -76,18 +62,13 @@ namespace AForge.Video.DirectShow
         public const string CameraMoniker = @"@device:pnp:\\?\stand-in#camera#0";
         Thread thread;
         ManualResetEvent stop;
-        int frames;
 
-        public VideoCaptureDevice() { }
         public VideoCaptureDevice(string deviceMoniker) { Source = deviceMoniker; }
         public event NewFrameEventHandler NewFrame;
-        public string Source { get; set; }
-        public int FramesReceived { get { return frames; } }
-        /// <summary>Kept for the callers; like the real library's obsolete properties they change nothing.</summary>
+        public string Source { get; private set; }
+        /// <summary>Kept for the callers; the stand-in camera always gives 320x240 at about 10 frames a second.</summary>
         public Size DesiredFrameSize { get; set; }
         public int DesiredFrameRate { get; set; }
-        public VideoCapabilities[] VideoCapabilities { get { return new[] { new VideoCapabilities(new Size(320, 240), 10) }; } }
-        public VideoCapabilities VideoResolution { get; set; }
         public bool IsRunning { get { var t = thread; return t != null && t.IsAlive; } }
 
         public void Start()
@@ -100,7 +81,6 @@ namespace AForge.Video.DirectShow
         }
         public void SignalToStop() { if (stop != null) stop.Set(); }
         public void WaitForStop() { var t = thread; if (t != null && t != Thread.CurrentThread) t.Join(); thread = null; }
-        public void Stop() { SignalToStop(); WaitForStop(); }
 
         void Run()
         {
@@ -109,14 +89,13 @@ namespace AForge.Video.DirectShow
             {
                 using (Bitmap f = Frame(DateTime.Now))
                 {
-                    frames++;
                     NewFrame?.Invoke(this, new NewFrameEventArgs(f));
                 }
             } while (!stopEvent.WaitOne(100));
         }
 
         /// <summary>The picture the camera shows at a given time.</summary>
-        public static Bitmap Frame(DateTime t)
+        static Bitmap Frame(DateTime t)
         {
             var bmp = new Bitmap(320, 240);
             float angle = (float)(t.TimeOfDay.TotalSeconds * 36 % 360);
@@ -151,7 +130,7 @@ namespace AForge.Controls
             get { return source; }
             set
             {
-                if (source != null) { source.NewFrame -= OnNewFrame; source.Stop(); }
+                if (source != null) { source.NewFrame -= OnNewFrame; source.SignalToStop(); source.WaitForStop(); }
                 lock (sync) { if (current != null) current.Dispose(); current = null; }
                 source = value;
                 if (source != null) source.NewFrame += OnNewFrame;
@@ -160,7 +139,6 @@ namespace AForge.Controls
         }
         public bool IsRunning { get { return source != null && source.IsRunning; } }
         public void Start() { if (source != null) source.Start(); }
-        public void Stop() { if (source != null) source.Stop(); Invalidate(); }
         public void SignalToStop() { if (source != null) source.SignalToStop(); }
         public void WaitForStop() { if (source != null) source.WaitForStop(); Invalidate(); }
 

@@ -43,7 +43,6 @@ namespace Microsoft.Samples.AppUpdater
         private Version currentVersion;
         private System.Windows.Forms.Timer startTimer;
 
-        public AppUpdater() { }
         public AppUpdater(IContainer container) { if (container != null) container.Add(this); }
 
         /// <summary>Address of the update folder on the server.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for Microsoft SQL Server (test/dev only): runs T-SQL batches and stored procedures by
-// interpreting control flow (DECLARE/SET/IF/WHILE/RETURN/EXEC) and handing each statement to SQLite.
+// interpreting control flow (DECLARE/SET/IF/RETURN/EXEC) and handing each statement to SQLite.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -18,7 +18,7 @@ namespace SqlServerStub
     public class Frame
     {
         public Dictionary<string, Var> V = new Dictionary<string, Var>(StringComparer.OrdinalIgnoreCase);
-        public int Ret; public bool Returned, Break, Continue; public string Proc;
+        public int Ret; public bool Returned; public string Proc;
     }
     public class Arg { public string Name; public object Val; public bool Output, IsDefault; public TI Type; public string OutVar; }
     public class ColInfo { public string Name, Type; public bool Ident, NotNull; }
@@ -30,7 +30,6 @@ namespace SqlServerStub
         public static readonly ConcurrentDictionary<string, Proc> Procs = new ConcurrentDictionary<string, Proc>(StringComparer.OrdinalIgnoreCase);
         public static readonly ConcurrentDictionary<string, List<ColInfo>> Tables = new ConcurrentDictionary<string, List<ColInfo>>(StringComparer.OrdinalIgnoreCase);
         public static Dictionary<string, bool> CharCols; // column name -> is char-typed in every table that has it
-        public static readonly Dictionary<string, List<Tok>> PendingDefaults = new Dictionary<string, List<Tok>>(StringComparer.OrdinalIgnoreCase);
         public static void Invalidate() { Tables.Clear(); CharCols = null; }
     }
 
@@ -41,7 +40,6 @@ namespace SqlServerStub
         public int TranCount; public long TranId; static long tranSeq;
         public bool NoCount, FmtOnly; public long RowCount; public int Depth;
         public string BulkTable; public List<string> BulkCols;
-        public string LastErrMsg; public int LastErrNum;
         Frame cur = new Frame();
 
         public Engine(string dbFile)
@@ -187,22 +185,10 @@ namespace SqlServerStub
             switch (s)
             {
                 case SBlock b:
-                    foreach (var x in b.Body) { if (f.Returned || f.Break || f.Continue) break; Exec(x, f); cur = f; }
+                    foreach (var x in b.Body) { if (f.Returned) break; Exec(x, f); cur = f; }
                     break;
                 case SIf i:
                     if (EvalCond(i.Cond, f)) Exec(i.Then, f); else if (i.Else != null) Exec(i.Else, f);
-                    break;
-                case SWhile w:
-                    for (int guard = 0; !f.Returned && EvalCond(w.Cond, f); guard++)
-                    {
-                        if (guard > 10_000_000) throw new SqlErr(50000, "WHILE loop did not end.");
-                        Exec(w.Body, f); f.Continue = false;
-                        if (f.Break) { f.Break = false; break; }
-                    }
-                    break;
-                case STry tc:
-                    try { Exec(tc.Try, f); }
-                    catch (SqlErr e) { LastErrMsg = e.Message; LastErrNum = e.Number; Exec(tc.Catch, f); }
                     break;
                 case SSimple ss: Simple(ss, f); break;
             }
@@ -225,23 +211,12 @@ namespace SqlServerStub
                     if (t.Count > 1) f.Ret = (int)Conv.ToLong(Eval(t.GetRange(1, t.Count - 1), f) ?? 0L);
                     f.Returned = true; return;
                 case "EXEC": ExecStmt(t, f); return;
-                case "BREAK": f.Break = true; return;
-                case "CONTINUE": f.Continue = true; return;
-                case "PRINT": Out.Message(false, 0, 0, Conv.ToStr(Eval(t.GetRange(1, t.Count - 1), f)) ?? "", f.Proc); return;
-                case "RAISERROR": RaiseError(t, f); return;
                 case "BEGIN": if (t.Count > 1 && t[1].Is("DISTRIBUTED")) throw new SqlErr(8501, "Distributed transactions are not supported."); BeginTran(); return;
                 case "COMMIT": CommitTran(); return;
                 case "ROLLBACK": RollbackTran(); return;
                 case "SAVE": return;
-                case "CREATE": case "ALTER": case "DROP": Ddl(s, f); return;
+                case "CREATE": Ddl(s, f); return;
                 case "CREATE PROC": case "CREATE PROCEDURE": case "ALTER PROC": case "ALTER PROCEDURE": DefineProc(t); return;
-                case "CREATE VIEW": case "ALTER VIEW":
-                    {
-                        int asAt = t.FindIndex(x => x.Is("AS"));
-                        if (s.Kind.StartsWith("ALTER")) Run("DROP VIEW IF EXISTS \"" + t[asAt - 1].S + "\"");
-                        Sqlite("CREATE VIEW \"" + t[asAt - 1].S + "\" AS " + new Translator(this).Tr(t, asAt + 1, t.Count), null, f);
-                        Catalog.Invalidate(); return;
-                    }
                 case "USE": case "GRANT": case "DENY": case "REVOKE": case "CHECKPOINT": return;
                 case "DBCC": Out.Message(false, 2528, 10, "DBCC execution completed. If DBCC printed error messages, contact your system administrator.", null); return;
                 case "DUMP": case "BACKUP":
@@ -479,19 +454,6 @@ namespace SqlServerStub
             if (t[1].Is("NOCOUNT")) NoCount = on;
             else if (t[1].Is("FMTONLY")) FmtOnly = on;
             // other SET options (ANSI_NULLS, QUOTED_IDENTIFIER, XACT_ABORT, TRANSACTION ISOLATION LEVEL, ...) are accepted and ignored
-        }
-
-        void RaiseError(List<Tok> t, Frame f)
-        {
-            int open = t.FindIndex(x => x.Is("("));
-            if (open < 0) throw Err.Syntax("RAISERROR");
-            var parts = Translator.SplitCommas(t, open + 1, Translator.Match(t, open));
-            var vals = parts.Select(p => Eval(t.GetRange(p.s, p.e - p.s), f)).ToList();
-            string msg = Conv.ToStr(vals[0]) ?? ""; int k = 3;
-            msg = Regex.Replace(msg, "%[-+ 0#]*\\d*[sdiuxX]", m => k < vals.Count ? Conv.ToStr(vals[k++]) : "(null)");
-            int sev = vals.Count > 1 ? (int)Conv.ToLong(vals[1]) : 16;
-            if (sev > 10) throw new SqlErr(50000, msg, (byte)Math.Min(sev, 18));
-            Out.Message(false, 50000, (byte)sev, msg, f.Proc);
         }
 
         // ------------------------------------------------------------ EXEC

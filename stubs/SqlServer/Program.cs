@@ -5,7 +5,7 @@
 //   dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll <port> <dbfile> <schema.sql>
 //
 // Listens on 127.0.0.1:<port>. If <dbfile> does not exist it is created by running <schema.sql>
-// (T-SQL: CREATE TABLE/INDEX/PROCEDURE ... separated by GO); procedures are re-read from the schema at
+// (T-SQL: CREATE TABLE/PROCEDURE ... separated by GO); procedures are re-read from the schema at
 // every start (and kept in table __tsql_procs). Supports: PRELOGIN (no encryption), LOGIN7, SQL batches,
 // RPC (procedures, sp_executesql, OUTPUT params, RETURN status), transactions, SqlBulkCopy, attention.
 // Set SQLSTUB_LOG=1 to log requests and the SQLite statements they become. See README.md for T-SQL coverage.

@@ -107,8 +107,6 @@ namespace SqlServerStub
     public abstract class Stmt { }
     public class SBlock : Stmt { public List<Stmt> Body = new List<Stmt>(); }
     public class SIf : Stmt { public List<Tok> Cond; public Stmt Then, Else; }
-    public class SWhile : Stmt { public List<Tok> Cond; public Stmt Body; }
-    public class STry : Stmt { public Stmt Try, Catch; }
     public class SSimple : Stmt { public string Kind; public List<Tok> T; public override string ToString() => string.Join(" ", T); }
 
     public class Parser
@@ -141,21 +139,13 @@ namespace SqlServerStub
         {
             var k = Peek();
             if (k.Is("ELSE")) throw Err.Keyword("ELSE");
-            if (k.Is("BEGIN") && At("TRY", 1))
-            {
-                p += 2; var tryB = Block(true); if (!At("TRY")) throw Err.Syntax("END"); p++;
-                if (!(At("BEGIN") && At("CATCH", 1))) throw Err.Syntax("TRY"); p += 2;
-                var catchB = Block(true); if (At("CATCH")) p++;
-                return new STry { Try = tryB, Catch = catchB };
-            }
             if (k.Is("BEGIN") && !(At("TRAN", 1) || At("TRANSACTION", 1) || At("DISTRIBUTED", 1))) { p++; return Block(true); }
-            if (k.Is("IF") || k.Is("WHILE"))
+            if (k.Is("IF"))
             {
                 p++; var cond = Until(false);
                 if (cond.Count == 0) throw Err.Syntax(Peek()?.S ?? k.S);
                 if (p >= t.Count) throw new SqlErr(102, $"Incorrect syntax near '{cond.Last().S}'.", 15);
                 var body = Statement();
-                if (k.Is("WHILE")) return new SWhile { Cond = cond, Body = body };
                 var s = new SIf { Cond = cond, Then = body };
                 while (At(";")) p++;
                 if (At("ELSE")) { p++; s.Else = Statement(); }
@@ -164,7 +154,7 @@ namespace SqlServerStub
             int st = p; p++;
             string kind = k.K == TK.Ident ? k.U : "";
             if (kind == "EXECUTE") kind = "EXEC";
-            if ((kind == "CREATE" || kind == "ALTER") && (At("PROC") || At("PROCEDURE") || At("FUNCTION") || At("TRIGGER") || At("VIEW")))
+            if ((kind == "CREATE" || kind == "ALTER") && (At("PROC") || At("PROCEDURE")))
             { var all = t.GetRange(st, t.Count - st); p = t.Count; return new SSimple { Kind = kind + " " + all[1].U, T = all }; }
             var body2 = new List<Tok> { k }; body2.AddRange(Until(true, kind));
             if (At(";")) p++;
@@ -219,14 +209,8 @@ namespace SqlServerStub
         public Translator(IScope scope) { sc = scope; }
 
         static readonly Dictionary<string, string> Funcs = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase) {
-            {"ISNULL","ifnull"},{"LEN","tsql_len"},{"LEFT","tsql_left"},{"RIGHT","tsql_right"},{"CHARINDEX","tsql_charindex"},
-            {"STR","tsql_str"},{"YEAR","tsql_year"},{"MONTH","tsql_month"},{"DAY","tsql_day"},{"CEILING","tsql_ceiling"},{"FLOOR","tsql_floor"},
-            {"SUBSTRING","substr"},{"SCOPE_IDENTITY","last_insert_rowid"},{"DATALENGTH","tsql_datalength"},{"ISNUMERIC","tsql_isnumeric"},
-            {"SPACE","tsql_space"},{"REPLICATE","tsql_replicate"},{"OBJECT_ID","tsql_object_id"},{"OBJECTPROPERTY","tsql_objectproperty"},
-            {"GETDATE","getdate"},{"GETUTCDATE","getutcdate"},{"NEWID","newid"},{"DATEDIFF","tsql_datediff"},{"DATEADD","tsql_dateadd"},
-            {"DATEPART","tsql_datepart"},{"DATENAME","tsql_datepart"},{"SQUARE","tsql_square"},{"POWER","tsql_power"},{"ERROR_MESSAGE","tsql_error_message"},
-            {"ERROR_NUMBER","tsql_error_number"},{"DB_NAME","tsql_db_name"},{"ROUND","tsql_round"},{"USER_NAME","tsql_db_name"},{"STUFF","tsql_stuff"},
-        };
+            {"ISNULL","ifnull"},{"RIGHT","tsql_right"},{"SUBSTRING","substr"},{"SCOPE_IDENTITY","last_insert_rowid"},
+            {"ISNUMERIC","tsql_isnumeric"},{"GETDATE","getdate"},{"NEWID","newid"},{"DATEADD","tsql_dateadd"} };
         static readonly HashSet<string> Hints = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "NOLOCK", "ROWLOCK", "UPDLOCK", "READPAST", "HOLDLOCK", "TABLOCK", "TABLOCKX", "PAGLOCK", "READUNCOMMITTED", "READCOMMITTED", "XLOCK", "INDEX", "NOWAIT", "SERIALIZABLE", "REPEATABLEREAD" };
         static readonly HashSet<string> StrFuncs = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "SUBSTRING", "LEFT", "RIGHT", "LTRIM", "RTRIM", "UPPER", "LOWER", "REPLACE", "STR", "CHAR", "NCHAR", "SPACE", "REPLICATE", "STUFF", "REVERSE", "NEWID", "DB_NAME", "ERROR_MESSAGE", "TRIM" };
 

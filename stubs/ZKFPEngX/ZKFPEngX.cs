@@ -3,7 +3,6 @@
 // "places a finger" (number 1-10, button 按手指); tests call PlaceFinger(n). Templates are deterministic per
 // finger, so the same finger always gives the same template (see ZKFPEngXControl.FingerTemplates).
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -56,17 +55,13 @@ namespace AxZKFPEngXControl
 
     public class AxZKFPEngX : UserControl, ISupportInitialize
     {
-        /// <summary>Whether a reader is plugged in; InitEngine returns 2 (no device) when false.</summary>
-        public static bool DevicePresent = true;
-
         readonly NumericUpDown finger = new NumericUpDown { Minimum = 1, Maximum = 10, Value = 1 };
         readonly Button press = new Button { Text = "按手指", Enabled = false };
         bool running;
         int lastFinger;             // 0 = nothing captured yet
         string template = "";       // last captured / enrolled template
-        int enrolFinger;
-        readonly Dictionary<int, Dictionary<int, string>> caches = new Dictionary<int, Dictionary<int, string>>();
-        int nextCache = 1;
+        int enrolFinger, enrolLeft;
+        bool enrolling;
 
         public event IZKFPEngXEvents_OnImageReceivedEventHandler OnImageReceived;
         public event IZKFPEngXEvents_OnFeatureInfoEventHandler OnFeatureInfo;
@@ -98,30 +93,23 @@ namespace AxZKFPEngXControl
         protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); BringToFront(); }
 
         public int SensorIndex { get; set; }
-        public int SensorCount { get { return DevicePresent ? 1 : 0; } }
-        public string SensorSN { get { return DevicePresent ? "STANDIN-0001" : ""; } }
         /// <summary>"9" by default, so the forms match with process(); set "10" to use process10().</summary>
         public string FPEngineVersion { get; set; } = "9";
-        public int Threshold { get; set; } = 10;
         public int EnrollCount { get; set; } = 3;
-        public int EnrollIndex { get; private set; }
-        public bool IsRegister { get; private set; }
-        public bool Active { get { return running; } }
 
-        /// <summary>0 = OK, 2 = no device.</summary>
+        /// <summary>0 = OK, 2 = no device (the one stand-in reader is sensor 0).</summary>
         public int InitEngine()
         {
-            if (!DevicePresent || SensorIndex < 0 || SensorIndex >= SensorCount) return 2;
+            if (SensorIndex != 0) return 2;
             running = true; press.Enabled = true;
             return 0;
         }
-        public void EndEngine() { running = false; IsRegister = false; press.Enabled = false; caches.Clear(); }
+        public void EndEngine() { running = false; enrolling = false; press.Enabled = false; }
 
-        public void BeginEnroll() { IsRegister = true; EnrollIndex = EnrollCount; enrolFinger = 0; }
-        public void CancelEnroll() { IsRegister = false; EnrollIndex = 0; }
+        public void BeginEnroll() { enrolling = true; enrolLeft = EnrollCount; enrolFinger = 0; }
+        public void CancelEnroll() { enrolling = false; }
 
         public string GetTemplateAsString() { return template; }
-        public object GetTemplate() { return template.Length == 0 ? null : Convert.FromBase64String(template); }
 
         /// <summary>A finger (1-10) is put on the sensor: OnImageReceived, OnFeatureInfo(quality), then OnCapture
         /// (quality 0 only), or during enrolment, after EnrollCount presses of the same finger, OnEnroll.
@@ -135,12 +123,12 @@ namespace AxZKFPEngXControl
             OnFeatureInfo?.Invoke(this, new IZKFPEngXEvents_OnFeatureInfoEvent(quality));
             if (quality != 0) return true;
             string t = ZKFPEngXControl.FingerTemplates.Of(finger);
-            if (IsRegister)
+            if (enrolling)
             {
                 if (enrolFinger == 0) enrolFinger = finger;
-                if (enrolFinger != finger) { IsRegister = false; RaiseEnroll(false, null); return true; }
-                if (--EnrollIndex > 0) return true;
-                IsRegister = false; template = t;
+                if (enrolFinger != finger) { enrolling = false; RaiseEnroll(false, null); return true; }
+                if (--enrolLeft > 0) return true;
+                enrolling = false; template = t;
                 RaiseEnroll(true, Convert.FromBase64String(t));
                 return true;
             }
@@ -150,13 +138,6 @@ namespace AxZKFPEngXControl
         }
         void RaiseEnroll(bool ok, byte[] t) { OnEnroll?.Invoke(this, new IZKFPEngXEvents_OnEnrollEvent(ok, t)); }
 
-        /// <summary>The last finger's image (a drawn ridge pattern), w x h.</summary>
-        public Bitmap GetFingerImage(int w, int h)
-        {
-            var bmp = new Bitmap(Math.Max(w, 1), Math.Max(h, 1));
-            using (var g = Graphics.FromImage(bmp)) DrawFinger(g, 0, 0, bmp.Width, bmp.Height);
-            return bmp;
-        }
         void DrawFinger(Graphics g, int x, int y, int w, int h)
         {
             g.FillRectangle(Brushes.White, x, y, w, h);
@@ -168,59 +149,15 @@ namespace AxZKFPEngXControl
         }
 
         /// <summary>Draws the last image into a device context. Under Mono an hdc is libgdiplus's Graphics pointer,
-        /// which an int holds whole only in a 32-bit process: on 64-bit nothing is drawn (use GetFingerImage).</summary>
+        /// which an int holds whole only in a 32-bit process: on 64-bit nothing is drawn.</summary>
         public void PrintImageAt(int hdc, int x, int y, int w, int h)
         {
             if (hdc == 0 || IntPtr.Size != 4) return;
             using (var g = Graphics.FromHdc(new IntPtr(hdc))) DrawFinger(g, x, y, w, h);
         }
 
-        // Cache DB (1:N in the engine): the forms only create one; matching is equality of templates.
-        public int CreateFPCacheDB() { caches[nextCache] = new Dictionary<int, string>(); return nextCache++; }
-        public void FreeFPCacheDB(int fpcHandle) { caches.Remove(fpcHandle); }
-        public int AddRegTemplateStrToFPCacheDB(int fpcHandle, int FPID, string ARegTemplate)
-        {
-            Dictionary<int, string> c;
-            if (!caches.TryGetValue(fpcHandle, out c) || string.IsNullOrEmpty(ARegTemplate)) return -1;
-            c[FPID] = ARegTemplate.Trim(); return 1;
-        }
-        public int AddRegTemplateToFPCacheDB(int fpcHandle, int FPID, object pRegTemplate)
-        { return AddRegTemplateStrToFPCacheDB(fpcHandle, FPID, AsString(pRegTemplate)); }
-        public int RemoveRegTemplateFromFPCacheDB(int fpcHandle, int FPID)
-        {
-            Dictionary<int, string> c;
-            return caches.TryGetValue(fpcHandle, out c) && c.Remove(FPID) ? 1 : -1;
-        }
-        /// <summary>Returns the matching FPID, or -1.</summary>
-        public int IdentificationFromStrInFPCacheDB(int fpcHandle, string AVerTemplate, ref int Score, ref int ProcessedFPNumber)
-        {
-            Score = 0; ProcessedFPNumber = 0;
-            Dictionary<int, string> c;
-            if (!caches.TryGetValue(fpcHandle, out c) || AVerTemplate == null) return -1;
-            foreach (var kv in c)
-            {
-                ProcessedFPNumber++;
-                if (kv.Value == AVerTemplate.Trim()) { Score = 100; return kv.Key; }
-            }
-            return -1;
-        }
-        public int IdentificationInFPCacheDB(int fpcHandle, object pVerTemplate, ref int Score, ref int ProcessedFPNumber)
-        { return IdentificationFromStrInFPCacheDB(fpcHandle, AsString(pVerTemplate), ref Score, ref ProcessedFPNumber); }
-        public bool VerFingerFromStr(ref string ARegTemplate, string AVerTemplate, bool ADoLearning, ref bool ARegFeatureChanged)
-        {
-            ARegFeatureChanged = false;
-            return ARegTemplate != null && AVerTemplate != null && ARegTemplate.Trim() == AVerTemplate.Trim() && ARegTemplate.Trim().Length > 0;
-        }
-        public bool VerFinger(ref object regTemplate, object verTemplate, bool ADoLearning, ref bool ARegFeatureChanged)
-        {
-            string r = AsString(regTemplate);
-            return VerFingerFromStr(ref r, AsString(verTemplate), ADoLearning, ref ARegFeatureChanged);
-        }
-        static string AsString(object t)
-        {
-            var b = t as byte[];
-            return b != null ? Convert.ToBase64String(b) : t as string;
-        }
+        // Cache DB (1:N in the engine): the forms create one and match templates themselves through match.dll.
+        public int CreateFPCacheDB() { return 1; }
 
         protected override void Dispose(bool disposing) { if (disposing) running = false; base.Dispose(disposing); }
     }
