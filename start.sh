@@ -20,6 +20,8 @@ for i in $(seq 50); do up 14330 && up 8085 && break; sleep 0.2; done
 need=""
 for p in cups printer-driver-cups-pdf fonts-wqy-microhei; do dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"; done
 [ -z "$need" ] || { apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null; }
+# Receipts print in PMingLiU, which Debian lacks: PMingLiU.conf makes fontconfig give WenQuanYi Micro Hei.
+install -m 644 PMingLiU.conf /etc/fonts/conf.d/30-PMingLiU.conf
 lpstat -r 2>/dev/null | grep -q "scheduler is running" || cupsd
 for i in $(seq 50); do lpstat -r 2>/dev/null | grep -q "scheduler is running" && break; sleep 0.2; done
 lpstat -v PDF >/dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null

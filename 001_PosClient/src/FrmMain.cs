@@ -44,6 +44,13 @@ namespace PosClient
                 pay.AccountDue = Chill.Framework.Common.Validator.ConvertToDecimal(txtAmount.Text);
                 pay.Minagio = 1;
                 pay.AgoDs = 1;
+                // 单号为销售单时：该单的会员卡号、整单折扣和明细的最低折扣
+                if (SaleValue("No") != null)
+                {
+                    pay.UseVipNo = Convert.ToString(SaleValue("VipNo"));
+                    pay.AgoDs = Chill.Framework.Common.Validator.ConvertToDecimal(SaleValue("SumAgio"));
+                    pay.Minagio = Convert.ToDouble(SaleValue("(select min(Agio) from SaleDetail where SaleNo = Sales.No)"));
+                }
                 pay.Show();
             });
             Add(sale, "抽奖码（单号）", delegate

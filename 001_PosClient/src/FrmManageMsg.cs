@@ -193,7 +193,7 @@ namespace PosClient
         }
 
         /// <summary>
-        /// 读取当前操作员该类型的留言（UP_Message_GetList @UserId, @Type）。
+        /// 读取当前操作员该类型的留言和总部发给本店的留言（UP_Message_GetList @UserId, @Type）。
         /// </summary>
         private void LoadList()
         {
@@ -201,6 +201,8 @@ namespace PosClient
             {
                 Melrorel.Pos.Data.Model.Message message = new Melrorel.Pos.Data.Model.Message();
                 DataSet ds = message.GetList(msgType, CommonHelper.UserName);
+                // 总部发给本店的留言（下载时 Type 为 0，接收者为店铺编号）
+                ds.Merge(message.GetList(0, CommonHelper.ShpNo));
                 dgvMsg.AutoGenerateColumns = false;
                 shownRow = null;
                 dgvMsg.DataSource = ds.Tables.Count > 0 ? ds.Tables[0] : null;

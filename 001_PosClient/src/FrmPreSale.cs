@@ -82,6 +82,9 @@ namespace PosClient
 			txtAgioMoney.Text		= "";
 			txtAgio.Text			= "";
 			txtBalance.Text			= "";
+			textBoxCustomerName.Text	= "";
+			textBoxMobileNo.Text		= "";
+			textBoxPrePayMoney.Text		= "";
 			btnPay.Enabled = true;
 			gridSale.ReadOnly = false;
 		}
@@ -364,6 +367,7 @@ namespace PosClient
 				if(pRowCount1 >= 0)
 					this.gridSale.Select(0);									
 			}
+			if( e.KeyCode	== Keys.F8			) btnStock_Click(sender,e);
 		}
 		#endregion 功能键
 

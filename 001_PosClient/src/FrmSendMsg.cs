@@ -215,6 +215,7 @@ namespace PosClient
 				// IsCallBack is stored as 1 when a reply is requested and 0 otherwise.
 				message.IsCallBack=chkNeedReturn.Checked?1:0;
 				message.Add();
+				UploadMessage();
 				// The receiver is kept after a save so several messages can go to the same person;
 				// only the text and the reply flag are cleared.
 				ClearAll();// 清空界面
@@ -223,6 +224,20 @@ namespace PosClient
 			catch
 			{
 				MessageBox.Show("保存失败!");
+			}
+		}
+
+		/// <summary>
+		/// 把还未上传的留言送到总部；总部连不上时留言仍已保存，随下一条一起上传。
+		/// </summary>
+		private void UploadMessage()
+		{
+			try
+			{
+				UploadData.UploadMessage(new Melrorel.Pos.Data.Model.Message().GetUploadList(CommonHelper.MsgLastUploadNo));
+			}
+			catch
+			{
 			}
 		}
 

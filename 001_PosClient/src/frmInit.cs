@@ -142,6 +142,9 @@ namespace PosClient
                     UpdateCoupon();
                     m_sContent = "正在检查价格信息";
                     UpdatePriceInfo();
+                    // Head office's messages newer than MessageLastNo, through UpdateMsg's writer.
+                    if (dsMsg.Tables.Count > 0)
+                        new Melrorel.Pos.Data.Model.Message().Add(string.Empty, dsMsg.Tables[0]);
                     // Reporting total 0 and current 0 resets the bar before the per-table loop
                     // sets a new maximum.
                     if (h != null)

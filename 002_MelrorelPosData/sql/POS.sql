@@ -1071,9 +1071,9 @@ GO
 CREATE PROCEDURE UP_Message_Upload
     @msgno nvarchar(50) = NULL
 AS
-    -- 本店发出的留言(Type=1)，Id 不小于 @msgno；列名同下载(Message.Add 读 id, date ...)
+    -- 本店发出的留言(Type=1)，Id 大于上次上传的 @msgno；列名同下载(Message.Add 读 id, date ...)
     SELECT Id AS id, MsgSend, MsgRcv, msgDate AS date, Msg, IsCallBack FROM Message
-    WHERE Type = 1 AND Id >= convert(int, isnull(@msgno, '0'))
+    WHERE Type = 1 AND Id > convert(int, isnull(@msgno, '0'))
     ORDER BY Id
 GO
 

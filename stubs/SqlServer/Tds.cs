@@ -310,6 +310,7 @@ namespace SqlServerStub
         public static long ToLong(object v) => v switch
         {
             long l => l, int i => i, double d => (long)d, decimal m => (long)m, bool b => b ? 1 : 0,
+            string s when s.Trim() == "" => 0,   // as SQL Server: convert(int, '') is 0
             string s => long.TryParse(s.Trim(), NumberStyles.Integer, Inv, out var r) ? r
                         : (s.Trim().Equals("true", StringComparison.OrdinalIgnoreCase) ? 1 : s.Trim().Equals("false", StringComparison.OrdinalIgnoreCase) ? 0 : throw Err.Conversion(v, "int")),
             _ => Convert.ToInt64(v, Inv)

@@ -24,26 +24,40 @@ namespace PosClient.Tests
             return Count("select isnull(sum(Quantity),0) from Stock where CargoNo='" + no + "' and Color='" + color + "' and Size='" + size + "'");
         }
 
-        [Fact]
-        public void AdminDownloadWritesBaseDataAndTheStockAdjustmentWithItsProgress()
+        private static List<long[]> reports;
+        private static int adjustmentsAdded, b24003Added;
+
+        /// <summary>
+        /// The run's first admin 数据更新, whichever test needs it first (a later one finds the stock
+        /// adjustment stored): what it reported while writing the adjustment, and what it added.
+        /// </summary>
+        internal static void FirstDownload()
         {
+            if (reports != null) return;
+            reports = new List<long[]>();
             frmInit form = new frmInit();
-            List<long[]> reports = new List<long[]>();
             form.onDownLoadProgress += (total, current, text) => { if (text == "正在更新库存调整单...") reports.Add(new[] { total, current }); };
             int adjustments = Count("select count(*) from [Order] where Ch_Id='2406150001' and Type=1");
             int b24003 = Qty("24B00103", "03", "030");
-
             Assert.True(form.Start());
+            adjustmentsAdded = Count("select count(*) from [Order] where Ch_Id='2406150001' and Type=1") - adjustments;
+            b24003Added = Qty("24B00103", "03", "030") - b24003;
+            form.Dispose();
+        }
+
+        [Fact]
+        public void AdminDownloadWritesBaseDataAndTheStockAdjustmentWithItsProgress()
+        {
+            FirstDownload();
 
             Assert.Equal(1, Count("select count(*) from Cargo where [No]='24A00101'"));
             Assert.True(Count("select count(*) from Shop where [NO]='BF-286001' and Name='美乐芮尔北京朝阳店'") >= 1);
             Assert.True(Count("select count(*) from Employee where UserName='S0601' and CnName='张丽'") >= 1);
             Assert.True(Count("select count(*) from vipInfo where CardNo='8860010001'") >= 1);
             // the adjustment: its header, its -1 line, and the progress reaching the header count
-            Assert.Equal(adjustments + 1, Count("select count(*) from [Order] where Ch_Id='2406150001' and Type=1"));
-            Assert.Equal(b24003 + 10 - 1, Qty("24B00103", "03", "030"));
+            Assert.Equal(1, adjustmentsAdded);
+            Assert.Equal(10 - 1, b24003Added);
             Assert.Equal(new long[] { 1, 1 }, reports[reports.Count - 1]);
-            form.Dispose();
         }
 
         [Fact]

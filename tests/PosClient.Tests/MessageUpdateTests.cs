@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Melrorel.Pos.Data.Model;
 using Microsoft.Samples.AppUpdater;
@@ -26,8 +27,32 @@ namespace PosClient.Tests
             owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
         }
 
+        /// <summary>
+        /// btnSend_Click's save, without its message box.
+        /// </summary>
+        private static void Save(string receiver, string text)
+        {
+            Melrorel.Pos.Data.Model.Message message = new Melrorel.Pos.Data.Model.Message();
+            message.msgDate = DateTime.Now;
+            message.MsgRcv = receiver;
+            message.MsgSend = CommonHelper.UserName;
+            message.Type = 1;
+            message.Msg = text;
+            message.IsCallBack = 1;
+            message.Add();
+        }
+
+        private static DataTable ManagedList()
+        {
+            using (FrmManageMsg manage = new FrmManageMsg(1))
+            {
+                Call(manage, "LoadList");
+                return (DataTable)((DataGridView)Field(manage, "dgvMsg")).DataSource;
+            }
+        }
+
         [Fact]
-        public void AMessageToAPermittedColleagueIsListedInTheDetails()
+        public void AMessageToAPermittedColleagueIsListedAndEachSaveSendsOnlyTheNewOnes()
         {
             // the receivers come from head office as frmInit loads them
             new MessagePermit().Add(DataLayerTests.Table("emp_no,shp_name,emp_cname,emp_dept",
@@ -37,25 +62,32 @@ namespace PosClient.Tests
                 Call(send, "frmMessage_Load", this, EventArgs.Empty);
                 ComboBox receivers = (ComboBox)Field(send, "cboReceiver");
                 receivers.SelectedIndex = receivers.FindStringExact("留言测试甲");
-                // btnSend_Click's save, without its message box
-                Melrorel.Pos.Data.Model.Message message = new Melrorel.Pos.Data.Model.Message();
-                message.msgDate = DateTime.Now;
-                message.MsgRcv = receivers.Text;
-                message.MsgSend = CommonHelper.UserName;
-                message.Type = 1;
-                message.Msg = "MU 明天盘点 A100";
-                message.IsCallBack = 1;
-                message.Add();
+                Save(receivers.Text, "MU 明天盘点 A100");
+                Call(send, "UploadMessage");
+                Save(receivers.Text, "MU 盘点改到后天");
+                Call(send, "UploadMessage");
             }
-            using (FrmManageMsg manage = new FrmManageMsg(1))
-            {
-                Call(manage, "LoadList");
-                DataRow row = ((DataTable)((DataGridView)Field(manage, "dgvMsg")).DataSource).Select("Msg = 'MU 明天盘点 A100'")[0];
-                Assert.Equal("留言测试甲", row["MsgRcv"]);
-                Assert.Equal("admin123", row["MsgSend"]);
-                Assert.Equal("1", row["IsCallBack"].ToString());
-                Assert.Equal(DBNull.Value, row["MsgNo"]);
-            }
+            string stored = File.ReadAllText(Path.Combine(DatabaseFixture.HqStore, "upload/BF-286001/Message.xml"));
+            Assert.Single(Regex.Matches(stored, "MU 明天盘点 A100"));
+            Assert.Single(Regex.Matches(stored, "MU 盘点改到后天"));
+
+            DataRow row = ManagedList().Select("Msg = 'MU 明天盘点 A100'")[0];
+            Assert.Equal("留言测试甲", row["MsgRcv"]);
+            Assert.Equal("admin123", row["MsgSend"]);
+            Assert.Equal("1", row["IsCallBack"].ToString());
+            Assert.Equal(DBNull.Value, row["MsgNo"]);
+        }
+
+        [Fact]
+        public void HeadOfficeMessagesAreStoredOnceByTwoDataUpdatesAndListed()
+        {
+            // the second 数据更新 asks only for messages after the last one stored
+            HeadOfficeTests.FirstDownload();
+            using (frmInit form = new frmInit())
+                Assert.True(form.Start());
+            DataTable list = ManagedList();
+            Assert.Single(list.Select("Msg = '夏季新品已发货，请注意查收入库单。' and MsgSend = 'HQ001' and MsgNo = '1'"));
+            Assert.Single(list.Select("Msg = '请于本月底前完成盘点并上传。' and MsgRcv = 'BF-286001'"));
         }
 
         [Fact]

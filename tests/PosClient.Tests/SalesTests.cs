@@ -54,9 +54,15 @@ namespace PosClient.Tests
             Assert.True(CommonHelper.IsPay);
             Assert.Equal(0, new PreSales().IsPayFinish(no));
 
+            Field<TextBox>(form, "textBoxPrePayMoney").Text = "200";
             Call(form, "buttonNew_Click");
             Assert.False(CommonHelper.IsPay);
             Assert.NotEqual(no, Field<TextBox>(form, "txtSaleNo").Text);
+            // a new slip carries nothing of the customer over
+            foreach (string box in new[] { "textBoxCustomerName", "textBoxMobileNo", "textBoxPrePayMoney" })
+                Assert.Equal("", Field<TextBox>(form, box).Text);
+            Field<TextBox>(form, "textBoxCustomerName").Text = "预售顾客S6";
+            Field<TextBox>(form, "textBoxMobileNo").Text = "13600006061";
             Call(form, "buttonFind_Click");
             Assert.Equal(no, Field<TextBox>(form, "txtSaleNo").Text);
             Assert.Equal("200.0000", Field<TextBox>(form, "textBoxPrePayMoney").Text);
