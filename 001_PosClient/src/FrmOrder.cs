@@ -351,13 +351,12 @@ namespace PosClient
 
         private void btnUpdate_Click(object sender, System.EventArgs e)
         {
-            // Case-sensitive here, unlike the ToLower checks in SetDsRelation, so "Order" gets its
-            // relation but no write.
-            if (action == "order")
+            // Any case, like the ToLower checks in SetDsRelation; an unset action matches neither.
+            if (string.Compare(action, "order", true) == 0)
             {
                 UpdateOrder();
             }
-            if (action == "inorder")
+            if (string.Compare(action, "inorder", true) == 0)
             {
                 UpdateProfitLoss();
             }

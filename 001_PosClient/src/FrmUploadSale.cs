@@ -147,16 +147,19 @@ namespace PosClient
 		{
 			//上传销售单
             this.timer1.Enabled = true;
+            // Cleared first so an empty result leaves no earlier documents on screen.
+            this.gridOrder.DataSource = null;
+            this.gridDetail.DataSource = null;
             this.gridDetail.Visible = true;
             this.gridOrder.Height = 200;
-            Melrorel.Pos.Data.Model.Sales model = new Melrorel.Pos.Data.Model.Sales();
-            System.Data.DataSet ds = model.GetUploadList(0, CommonHelper.SaleLastUploadNo);
-			if(ds.Tables[0].Rows.Count>0)
-			{
-                SetDsRelation(ds, "sales");
-                DataBind(ds);
-                try
+            try
+            {
+                Melrorel.Pos.Data.Model.Sales model = new Melrorel.Pos.Data.Model.Sales();
+                System.Data.DataSet ds = model.GetUploadList(0, CommonHelper.SaleLastUploadNo);
+                if(ds.Tables[0].Rows.Count>0)
                 {
+                    SetDsRelation(ds, "sales");
+                    DataBind(ds);
                     UploadData.UploadSales(ds);
                     // Lets queued paint and tick messages run before the bar is set to full.
                     System.Windows.Forms.Application.DoEvents();
@@ -164,18 +167,17 @@ namespace PosClient
                     this.timer1.Enabled = false;
                     MessageBox.Show("上传成功！");
                 }
-                catch (Exception ex)
+                else
                 {
+                    // With no header rows nothing is uploaded. The timer is stopped on this path as
+                    // well, so the bar never keeps cycling.
                     this.timer1.Enabled = false;
-				    MessageBox.Show("上传失败！"+ex.Message);
                 }
-
             }
-            else
+            catch (Exception ex)
             {
-                // With no header rows nothing is uploaded. The timer is stopped on this path as
-                // well, so the bar never keeps cycling.
                 this.timer1.Enabled = false;
+                MessageBox.Show("上传失败！"+ex.Message);
             }
 		}
         #endregion
@@ -385,30 +387,29 @@ namespace PosClient
             this.gridDetail.Visible = true;
             this.gridOrder.Height = 200;
             //上传退货单
-            Melrorel.Pos.Data.Model.Sales model = new Melrorel.Pos.Data.Model.Sales();
-            System.Data.DataSet ds = model.GetUploadList(2, CommonHelper.OrderLastUploadNo);
-			if(ds.Tables[0].Rows.Count>0)
-			{
-                SetDsRelation(ds, "back");
-                DataBind(ds);
-                try
+            try
+            {
+                Melrorel.Pos.Data.Model.Sales model = new Melrorel.Pos.Data.Model.Sales();
+                System.Data.DataSet ds = model.GetUploadList(2, CommonHelper.OrderLastUploadNo);
+                if(ds.Tables[0].Rows.Count>0)
                 {
+                    SetDsRelation(ds, "back");
+                    DataBind(ds);
                     UploadData.UploadOrder(ds);
                     System.Windows.Forms.Application.DoEvents();
                     this.progressBar1.Value = this.progressBar1.Maximum;
                     this.timer1.Enabled = false;
                     MessageBox.Show("上传成功！");
                 }
-                catch (Exception ex)
+                else
                 {
                     this.timer1.Enabled = false;
-				    MessageBox.Show("上传失败！"+ex.Message);
                 }
-
             }
-            else
+            catch (Exception ex)
             {
                 this.timer1.Enabled = false;
+                MessageBox.Show("上传失败！"+ex.Message);
             }
 		}
         #endregion

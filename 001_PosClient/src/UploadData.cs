@@ -97,7 +97,7 @@ namespace PosClient
             // uploaded number unchanged.
             DataSet ds = sale.GetUploadList(0, CommonHelper.SaleLastUploadNo);
 
-            Application.DataService.UploadDataInfo(CommonHelper.ShpNo, CommonHelper.UnOrderLastNo, "Sales", ds);
+            Application.DataService.UploadDataInfo(CommonHelper.ShpNo, CommonHelper.SaleLastUploadNo, "Sales", ds);
         }
 
         /// <summary>

@@ -105,8 +105,8 @@ namespace PosClient
         /// <summary>
         /// Runs from StartDownload. It downloads everything, then writes coupons, prices, the
         /// table sets and stock adjustments into the local database, in that order. It returns the
-        /// download status, so a failure while writing does not turn the result false unless it
-        /// throws.
+        /// download status, which a failure while writing the stock adjustments also turns false;
+        /// any other failure while writing throws.
         /// </summary>
         public bool Start()
         {
@@ -161,7 +161,7 @@ namespace PosClient
                         // server returns them.
                         for (int i = 0; i < ds.Tables.Count; i++)
                         {
-                            DataTable dtTemp = ds.Tables[classType];
+                            DataTable dtTemp = ds.Tables[i];
                             switch (i)
                             {
                                 case 0:
@@ -234,10 +234,7 @@ namespace PosClient
                         // but are not written.
                         for (int i = 0; i < dsInfo.Tables.Count; i++)
                         {
-                            // The table written is whatever the grid is showing at this moment,
-                            // not dsInfo.Tables[i]. It depends on the progress handler having
-                            // rebound the grid to classType during the previous report.
-                            DataTable dtTemp = DisplayStyles.CurrentView(gridListInfo).Table;
+                            DataTable dtTemp = dsInfo.Tables[i];
                             switch (i)
                             {
                                 case 0:
@@ -330,8 +327,8 @@ namespace PosClient
                         try
                         {
                             // Each header is written, then its details. An exception stops the
-                            // remaining headers, but the ones already written stay, and the
-                            // message is shown in lblContent.
+                            // remaining headers, but the ones already written stay, the message is
+                            // shown in lblContent and Start returns false.
                             foreach (DataRow dr in dsInSt.Tables[0].Rows)
                             {
                                 orderM.AddProfit(dr, CommonHelper.UserName);
@@ -345,6 +342,7 @@ namespace PosClient
                         }
                         catch (Exception e)
                         {
+                            status = false;
                             lblContent.Text = e.Message;
                         }
                     }
@@ -580,11 +578,10 @@ namespace PosClient
                         head.CouponID = new Guid(dr["vc_id"].ToString());
                         head.VipNo = dr["vip_cardno"].ToString();
                         head.PinNo = dr["pin_no"].ToString();
-                        // The row indexer returns DBNull rather than null, so these checks always
-                        // pass and Convert runs on every value.
-                        if (dr["cash_amount"] != null) head.Amount = Convert.ToDecimal(dr["cash_amount"]);
-                        if (dr["bl_date"] != null) head.DeliveryDate = Convert.ToDateTime(dr["bl_date"]);
-                        if (dr["deadline"] != null) head.ExpiryDate = Convert.ToDateTime(dr["deadline"]);
+                        // An empty column comes as DBNull and leaves the default value.
+                        if (dr["cash_amount"] != DBNull.Value) head.Amount = Convert.ToDecimal(dr["cash_amount"]);
+                        if (dr["bl_date"] != DBNull.Value) head.DeliveryDate = Convert.ToDateTime(dr["bl_date"]);
+                        if (dr["deadline"] != DBNull.Value) head.ExpiryDate = Convert.ToDateTime(dr["deadline"]);
                         head.Memo = dr["Memo"].ToString();
 
                         // The filter is built by formatting the Guid, which only ever contains hex
@@ -604,7 +601,7 @@ namespace PosClient
                         dtl.CouponID = new Guid(dr["vc_id"].ToString());
                         dtl.VipNo = dr["vip_cardno"].ToString().Trim();
                         dtl.Barcode = dr["barcode"].ToString().Trim();
-                        if (dr["vc_amount"] != null) dtl.Price = Convert.ToDecimal(dr["vc_amount"]);
+                        if (dr["vc_amount"] != DBNull.Value) dtl.Price = Convert.ToDecimal(dr["vc_amount"]);
                         dtl.Status = dr["status"].ToString().Trim();
                         dtl.BillNo = string.Empty;
                         // An existing detail whose incoming status is "未激活" (not activated) is
@@ -715,6 +712,18 @@ namespace PosClient
                     break;
                 case 5:
                     new MessagePermit().Add(dtTemp, lblMsg);
+                    break;
+                case 6:
+                    new Discounter().AddDiscount(dtTemp);
+                    break;
+                case 7:
+                    new Attendtime().Add_AttendTimeData(dtTemp);
+                    break;
+                case 8:
+                    new Overtime().Add_OverTimeData(dtTemp);
+                    break;
+                case 9:
+                    new DiscountControl().AddShopDiscount(dtTemp);
                     break;
             }
             if (classType < dsInfo.Tables.Count)

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Melrorel.Pos.Data.Model;
 using Xunit;
@@ -14,6 +17,13 @@ namespace PosClient.Tests
     [Collection("db")]
     public class HeadOfficeTests
     {
+        private readonly Process hq;
+
+        public HeadOfficeTests(DatabaseFixture fixture)
+        {
+            hq = (Process)typeof(DatabaseFixture).GetField("hq", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(fixture);
+        }
+
         private static int Count(string sql)
         {
             return Convert.ToInt32(AttendClass.ExecuteScalar(sql));
@@ -124,6 +134,34 @@ namespace PosClient.Tests
             Assert.Equal(new[] { third }, Array.ConvertAll(newer.Tables[0].Select(), r => r["No"].ToString()));
             UploadData.UploadSales(newer);
             Assert.Equal(third, CommonHelper.SaleLastUploadNo);
+
+            // the upload that reads the list itself sends the same resume number
+            List<string> sent = new List<string>();
+            DataReceivedEventHandler seen = (s, e) => { lock (sent) sent.Add(e.Data); };
+            string resumed = "UploadDataInfo(" + CommonHelper.ShpNo + ",'" + third + "',Sales,";
+            hq.OutputDataReceived += seen;
+            UploadData.UploadSales();
+            for (int i = 0; i < 50 && !sent.Exists(l => l != null && l.StartsWith(resumed)); i++) Thread.Sleep(100);
+            hq.OutputDataReceived -= seen;
+            Assert.Contains(sent, l => l != null && l.StartsWith(resumed));
+        }
+
+        [Fact]
+        public void CouponsWithAnEmptyAmountAreStoredWithoutOne()
+        {
+            string id = Guid.NewGuid().ToString(), line = Guid.NewGuid().ToString();
+            DataSet coupons = new DataSet();
+            coupons.Tables.Add(DataLayerTests.Table("vc_id,vip_cardno,pin_no,cash_amount,bl_date,deadline,Memo",
+                new object[] { id, "HO-VIP1", "HO-PIN1", DBNull.Value, "2026-06-01", "2026-12-31", "" }));
+            coupons.Tables.Add(DataLayerTests.Table("vcd_id,vc_id,vip_cardno,barcode,vc_amount,status",
+                new object[] { line, id, "HO-VIP1", "HO-CP1", DBNull.Value, "已激活" }));
+            using (frmInit form = new frmInit())
+            {
+                typeof(frmInit).GetField("dsCoupon", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, coupons);
+                form.UpdateCoupon();
+            }
+            Assert.Equal(1, Count("select count(*) from CouponHd where CouponID='" + id + "' and Amount=0"));
+            Assert.True(new CouponDtl().IsExist(new Guid(line)));
         }
     }
 }
