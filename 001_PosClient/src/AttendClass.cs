@@ -421,19 +421,21 @@ namespace PosClient
         /// <returns>返回int结果集</returns>
         public static int ExecuteSql(string sqlcmd, params SqlParameter[] paras)
         {
-            SqlConnection conn = new SqlConnection(connString);
-            SqlCommand cmd = new SqlCommand(sqlcmd, conn);
-            if (conn.State == ConnectionState.Closed)
+            using (SqlConnection conn = new SqlConnection(connString))
             {
-                conn.Open();
+                SqlCommand cmd = new SqlCommand(sqlcmd, conn);
+                if (conn.State == ConnectionState.Closed)
+                {
+                    conn.Open();
+                }
+                foreach (SqlParameter para in paras)
+                {
+                    cmd.Parameters.Add(para);
+                }
+                int num = cmd.ExecuteNonQuery();
+                conn.Close();
+                return num;
             }
-            foreach (SqlParameter para in paras)
-            {
-                cmd.Parameters.Add(para);
-            }
-            int num = cmd.ExecuteNonQuery();
-            conn.Close();
-            return num;
         }
 
         /// <summary>
@@ -640,7 +642,7 @@ namespace PosClient
                 {
                     if (DateTime.Parse(data.JaBanQD) > DateTime.Parse(data.OverJaBan))//加班确定开始时间大于计划加班开始时间
                     {
-                        if (DateTime.Parse(data.JaBanQT) > DateTime.Parse(data.OverXiaBan))//加班确定的结束时间大于计划结束时间
+                        if (data.OverXiaBan != "24:00" && DateTime.Parse(data.JaBanQT) > DateTime.Parse(data.OverXiaBan))//加班确定的结束时间大于计划结束时间
                         {
                             data.OverTime = GetTimeInfo(data.JaBanQD ,data.OverXiaBan);
                         }
@@ -651,7 +653,7 @@ namespace PosClient
                     }
                     else//加班确定开始时间不大于计划加班开始时间
                     {
-                        if (DateTime.Parse(data.JaBanQT) > DateTime.Parse(data.OverXiaBan))//加班确定的结束时间大于计划结束时间
+                        if (data.OverXiaBan != "24:00" && DateTime.Parse(data.JaBanQT) > DateTime.Parse(data.OverXiaBan))//加班确定的结束时间大于计划结束时间
                         {
                             data.OverTime = GetTimeInfo(data.OverJaBan, data.OverXiaBan);
                         }
@@ -707,7 +709,7 @@ namespace PosClient
             {
                 dt3 = dt1.Subtract(dt2).Duration();
                 int hours = dt3.Hours;
-                s = hours.ToString() + ":" + dt3.Minutes.ToString();
+                s = hours.ToString() + ":" + dt3.Minutes.ToString("00");
             }
             return (s);
         }
@@ -726,9 +728,10 @@ namespace PosClient
 
             DateTime re = DateTime.Parse(Ts1);
             dt1 = new TimeSpan(re.Ticks);
-            dt2 = new TimeSpan(DateTime.Parse(Ts2).Ticks);
-            // Both strings are parsed onto the same calendar day, so the tick comparison is
-            // effectively a time-of-day comparison.
+            dt2 = Ts2 == "24:00" ? new TimeSpan(DateTime.Today.AddDays(1).Ticks) : new TimeSpan(DateTime.Parse(Ts2).Ticks);
+            // Both strings are parsed onto the same calendar day ("24:00", overtime planned to end
+            // at midnight, onto the end of it), so the tick comparison is effectively a
+            // time-of-day comparison.
             if (dt2 > dt1)
             {
                 dt3 = dt1.Subtract(dt2).Duration();
@@ -2127,7 +2130,6 @@ namespace PosClient
         /// </summary>
         public static void UpdateVIPStatus(string VIPno)
         {
-            // Failures are swallowed, so a caller cannot tell whether the status was set.
             string sql = "update [POS].[dbo].[vipInfo] set [Status]='1' where CardNo=@CardNo";
             try
             {
@@ -2135,6 +2137,7 @@ namespace PosClient
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

@@ -361,7 +361,7 @@ namespace PosClient
             // chosen.
             if (com_Banci.Text.Trim()=="--请选择--")
             {
-                MessageBox.Show("请选择打卡班次！", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
+                MessageBox.Show("请选择打卡班次！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             else
             {
@@ -387,6 +387,8 @@ namespace PosClient
                 catch (Exception e)
                 {
                     MessageBox.Show(e.ToString());
+                    conn.Close();
+                    return;
                 }
 
                 // Rows with a null template are skipped, so staff without an enrolled finger never
@@ -396,53 +398,45 @@ namespace PosClient
                     if (!(reader[0] is System.DBNull))
                     {
                         clon = (String)reader[0];
-                        if (this.axZKFPEngX1.FPEngineVersion == "10")
+                        // Engine version 10 matches with process10 (1 = match), older versions
+                        // with process; either match records the clock-in below.
+                        if (this.axZKFPEngX1.FPEngineVersion == "10" ? process10(clon, tmp) == 1 : process(clon, tmp))
                         {
-                            // Under engine version 10, a match closes the connection and returns
-                            // without recording a clock-in or showing a name.
-                            if (process10(clon, tmp) == 1)
+                            // Column order follows the select list: 0 is FingerTemp, 1 is ID,
+                            // 2 is CnName.
+                            int user_ID = int.Parse(reader[1].ToString());
+                            string UserName = reader[2].ToString();
+                            this.statusBar1.Panels[2].Text = "" + "已签到...谢谢！姓名：" + UserName.ToString();
+                            // A non-empty lateness reason only changes the confirmation text;
+                            // it is saved either way, as an empty string when blank.
+                            if (this.txt_Reason.Text.Trim().Length < 1)
                             {
+                                this.txt_FingerInfo.Text = "\r\n" + DateTime.Now + "已签到...谢谢！姓名：" + UserName.ToString();
+                            }
+                            else
+                            {
+                                this.txt_FingerInfo.Text = "\r\n" + DateTime.Now + "已签到...谢谢！姓名：" + UserName.ToString()+"\r\n 迟到打卡原因已经保存了!";
+                            }
+                            cmd = new SqlCommand("insert into WorkAttendDetail(WAI_ID,CnName,Class,Reason) values(@WAI_ID,@CnName,@Class,@Reason)", conn);
+                            cmd.Parameters.Add("@WAI_ID", System.Data.SqlDbType.Int).Value = user_ID.ToString();
+                            cmd.Parameters.Add("@CnName", System.Data.SqlDbType.NVarChar).Value = UserName.ToString();
+                            cmd.Parameters.Add("@Class", System.Data.SqlDbType.NVarChar).Value = com_Banci.Text.Trim();
+                            cmd.Parameters.Add("@Reason", System.Data.SqlDbType.NVarChar).Value = txt_Reason.Text.Trim();
+                            // Reopening the connection here ends the still-open reader, which
+                            // would otherwise block running a second command on the same
+                            // connection.
+                            if (conn.State == System.Data.ConnectionState.Open)
                                 conn.Close();
-                                return;
-                            }
-                        }
-                        else
-                            if (process(clon, tmp))
-                            {
-                                // Column order follows the select list: 0 is FingerTemp, 1 is ID,
-                                // 2 is CnName.
-                                int user_ID = int.Parse(reader[1].ToString());
-                                string UserName = reader[2].ToString();
-                                this.statusBar1.Panels[2].Text = "" + "已签到...谢谢！姓名：" + UserName.ToString();
-                                // A non-empty lateness reason only changes the confirmation text;
-                                // it is saved either way, as an empty string when blank.
-                                if (this.txt_Reason.Text.Trim().Length < 1)
-                                {
-                                    this.txt_FingerInfo.Text = "\r\n" + DateTime.Now + "已签到...谢谢！姓名：" + UserName.ToString();
-                                }
-                                else
-                                {
-                                    this.txt_FingerInfo.Text = "\r\n" + DateTime.Now + "已签到...谢谢！姓名：" + UserName.ToString()+"\r\n 迟到打卡原因已经保存了!";
-                                }
-                                cmd = new SqlCommand("insert into WorkAttendDetail(WAI_ID,CnName,Class,Reason) values(@WAI_ID,@CnName,@Class,@Reason)", conn);
-                                cmd.Parameters.Add("@WAI_ID", System.Data.SqlDbType.Int).Value = user_ID.ToString();
-                                cmd.Parameters.Add("@CnName", System.Data.SqlDbType.NVarChar).Value = UserName.ToString();
-                                cmd.Parameters.Add("@Class", System.Data.SqlDbType.NVarChar).Value = com_Banci.Text.Trim();
-                                cmd.Parameters.Add("@Reason", System.Data.SqlDbType.NVarChar).Value = txt_Reason.Text.Trim();
-                                // Reopening the connection here ends the still-open reader, which
-                                // would otherwise block running a second command on the same
-                                // connection.
-                                if (conn.State == System.Data.ConnectionState.Open)
-                                    conn.Close();
-                                conn.Open();
-                                cmd.ExecuteNonQuery();
-                                // The reason is cleared after the insert so it is not carried over
-                                // to the next person's clock-in.
-                                txt_Reason.Text = "";
-                                this.UploadInfo();
+                            conn.Open();
+                            cmd.ExecuteNonQuery();
+                            conn.Close();
+                            // The reason is cleared after the insert so it is not carried over
+                            // to the next person's clock-in.
+                            txt_Reason.Text = "";
+                            this.UploadInfo();
 
-                                return;
-                            }
+                            return;
+                        }
                     }
                 }
                 // Reached only when no row matched; at that point the reader is exhausted, so this
@@ -477,7 +471,7 @@ namespace PosClient
             if (com_Banci.Text.Trim()!="--请选择--")
             {
                 Graphics g = pic_Box.CreateGraphics();
-                
+                g.Dispose();
                 Bitmap bitmap = new Bitmap(pic_Box.Width, pic_Box.Height);
                 g = Graphics.FromImage(bitmap);
 
@@ -487,6 +481,8 @@ namespace PosClient
                 axZKFPEngX1.PrintImageAt(dc, 0, 0, bitmap.Width, bitmap.Height);
                 g.ReleaseHdc();
                 g.Dispose();
+                if (this.pic_Box.Image != null)
+                    this.pic_Box.Image.Dispose();
                 this.pic_Box.Image = bitmap;
             }
         }
@@ -497,6 +493,7 @@ namespace PosClient
             // instance has to initialise it again.
             axZKFPEngX1.EndEngine();
             isConnected = false;
+            conn.Dispose();
         }
 
         private void com_Banci_SelectedIndexChanged(object sender, EventArgs e)

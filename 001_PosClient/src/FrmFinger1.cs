@@ -73,6 +73,9 @@ namespace PosClient
 
         [DllImport("C:\\WINDOWS\\system32\\match.dll")]
         public static extern int process10(string ARegTemplate, string AVerTemplate);
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
         #endregion
 
         #region 指纹仪操作事件
@@ -108,7 +111,7 @@ namespace PosClient
             // placeholder set in the constructor.
             if (com_Banci.Text.Trim() == "--请选择--")
             {
-                MessageBox.Show("请选择打卡班次！", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Information);
+                MessageBox.Show("请选择打卡班次！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
             string s_temp = "";
@@ -134,6 +137,8 @@ namespace PosClient
             catch (Exception e)
             {
                 MessageBox.Show(e.ToString());
+                conn.Close();
+                return;
             }            
 
             while (reader.Read())
@@ -141,17 +146,9 @@ namespace PosClient
                 if(!(reader[0] is DBNull))
                 {
                     s_temp = (string)reader[0];
-                    if (axZKFPEngX1.FPEngineVersion == "10")
-                    {
-                        int ret;
-                        ret = process10(s_temp, tmp);
-                        if (ret == 1)
-                        {
-                            this.conn.Close();
-                            return;
-                        }
-                    }
-                    else if (process(s_temp, tmp))
+                    // Engine version 10 matches with process10 (1 = match), older versions with
+                    // process; either match records the clock-in below.
+                    if (axZKFPEngX1.FPEngineVersion == "10" ? process10(s_temp, tmp) == 1 : process(s_temp, tmp))
                     {
                         // The ID column is read as text and parsed. A non-numeric value throws
                         // here, after the template has already matched.
@@ -187,6 +184,7 @@ namespace PosClient
                         }
                         conn.Open();
                         cmd.ExecuteNonQuery();
+                        conn.Close();
                         // The late reason is cleared after saving, so the next person does not
                         // carry it over.
                         this.txt_Reason.Text = "";
@@ -324,7 +322,13 @@ namespace PosClient
             {
                 if (videoSourcePlayer1.IsRunning)
                 {
-                    BitmapSource bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(videoSourcePlayer.GetCurrentVideoFrame().GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                    Bitmap frame = videoSourcePlayer1.GetCurrentVideoFrame();
+                    IntPtr hBitmap = frame.GetHbitmap();
+                    BitmapSource bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                    // The BitmapSource holds its own copy, so the GDI bitmap and the frame are
+                    // released here.
+                    DeleteObject(hBitmap);
+                    frame.Dispose();
                     PngBitmapEncoder encoder = new PngBitmapEncoder();
                     encoder.Frames.Add(BitmapFrame.Create(bitmapSource));
                     // Names the file the same way as ph, to the second, so both methods can
@@ -379,12 +383,15 @@ namespace PosClient
             {
                 Graphics myGraphics;
                 myGraphics = pic_Box.CreateGraphics();
+                myGraphics.Dispose();
                 System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(pic_Box.Width, pic_Box.Height);
                 myGraphics = Graphics.FromImage(bitmap);
                 int img_dc = myGraphics.GetHdc().ToInt32();
                 axZKFPEngX1.PrintImageAt(img_dc, 0, 0, bitmap.Width, bitmap.Height);
                 myGraphics.ReleaseHdc();
                 myGraphics.Dispose();
+                if (pic_Box.Image != null)
+                    pic_Box.Image.Dispose();
                 pic_Box.Image = bitmap;
             }
         }
@@ -397,6 +404,7 @@ namespace PosClient
             //关闭指纹（释放资源）
             axZKFPEngX1.EndEngine();
             this.isConnected = false;
+            this.conn.Dispose();
         }
 
         private void com_Banci_SelectedIndexChanged(object sender, EventArgs e)

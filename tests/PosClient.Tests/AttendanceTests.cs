@@ -85,6 +85,39 @@ namespace PosClient.Tests
         }
 
         [Fact]
+        public void EngineVersion10ClocksInOnBothForms()
+        {
+            Employee(9103, "AT9103", "考勤丙");
+            using (FrmFingerRegist regist = new FrmFingerRegist())
+            {
+                regist.Show();
+                regist.BeginEnroll("AT9103", "考勤丙");
+                for (int i = 0; i < 3; i++) PlaceFinger(regist, 5);
+                regist.Close();
+            }
+            foreach (Form form in new Form[] { new FrmFinger(), new FrmFinger1() })
+                using (form)
+                {
+                    form.Show();
+                    ComboBox banci = Field<ComboBox>(form, "com_Banci");
+                    banci.SelectedIndex = banci.Items.IndexOf("早班开始");
+                    object reader = Field<object>(form, "axZKFPEngX1");
+                    reader.GetType().GetProperty("FPEngineVersion").SetValue(reader, "10");
+                    if (form is FrmFinger1)
+                    {
+                        // FrmFinger1 with its camera stopped: the punch is saved without a photo.
+                        object camera = Field<object>(form, "videoSourcePlayer1");
+                        camera.GetType().GetMethod("SignalToStop").Invoke(camera, null);
+                        camera.GetType().GetMethod("WaitForStop").Invoke(camera, null);
+                    }
+                    PlaceFinger(form, 5);
+                    Assert.Contains("考勤丙", Field<Label>(form, "txt_FingerInfo").Text);
+                    form.Close();
+                }
+            Assert.Equal(2, Punches("考勤丙"));
+        }
+
+        [Fact]
         public void AnUnknownFingerWritesNothing()
         {
             int before = Convert.ToInt32(AttendClass.ExecuteScalar("select count(*) from WorkAttendDetail"));
@@ -102,12 +135,13 @@ namespace PosClient.Tests
             Employee(9102, "AT9102", "考勤乙");
             new AttendClass().GetEmployeeData();
             new Attendtime().Add_AttendTimeData(DataLayerTests.Table("emp_no,att_date,att_shift,att_ontime,att_offtime",
-                new object[] { "AT9102", "2015-03-02", "早班", "09:00", "18:00" }));
+                new object[] { "AT9102", "2015-03-02", "早班", "09:00", "18:00" }, new object[] { "AT9102", "2015-03-04", "早班", "09:00", "18:00" }));
             new Overtime().Add_OverTimeData(DataLayerTests.Table("emp_no,ovt_date,ovt_ontime,ovt_offtime,ovt_reason",
-                new object[] { "AT9102", "2015-03-02", "19:00", "21:00", "盘点" }));
+                new object[] { "AT9102", "2015-03-02", "19:00", "21:00", "盘点" }, new object[] { "AT9102", "2015-03-04", "21:00", "24:00", "到货" }));
             int id = Convert.ToInt32(AttendClass.ExecuteScalar("select ID from WorkAttendInfo where UserName='AT9102'"));
             foreach (string[] p in new[] { new[] { "早班开始", "2015-03-02 09:20:00" }, new[] { "早班结束", "2015-03-02 17:45:00" },
-                new[] { "加班开始", "2015-03-02 19:10:00" }, new[] { "加班结束", "2015-03-02 21:30:00" } })
+                new[] { "加班开始", "2015-03-02 19:10:00" }, new[] { "加班结束", "2015-03-02 21:30:00" },
+                new[] { "加班开始", "2015-03-04 21:10:00" }, new[] { "加班结束", "2015-03-04 23:58:00" } })
                 AttendClass.ExecuteSql("insert into WorkAttendDetail(WAI_ID,CnName,Class,Reason,RDate) values(@id,'考勤乙',@c,'',@t)",
                     new SqlParameter("@id", id), new SqlParameter("@c", p[0]), new SqlParameter("@t", DateTime.Parse(p[1])));
 
@@ -122,6 +156,8 @@ namespace PosClient.Tests
             Assert.Equal("盘点", day.OverTimeReson);
             Assert.Equal("√", day.ShiDao);
             Assert.Empty(AttendClass.SelectAttInfo(null, "考勤乙", "2015-03-03", "2015-03-03"));
+            // Overtime planned to end at midnight, "24:00", counts up to the end of the day.
+            Assert.Equal("2:50", Assert.Single(AttendClass.SelectAttInfo(null, "考勤乙", "2015-03-04", "2015-03-04")).OverTime);
         }
 
         [Fact]
