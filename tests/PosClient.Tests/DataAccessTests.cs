@@ -38,6 +38,9 @@ namespace PosClient.Tests
             Melrorel.Pos.Data.Model.Message back = new Melrorel.Pos.Data.Model.Message().GetModel(id);
             Assert.Equal("盘点提醒", back.Msg);
             Assert.Equal("S0601", back.MsgRcv);
+            back.Msg = "盘点提醒(改)";
+            new Melrorel.Pos.Data.Model.Message().Update(back);
+            Assert.Equal(1, new Melrorel.Pos.Data.Model.Message().GetModel(id).Type);
             Assert.Equal(next + 1, new Melrorel.Pos.Data.Model.Message().GetMaxId());
         }
 

@@ -72,6 +72,54 @@ namespace PosClient.Tests
         }
 
         [Fact]
+        public void AMemberSavedBackKeepsItsFieldsAndPointsFilterOnCurrentPoints()
+        {
+            Melrorel.Pos.Data.SQLServerDAL.vipInfo dal = new Melrorel.Pos.Data.SQLServerDAL.vipInfo();
+            vipInfo vip = new vipInfo();
+            vip.CardNo = "VT9101"; vip.CurrMonth = 5m; vip.PrePoints = 10m; vip.CurrPoints = 40m;
+            vip.PickUp = "1"; vip.PostCode = "518000"; vip.PhoneType = "手机";
+            dal.Add(vip);
+            vipInfo back = dal.GetModel("VT9101");
+            back.Address = "深圳南山";
+            dal.Update(back);
+            back = dal.GetModel("VT9101");
+            Assert.Equal("518000", back.PostCode);
+            Assert.Equal("手机", back.PhoneType);
+            Assert.Single(dal.GetVipPoints("", "VT9101", "", "", 100m, 0m, 30m).Tables[0].Rows);
+            Assert.Empty(dal.GetVipPoints("", "VT9101", "", "", 0m, 0m, 50m).Tables[0].Rows);
+        }
+
+        [Fact]
+        public void DiscountsAreReplacedInOneStepAndARepeatedRowUpdatesTheFirst()
+        {
+            string columns = "begindate,enddate,item,discount,flag";
+            Assert.True(new Discounter().AddDiscount(Table(columns,
+                new object[] { "2026-05-01 08:00", "2026-05-31 22:00", "DS1", "0.8", "0" },
+                new object[] { "2026-05-01 08:00", "2026-05-31 22:00", "DS1", "0.7", "0" })));
+            DataTable now = new Discounter().GetDiscount("Item='DS1'");
+            Assert.Single(now.Rows);
+            Assert.Equal(0.7m, Convert.ToDecimal(now.Rows[0]["Discount"]));
+            Assert.ThrowsAny<Exception>(() => new Discounter().AddDiscount(Table(columns,
+                new object[] { "2026-06-01", "2026-06-30", "DS2", "", "0" })));
+            Assert.Single(new Discounter().GetDiscount("Item='DS1'").Rows);
+        }
+
+        [Fact]
+        public void EachShopKeepsItsOwnLowestDiscountForTheSameDates()
+        {
+            DataTable two = Table("shp_no,begindate,enddate,discount",
+                new object[] { "SHOP-A", "2026-07-01", "2026-07-31", "0.8" },
+                new object[] { "SHOP-B", "2026-07-01", "2026-07-31", "0.7" });
+            new DiscountControl().AddShopDiscount(two);
+            two.Rows[0]["discount"] = "0.6";
+            new DiscountControl().AddShopDiscount(two);
+            DataTable rows = new DiscountControl().ExecuteDataTable("select LowestDiscount from DiscountControl where ShopId like 'SHOP-%' order by ShopId");
+            Assert.Equal(2, rows.Rows.Count);
+            Assert.Equal(0.6m, Convert.ToDecimal(rows.Rows[0][0]));
+            Assert.Equal(0.7m, Convert.ToDecimal(rows.Rows[1][0]));
+        }
+
+        [Fact]
         public void AStockInOrderAddsItsLinesToStock()
         {
             Goods("DL120", "03", "S", 50m, 0);

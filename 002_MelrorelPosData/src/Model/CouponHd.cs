@@ -185,7 +185,7 @@ namespace Melrorel.Pos.Data.Model
         public int Update(CouponHd obj)
         {
             StringBuilder sbSql = new StringBuilder();
-            sbSql.AppendFormat("update CouponHd set DeliveryDate='{0}',ExpiryDate='{1}',Memo='{4}' where VipNo ='{2}' and PinNo='{3}' and DeliveryDate='{0}'", obj.DeliveryDate.Value.Date.ToString("yyyy-MM-dd HH:mm:ss"), obj.ExpiryDate.Value.Date.ToString("yyyy-MM-dd HH:mm:ss"), SqlEscape(obj.VipNo), SqlEscape(obj.PinNo), SqlEscape(obj.Memo));
+            sbSql.AppendFormat("update CouponHd set DeliveryDate='{0}',ExpiryDate='{1}',Memo='{4}' where VipNo ='{2}' and PinNo='{3}' and CouponID='{5}'", obj.DeliveryDate.Value.Date.ToString("yyyy-MM-dd HH:mm:ss"), obj.ExpiryDate.Value.Date.ToString("yyyy-MM-dd HH:mm:ss"), SqlEscape(obj.VipNo), SqlEscape(obj.PinNo), SqlEscape(obj.Memo), obj.CouponID);
             return DbHelperSQL.ExecuteSql(sbSql.ToString());
         }
 

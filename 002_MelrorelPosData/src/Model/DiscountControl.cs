@@ -100,7 +100,7 @@ namespace Melrorel.Pos.Data.Model
             {
                 string tempS = dt.Rows[i]["begindate"].ToString();
                 string tempEnd = dt.Rows[i]["enddate"].ToString();
-               DataTable dts = ExecuteDataTable("select [LowestDiscount] from [POS].[dbo].[DiscountControl] where StartDate=@StartDate and EndDate=@EndDate", new SqlParameter[] { new SqlParameter("@StartDate", tempS), new SqlParameter("@EndDate", tempEnd) }); 
+               DataTable dts = ExecuteDataTable("select [LowestDiscount] from [POS].[dbo].[DiscountControl] where ShopId=@ShopId and StartDate=@StartDate and EndDate=@EndDate", new SqlParameter[] { new SqlParameter("@ShopId", dt.Rows[i]["shp_no"].ToString()), new SqlParameter("@StartDate", tempS), new SqlParameter("@EndDate", tempEnd) }); 
                if (dts.Rows.Count < 1)
                {
                    try
@@ -133,7 +133,7 @@ namespace Melrorel.Pos.Data.Model
                }
                else
                {
-                   UpdateInfo(dt.Rows[i]["begindate"].ToString(), dt.Rows[i]["enddate"].ToString(), dt.Rows[i]["discount"].ToString());
+                   UpdateInfo(dt.Rows[i]["begindate"].ToString(), dt.Rows[i]["enddate"].ToString(), dt.Rows[i]["discount"].ToString(), dt.Rows[i]["shp_no"].ToString());
                }
                 flg = true;
             }
@@ -148,13 +148,14 @@ namespace Melrorel.Pos.Data.Model
         }
 
 
-        public void UpdateInfo(string startDate, string endDate, string discount)
+        public void UpdateInfo(string startDate, string endDate, string discount, string shopId)
         {
             using (SqlConnection tempconnection = new SqlConnection(connString))
             {
 
                 SqlCommand cmd = null;
-                cmd = new SqlCommand("update[POS].[dbo].[DiscountControl] set LowestDiscount=@discount where StartDate=@startDate and EndDate=@endDate ", tempconnection);
+                cmd = new SqlCommand("update[POS].[dbo].[DiscountControl] set LowestDiscount=@discount where ShopId=@shopId and StartDate=@startDate and EndDate=@endDate ", tempconnection);
+                cmd.Parameters.Add("@shopId", SqlDbType.NVarChar).Value = shopId;
                 cmd.Parameters.Add("@startDate", SqlDbType.DateTime).Value = DateTime.Parse(startDate);
                 cmd.Parameters.Add("@endDate", SqlDbType.DateTime).Value = DateTime.Parse(endDate);
                 cmd.Parameters.Add("@discount", SqlDbType.Decimal).Value = decimal.Parse(discount);

@@ -93,10 +93,11 @@ namespace Melrorel.Pos.Data.Model
         public bool AddDiscount(DataTable dt)
         {
             StringBuilder deleteSql = new StringBuilder();
-            deleteSql.Append("TRUNCATE TABLE Discount");//清空折扣表
-            DbHelperSQL.GetDataTable(deleteSql.ToString());
+            deleteSql.Append("TRUNCATE TABLE Discount");//清空折扣表(与导入同在一个事务中)
 
             ArrayList al = new ArrayList();
+            al.Add(deleteSql.ToString());
+            ArrayList added = new ArrayList();
             foreach (DataRow dr in dt.Rows)
             {
                 _beginDate = Validator.ConvertDateTime(dr["begindate"].ToString());
@@ -104,16 +105,15 @@ namespace Melrorel.Pos.Data.Model
                 _item = dr["item"].ToString().Trim();
                 _discount = Convert.ToDecimal(dr["discount"]);
                 _flag = Convert.ToString(dr["flag"]);
-                //如果折扣表里有相同的折扣开始时间，折扣结束时间和折扣品种，就把折扣率更新
-                string sql = "select * from Discount where BeginDate='" + _beginDate.ToString("yyyy-MM-dd HH:mm:ss") + "' and EndDate='" + _endDate.ToString("yyyy-MM-dd HH:mm:ss") + "' and Item='" + SqlEscape(dr["item"].ToString().Trim()) +"' and flag ='" + SqlEscape(dr["flag"].ToString().Trim()) + "'";
-                DataTable dtSql = DbHelperSQL.GetDataTable(sql.ToString().Trim());
+                //如果本次导入里已有相同的折扣开始时间，折扣结束时间，折扣品种和标志，就把折扣率更新
                 string condition = string.Format("BeginDate='{0}' and EndDate='{1}' and Item='{2}' and Flag='{3}'", _beginDate.ToString("yyyy-MM-dd HH:mm:ss"), _endDate.ToString("yyyy-MM-dd HH:mm:ss"), SqlEscape(dr["item"].ToString().Trim()), SqlEscape(dr["flag"].ToString().Trim()) );
-                if (dtSql.Rows.Count > 0)
+                if (added.Contains(condition))
                 {
                     al.Add("update Discount set Discount=" + _discount + " where " + condition);
                 }
                 else
                 {
+                    added.Add(condition);
                     _did = System.Guid.NewGuid();
                     al.Add("Insert into Discount values ('" + _did + "','" + _beginDate.ToString("yyyy-MM-dd HH:mm:ss") + "','"+_endDate.ToString("yyyy-MM-dd HH:mm:ss") + "','" + SqlEscape(_item) + "'," + _discount + ",'" + SqlEscape(_flag) + "')");
                 }

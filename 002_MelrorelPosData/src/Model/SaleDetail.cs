@@ -85,10 +85,9 @@ namespace Melrorel.Pos.Data.Model
                 }
 
                 model.Agio = _agio;
-                // Built from the scaled Agio: price 100, agio 0.72 and quantity 3 give 216.0. With
-                // no mode given, decimal.Round sends a midpoint to the even digit, so 12.25
-                // becomes 12.2.
-                model.ReceTotal = decimal.Round((Convert.ToDecimal(row["Price"]) * _agio * ((decimal)model.Quantity)), 1);//四舍五入(小数位)
+                // Built from the scaled Agio: price 100, agio 0.72 and quantity 3 give 216.0. A
+                // midpoint rounds away from zero, so 12.25 becomes 12.3.
+                model.ReceTotal = decimal.Round((Convert.ToDecimal(row["Price"]) * _agio * ((decimal)model.Quantity)), 1, MidpointRounding.AwayFromZero);//四舍五入(小数位)
                 // The int cast truncates: unitPoint 10, agio 0.72 and quantity 3 give 21.6, which
                 // is stored as 21.
                 model.totalPoint = (int)(Convert.ToDecimal(row["unitPoint"]) * _agio * (decimal)model.Quantity);

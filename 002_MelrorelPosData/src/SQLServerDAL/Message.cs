@@ -123,9 +123,8 @@ namespace Melrorel.Pos.Data.SQLServerDAL
 					new System.Data.SqlClient.SqlParameter("@Id", SqlDbType.Int,4)			};
             parameters[0].Value = Id;
             Melrorel.Pos.Data.Model.Message model = new Melrorel.Pos.Data.Model.Message();
-            // Id is taken from the argument, not the row, and Type is never read, so it stays 0. A
-            // DBNull date or IsCallBack renders as empty text and leaves its default
-            // (DateTime.MinValue, 0). No row gives null.
+            // Id is taken from the argument, not the row. A DBNull date, IsCallBack or Type renders
+            // as empty text and leaves its default (DateTime.MinValue, 0). No row gives null.
             DataSet ds = DbHelperSQL.RunProcedure("UP_Message_GetModel", parameters, "ds");
             model.Id = Id;
             if (ds.Tables[0].Rows.Count > 0)
@@ -141,6 +140,10 @@ namespace Melrorel.Pos.Data.SQLServerDAL
                 if (ds.Tables[0].Rows[0]["IsCallBack"].ToString() != "")
                 {
                     model.IsCallBack = int.Parse(ds.Tables[0].Rows[0]["IsCallBack"].ToString());
+                }
+                if (ds.Tables[0].Rows[0]["Type"].ToString() != "")
+                {
+                    model.Type = int.Parse(ds.Tables[0].Rows[0]["Type"].ToString());
                 }
                 return model;
             }

@@ -63,13 +63,13 @@ namespace Melrorel.Pos.Data.SQLServerDAL
         public string GetNewVipNo()
         {
             string tempMaxNo = GetMaxVipNo();
-            if (tempMaxNo == null)
+            // A shop whose sequence has reached 99999 has no five-digit number left: null.
+            if (tempMaxNo == null || tempMaxNo.Substring(5, 5) == "99999")
             {
                 return null;
             }
             // The input needs at least 10 characters, otherwise Substring throws. For example,
-            // "1234500042" becomes "1234500043". After a sequence of 99999 the increment formats
-            // as six digits, giving an 11-character number.
+            // "1234500042" becomes "1234500043".
             string s = tempMaxNo.Substring(0, 5).ToString() + (Validator.ConvertInteger(tempMaxNo.Substring(5, 5)) + 1).ToString("00000");
             return s;
         }
@@ -516,9 +516,10 @@ namespace Melrorel.Pos.Data.SQLServerDAL
                 model.sale_no = ds.Tables[0].Rows[0]["sale_no"].ToString();
                 model.prov = ds.Tables[0].Rows[0]["prov"].ToString();
                 model.city = ds.Tables[0].Rows[0]["city"].ToString();
-                // PickUp, PostCode and PhoneType are written by GetParameters but are not read
-                // back here.
                 model.vip_cardtype = ds.Tables[0].Rows[0]["vip_cardtype"].ToString();
+                model.PickUp = ds.Tables[0].Rows[0]["PickUp"].ToString();
+                model.PostCode = ds.Tables[0].Rows[0]["PostCode"].ToString();
+                model.PhoneType = ds.Tables[0].Rows[0]["PhoneType"].ToString();
                 return model;
             }
             else
@@ -585,7 +586,7 @@ namespace Melrorel.Pos.Data.SQLServerDAL
             sqlParams[3].Value = tel;
             sqlParams[4].Value = currmonth;
             sqlParams[5].Value = prepoints;
-            sqlParams[6].Value = currmonth;
+            sqlParams[6].Value = currpoints;
             return DbHelperSQL.RunProcedure("SP_Vip_Points", sqlParams, "ds");
         }
         /// <summary>
