@@ -638,13 +638,12 @@ namespace PosClient
             int qty = 0;
             foreach (DataRow row in ds.Tables[0].Rows)
             {
-                // The scan stops at the first row whose CargoNo reads "小计", so only rows above
-                // that subtotal row are counted and a second subtotal is never added in. The
-                // labels are then left unchanged, so they still hold whatever totals they showed
-                // before. Every table passed in must have a CargoNo column, or the indexer throws.
+                // A row whose CargoNo reads "小计" is a subtotal of the rows above it, so it is
+                // skipped and the goods rows are not counted twice. Every table passed in must
+                // have a CargoNo column, or the indexer throws.
                 if (row["CargoNo"].ToString() == "小计")
                 {
-                    return;
+                    continue;
                 }
                 decimal price = 0;
                 int    quantity =0;
@@ -687,18 +686,21 @@ namespace PosClient
             // Drawing stops at whichever comes first: the bottom of the grid or the last bound
             // row. The count always starts at row 1 from the top cell, with no allowance for
             // scrolling.
-            for (; top < this.gridDetail.Height - rowHeight && rowIndex < cm.Count; top += rowHeight, rowIndex++)
+            using (SolidBrush brush = new SolidBrush(Color.Black))
             {
-                
-                string rowNumStr = string.Format("{0} ", rowIndex + 1);
-                e.Graphics.DrawString(rowNumStr, this.gridDetail.Font,
+                for (; top < this.gridDetail.Height - rowHeight && rowIndex < cm.Count; top += rowHeight, rowIndex++)
+                {
+                    
+                    string rowNumStr = string.Format("{0} ", rowIndex + 1);
+                    e.Graphics.DrawString(rowNumStr, this.gridDetail.Font,
 
-                new SolidBrush(Color.Black), 12, top);
+                    brush, 12, top);
 
+                }
+                e.Graphics.DrawString("序号 ", this.gridDetail.Font,
+
+                      brush, 5, headerHeight);
             }
-            e.Graphics.DrawString("序号 ", this.gridDetail.Font,
-
-                  new SolidBrush(Color.Black), 5, headerHeight);
         }
 
         /// <summary>

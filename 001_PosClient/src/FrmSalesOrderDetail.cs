@@ -84,16 +84,18 @@ namespace PosClient
         private void pd_PrintPage(object sender, PrintPageEventArgs e)
         {
 
-            Image image = Properties.Resources.renvitor;
-            e.Graphics.DrawImage(image, 80, 0, 86, 50);
-            Font font = new Font("PMingLiU", 9, FontStyle.Regular);
-            string content = this.GetPrintContent();
-
-            if (!string.IsNullOrEmpty(content))
+            using (Image image = Properties.Resources.renvitor)
+                e.Graphics.DrawImage(image, 80, 0, 86, 50);
+            using (Font font = new Font("PMingLiU", 9, FontStyle.Regular))
             {
-                e.Graphics.DrawString(content, font, Brushes.Black,
-                    e.MarginBounds.X, 40);
-                
+                string content = this.GetPrintContent();
+
+                if (!string.IsNullOrEmpty(content))
+                {
+                    e.Graphics.DrawString(content, font, Brushes.Black,
+                        e.MarginBounds.X, 40);
+                    
+                }
             }
         }
 

@@ -360,16 +360,18 @@ namespace PosClient
 
             // The logo fills the top 50 units of the page. The text starts at y = 40, just under
             // it.
-            Image image = Properties.Resources.renvitor;
-            e.Graphics.DrawImage(image, 80, 0, 86, 50);
-            System.Drawing.Font printFont = new System.Drawing.Font("PMingLiU", 9, FontStyle.Regular);
-            string strContent = GetPrintContent();
-
-            if (!String.IsNullOrEmpty(strContent))
+            using (Image image = Properties.Resources.renvitor)
+                e.Graphics.DrawImage(image, 80, 0, 86, 50);
+            using (System.Drawing.Font printFont = new System.Drawing.Font("PMingLiU", 9, FontStyle.Regular))
             {
-                e.Graphics.DrawString(strContent, printFont, Brushes.Black, (float)e.MarginBounds.X,
-                   (float)40);
+                string strContent = GetPrintContent();
 
+                if (!String.IsNullOrEmpty(strContent))
+                {
+                    e.Graphics.DrawString(strContent, printFont, Brushes.Black, (float)e.MarginBounds.X,
+                       (float)40);
+
+                }
             }
 
 

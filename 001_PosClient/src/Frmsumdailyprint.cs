@@ -93,8 +93,8 @@ namespace PosClient
             this.SalesNoP = CommonHelper.ShpNo.ToUpper().ToString() + DateTime.Now.ToString("yyyyMMdd") + "____";
             this.sqlP = "SELECT * FROM [POS].[dbo].[SaleDetail] where SaleNo like @SalesNoP";
             this.sqlP1 = "SELECT * FROM [POS].[dbo].[Sales] where No like @SalesNoP";
-            this.sqlP2 = "select SaleNo,ReceTotal from dbo.SaleDetail where cargono='C09' and No like @SalesNoP";
-            this.sqlP3 = "select SaleNo,ReceTotal from dbo.SaleDetail where cargono='M088' and No like @SalesNoP";
+            this.sqlP2 = "select SaleNo,ReceTotal from dbo.SaleDetail where cargono='C09' and SaleNo like @SalesNoP";
+            this.sqlP3 = "select SaleNo,ReceTotal from dbo.SaleDetail where cargono='M088' and SaleNo like @SalesNoP";
             this.sqlP4 = "SELECT [No],[IsCreditCard],RCVMoney FROM [POS].[dbo].[Sales] where IsCreditCard='1'  and No like @SalesNoP";
             this.sqlP5 = "SELECT [No],[IsCreditCard],RCVMoney FROM [POS].[dbo].[Sales] where IsCreditCard='0'  and No like @SalesNoP";
             // This query takes no @SalesNoP and has no date filter. It sums ReceTotal per sale for
@@ -154,42 +154,44 @@ namespace PosClient
         }
         private void pd_PrintPage2(object sender, PrintPageEventArgs e)
         {
-            Font printFont = new Font("PMingLiU", 9, FontStyle.Regular);
-            // The content is rebuilt on every page event but is only used to decide whether
-            // anything prints. The lines actually drawn come from lineReader, which NewPrint2
-            // filled before calling Print.
-            string line = this.GetPrintContent2();
-            if (!string.IsNullOrEmpty(line))
+            using (Font printFont = new Font("PMingLiU", 9, FontStyle.Regular))
             {
-                float linePerPage = 0f;
-                float yPos = 0f;
-                int count = 0;
-                Rectangle bounds = e.MarginBounds;
-                float topMargin = (float)bounds.Top;
-                string textLine = null;
-                // 1090 is a fixed printable height in page units, divided by the font's line
-                // height. For example, a line height of about 14 gives roughly 77 lines per page.
-                linePerPage = (float)1090f / printFont.GetHeight(e.Graphics);
-                // lineReader lives in a field so each PrintPage call continues where the previous
-                // page stopped. A page stops at linePerPage lines or when the text runs out.
-                while (count < linePerPage && (textLine = this.lineReader.ReadLine()) != null)
+                // The content is rebuilt on every page event but is only used to decide whether
+                // anything prints. The lines actually drawn come from lineReader, which NewPrint2
+                // filled before calling Print.
+                string line = this.GetPrintContent2();
+                if (!string.IsNullOrEmpty(line))
                 {
-                    yPos = topMargin + (float)count * printFont.GetHeight(e.Graphics);
-                    e.Graphics.DrawString(textLine, printFont, Brushes.Black, (float)e.MarginBounds.X, yPos);
-                    count++;
-                }
-                // A non-null textLine means the loop ended on the line limit with text still
-                // unread, so another page is requested.
-                if (textLine != null)
-                {
-                    e.HasMorePages = true;
-                }
-                else
-                {
-                    e.HasMorePages = false;
-                    // Swapped for an empty reader so a later print event draws nothing instead of
-                    // reading past the end.
-                    this.lineReader = new StringReader("");
+                    float linePerPage = 0f;
+                    float yPos = 0f;
+                    int count = 0;
+                    Rectangle bounds = e.MarginBounds;
+                    float topMargin = (float)bounds.Top;
+                    string textLine = null;
+                    // 1090 is a fixed printable height in page units, divided by the font's line
+                    // height. For example, a line height of about 14 gives roughly 77 lines per page.
+                    linePerPage = (float)1090f / printFont.GetHeight(e.Graphics);
+                    // lineReader lives in a field so each PrintPage call continues where the previous
+                    // page stopped. A page stops at linePerPage lines or when the text runs out.
+                    while (count < linePerPage && (textLine = this.lineReader.ReadLine()) != null)
+                    {
+                        yPos = topMargin + (float)count * printFont.GetHeight(e.Graphics);
+                        e.Graphics.DrawString(textLine, printFont, Brushes.Black, (float)e.MarginBounds.X, yPos);
+                        count++;
+                    }
+                    // A non-null textLine means the loop ended on the line limit with text still
+                    // unread, so another page is requested.
+                    if (textLine != null)
+                    {
+                        e.HasMorePages = true;
+                    }
+                    else
+                    {
+                        e.HasMorePages = false;
+                        // Swapped for an empty reader so a later print event draws nothing instead of
+                        // reading past the end.
+                        this.lineReader = new StringReader("");
+                    }
                 }
             }
         }
@@ -385,7 +387,8 @@ namespace PosClient
                                 // The cash and card columns print the sale's own RCVMoney. The
                                 // rows from sqlP5 and sqlP4 are only used to decide which column
                                 // it goes in, by the IsCreditCard flag.
-                                line += d["RCVMoney"].ToString();                                                                
+                                line += d["RCVMoney"].ToString().PadRight(20);
+                                intA2++;
                                 fen2 += decimal.Parse(d["RCVMoney"].ToString());
                             }
                             
@@ -407,7 +410,8 @@ namespace PosClient
                             
                             if (d[1].ToString().ToUpper() == p[0].ToString().ToUpper())
                             {                                
-                                line += d["RCVMoney"].ToString();
+                                line += d["RCVMoney"].ToString().PadRight(10);
+                                intA3++;
                                 fen3 += decimal.Parse(d["RCVMoney"].ToString());
                             }
                             
@@ -454,8 +458,12 @@ namespace PosClient
                 // longer still stays on the second line.
                 sb.AppendFormat("{0}\r\n", (text.Length > 44 ? text.Insert(44, "\r\n") : text));
                 sb.AppendFormat("Tel:{0}\r\n", CommonHelper.Shop.Tel);
-                // The header uses only the first Sales row, so this layout needs at least one sale
-                // today. With none, Rows[0] throws before the null check below is reached.
+                // The header uses the first Sales row, so with no sale today nothing is printed.
+                if (this.Nsdp1 == null || this.Nsdp1.Rows.Count == 0)
+                {
+                    string result = string.Empty;
+                    return result;
+                }
                 sb.AppendFormat("Date:{0}\r\n", Nsdp1.Rows[0]["SaleDate"].ToString().PadLeft(44));
                 string str = "Shop No:  " + CommonHelper.Shop.NO;
                 sb.AppendFormat(str.PadRight(23) + "Sales : {0}\r\n", Nsdp1.Rows[0]["Saller"].ToString());
@@ -466,11 +474,6 @@ namespace PosClient
                     VipNo = "Vip No: " + Nsdp1.Rows[0]["VipNo"].ToString();
                 }
                 sb.AppendFormat("{0}\r\n", VipNo);
-                if (this.Nsdp1 == null)
-                {
-                    string result = string.Empty;
-                    return result;
-                }
                 sb.Append("\r\n");
                 sb.Append("Item No".PadRight(10));
                 sb.Append("Col".PadRight(7));
@@ -498,11 +501,11 @@ namespace PosClient
                     sb.AppendFormat("{0}\r\n", Validator.ConvertToDecimal(dr["ReceTotal"]).ToString("0.00").PadLeft(69));
                 }
                 sb.Append("\r\n");
-                // Total and cash both print the first sale's TotalMoney, and change due is always
+                // Total and cash both print the sum of today's TotalMoney, and change due is always
                 // 0.00.
-                sb.AppendFormat("Total Amt:{0}\r\n", Validator.ConvertToDecimal(Nsdp1.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(47));
+                sb.AppendFormat("Total Amt:{0}\r\n", Validator.ConvertToDecimal(Nsdp1.Compute("Sum(TotalMoney)", "")).ToString("0.00").PadLeft(47));
                 sb.Append("Cash:");
-                sb.AppendFormat("{0}\r\n", Validator.ConvertToDecimal(Nsdp1.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(55));
+                sb.AppendFormat("{0}\r\n", Validator.ConvertToDecimal(Nsdp1.Compute("Sum(TotalMoney)", "")).ToString("0.00").PadLeft(55));
                 sb.Append("Change Due:");
                 sb.AppendFormat("{0}\r\n", Validator.ConvertToDecimal("0.00").ToString("0.00").PadLeft(43));
                 sb.Append("\r\n");

@@ -73,8 +73,8 @@ namespace PosClient
             // query here that uses @SalesNo must go through the two-argument ExecuteDataTable.
             sqlP = "SELECT * FROM [POS].[dbo].[SaleDetail] where SaleNo like @SalesNo";
             sqlP1 = "SELECT * FROM [POS].[dbo].[Sales] where No like @SalesNo";
-            sqlP2 = "select SaleNo,ReceTotal from dbo.SaleDetail where cargono='C09' and No like @SalesNo";
-            sqlP3 = "select SaleNo,ReceTotal from dbo.SaleDetail where cargono='M088' and No like @SalesNo";
+            sqlP2 = "select SaleNo,ReceTotal from dbo.SaleDetail where cargono='C09' and SaleNo like @SalesNo";
+            sqlP3 = "select SaleNo,ReceTotal from dbo.SaleDetail where cargono='M088' and SaleNo like @SalesNo";
             sqlP4 = "SELECT [No],[IsCreditCard],RCVMoney FROM [POS].[dbo].[Sales] where IsCreditCard='1'  and No like @SalesNo";
             sqlP5 = "SELECT [No],[IsCreditCard],RCVMoney FROM [POS].[dbo].[Sales] where IsCreditCard='0'  and No like @SalesNo";
             // This query takes no @SalesNo, so it runs through the one-argument overload. It sums
@@ -99,46 +99,48 @@ namespace PosClient
         /// </summary>
         private void pd_PrintPage2(object sender, System.Drawing.Printing.PrintPageEventArgs e)
         {
-            System.Drawing.Font printDocFont = new System.Drawing.Font("PMingLiU", 9, FontStyle.Regular);
-
-            string printContent = GetPrintContent2();
-            if (!string.IsNullOrEmpty(printContent))
+            using (System.Drawing.Font printDocFont = new System.Drawing.Font("PMingLiU", 9, FontStyle.Regular))
             {
-                float lineOffsetBottom = e.MarginBounds.Top;
-                int linXNum = 0;
-                string lineContent = null;
-                // Determine how many lines from the string to draw on the page
-                Rectangle margin = e.MarginBounds;
-                float lineOffsetBottom1 = (float)margin.Top;
-                // The page holds 1090 divided by the font height in lines. With a 15-unit line
-                // height that is 72.7, so the loop draws up to 73 lines.
-                for (linXNum = 0;
-                linXNum < Convert.ToInt32(1090) / printDocFont.GetHeight(
-                e.Graphics);
-                linXNum++)
+
+                string printContent = GetPrintContent2();
+                if (!string.IsNullOrEmpty(printContent))
                 {
-                    lineContent = lineReader.ReadLine();
-                    if (lineContent == null)
+                    float lineOffsetBottom = e.MarginBounds.Top;
+                    int linXNum = 0;
+                    string lineContent = null;
+                    // Determine how many lines from the string to draw on the page
+                    Rectangle margin = e.MarginBounds;
+                    float lineOffsetBottom1 = (float)margin.Top;
+                    // The page holds 1090 divided by the font height in lines. With a 15-unit line
+                    // height that is 72.7, so the loop draws up to 73 lines.
+                    for (linXNum = 0;
+                    linXNum < Convert.ToInt32(1090) / printDocFont.GetHeight(
+                    e.Graphics);
+                    linXNum++)
                     {
-                        break;
+                        lineContent = lineReader.ReadLine();
+                        if (lineContent == null)
+                        {
+                            break;
+                        }
+                        else
+                        {
+                            lineOffsetBottom = lineOffsetBottom1 + (linXNum * printDocFont.GetHeight(e.Graphics));
+                            e.Graphics.DrawString(lineContent, printDocFont, Brushes.Black, e.MarginBounds.X, lineOffsetBottom);
+                        }
+                    }
+                    // A non-null last line means the page filled before the text ran out, so another
+                    // page is requested. Reaching the end resets lineReader, so a later print starts
+                    // from an empty reader.
+                    if (lineContent != null)
+                    {
+                        e.HasMorePages = true;
                     }
                     else
                     {
-                        lineOffsetBottom = lineOffsetBottom1 + (linXNum * printDocFont.GetHeight(e.Graphics));
-                        e.Graphics.DrawString(lineContent, printDocFont, Brushes.Black, e.MarginBounds.X, lineOffsetBottom);
+                        e.HasMorePages = false;
+                        lineReader = new StringReader(string.Empty);
                     }
-                }
-                // A non-null last line means the page filled before the text ran out, so another
-                // page is requested. Reaching the end resets lineReader, so a later print starts
-                // from an empty reader.
-                if (lineContent != null)
-                {
-                    e.HasMorePages = true;
-                }
-                else
-                {
-                    e.HasMorePages = false;
-                    lineReader = new StringReader(string.Empty);
                 }
             }
         }
@@ -322,7 +324,8 @@ namespace PosClient
                                 // Cash and card both come from the sale's own RCVMoney. Which
                                 // column a sale lands in is decided only by its presence in the
                                 // IsCreditCard '0' or '1' result.
-                                sD += dr["RCVMoney"].ToString();
+                                sD += dr["RCVMoney"].ToString().PadRight(20);
+                                num3++;
                                 c_tunmber += decimal.Parse(dr["RCVMoney"].ToString());
 
                             }
@@ -343,7 +346,8 @@ namespace PosClient
                         {
                             if (dr[1].ToString().ToUpper() == rs[0].ToString().ToUpper())
                             {
-                                sD += dr["RCVMoney"].ToString();
+                                sD += dr["RCVMoney"].ToString().PadRight(10);
+                                num4++;
                                 t_tunmber += decimal.Parse(dr["RCVMoney"].ToString());
                             }
                         }
@@ -388,8 +392,12 @@ namespace PosClient
                 // characters and then 6 on the next line.
                 printInfo.AppendFormat("{0}\r\n", (msgAddress.Length > 44 ? msgAddress.Insert(44, "\r\n") : msgAddress));
                 printInfo.AppendFormat("Tel:{0}\r\n", CommonHelper.Shop.Tel);
-                // The store layout reads the first sale's date, seller and VIP number, so at least
-                // one Sales row for today must exist before this point.
+                // The store layout reads the first sale's date, seller and VIP number, so with no
+                // Sales row for today nothing is printed.
+                if (Nsdp1 == null || Nsdp1.Rows.Count == 0)
+                {
+                    return string.Empty;
+                }
                 printInfo.AppendFormat("Date:{0}\r\n", Nsdp1.Rows[0]["SaleDate"].ToString().PadLeft(44));
 
                 string PH = "Shop No:  " + CommonHelper.Shop.NO;
@@ -400,10 +408,6 @@ namespace PosClient
                     PH1 = "Vip No: " + Nsdp1.Rows[0]["VipNo"].ToString();
                 }
                 printInfo.AppendFormat("{0}\r\n", PH1);
-                if (Nsdp1 == null)
-                {
-                    return string.Empty;
-                }
                 printInfo.Append("\r\n");
                 printInfo.Append("Item No".PadRight(10));
                 printInfo.Append("Col".PadRight(7));
@@ -436,11 +440,11 @@ namespace PosClient
                     printInfo.AppendFormat("{0}\r\n", Validator.ConvertToDecimal(dr["ReceTotal"]).ToString("0.00").PadLeft(69));
                 }
                 printInfo.Append("\r\n");
-                // Total Amt and Cash both show the first sale's TotalMoney, and Change Due always
+                // Total Amt and Cash both show the sum of today's TotalMoney, and Change Due always
                 // prints 0.00.
-                printInfo.AppendFormat("Total Amt:{0}\r\n", Validator.ConvertToDecimal(Nsdp1.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(47));
+                printInfo.AppendFormat("Total Amt:{0}\r\n", Validator.ConvertToDecimal(Nsdp1.Compute("Sum(TotalMoney)", "")).ToString("0.00").PadLeft(47));
                 printInfo.Append("Cash:");
-                printInfo.AppendFormat("{0}\r\n", Validator.ConvertToDecimal(Nsdp1.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(55));
+                printInfo.AppendFormat("{0}\r\n", Validator.ConvertToDecimal(Nsdp1.Compute("Sum(TotalMoney)", "")).ToString("0.00").PadLeft(55));
                 printInfo.Append("Change Due:");
                 printInfo.AppendFormat("{0}\r\n", Validator.ConvertToDecimal("0.00").ToString("0.00").PadLeft(43));
                 printInfo.Append("\r\n");

@@ -110,6 +110,65 @@ namespace PosClient.Tests
             Assert.Equal(Figure(before, "总金额") + 200m, Figure(after, "总金额"));
         }
 
+        private static readonly Type[] Summaries = { typeof(Frmsumdailyprint), typeof(FrmsumdailyprintHK) };
+
+        // Another kind of shop: its number as ShpNo (today's sale numbers) and as CommonHelper.Shop (the layout);
+        // "BF-286001" puts back the shop of the test App.config.
+        private static void AsShop(string no)
+        {
+            // Mono's appSettings are a fresh copy of the loaded configuration on every read: change that configuration.
+            object system = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            ((System.Configuration.Configuration)system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(system, null)).AppSettings.Settings["ShpNo"].Value = no;
+            Melrorel.Pos.Data.Model.Shop shop = null;
+            if (no != "BF-286001")
+            {
+                shop = new Melrorel.Pos.Data.Model.Shop();
+                shop.NO = no; shop.Name = "海港城"; shop.Address = "尖沙咀广东道3号"; shop.Tel = "2345-6789";
+            }
+            typeof(CommonHelper).GetField("shop", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, shop);
+        }
+
+        [Fact]
+        public void TheDailySummaryOfAnAShopShowsEachSalesBagFeeAndVoucher()
+        {
+            AsShop("A0101");
+            try
+            {
+                string no = DataLayerTests.AddSale("A0101" + Today + "0001", 1);
+                foreach (string cargoNo in new[] { "M088", "C09" })
+                {
+                    Melrorel.Pos.Data.Model.SaleDetail d = new Melrorel.Pos.Data.Model.SaleDetail();
+                    // as on a return of yesterday's sale, whose lines keep the sold number in No
+                    d.SaleNo = no; d.No = "A0101" + DateTime.Now.AddDays(-1).ToString("yyyyMMdd") + "0001";
+                    d.CargoNo = cargoNo; d.Quantity = 1; d.ReceTotal = cargoNo == "M088" ? 0.5m : -20m; d.Total = d.ReceTotal;
+                    new Melrorel.Pos.Data.SQLServerDAL.SaleDetail().Add(d);
+                }
+                foreach (Type summary in Summaries)
+                    using (Form form = (Form)Activator.CreateInstance(summary))
+                        Assert.Matches(no + @" +100[.0]* +0\.50 +20[.0]* ", (string)Call(form, "GetPrintContent2"));
+            }
+            finally { AsShop("BF-286001"); }
+        }
+
+        [Fact]
+        public void TheDailySummaryOfAStoreIsEmptyBeforeTheFirstSaleThenTotalsThemAll()
+        {
+            AsShop("HK0101");
+            try
+            {
+                foreach (Type summary in Summaries)
+                    using (Form form = (Form)Activator.CreateInstance(summary))
+                        Assert.Equal("", (string)Call(form, "GetPrintContent2"));
+                DataLayerTests.AddSale("HK0101" + Today + "0001", 1);
+                DataLayerTests.AddSale("HK0101" + Today + "0002", 2);
+                foreach (Type summary in Summaries)
+                    using (Form form = (Form)Activator.CreateInstance(summary))
+                        Assert.Contains("Total Amt:" + "300.00".PadLeft(47) + "\r\nCash:" + "300.00".PadLeft(55), (string)Call(form, "GetPrintContent2"));
+            }
+            finally { AsShop("BF-286001"); }
+        }
+
         [Fact]
         public void AnInvoiceImageIsStoredWithItsSale()
         {

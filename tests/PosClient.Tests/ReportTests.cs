@@ -133,6 +133,39 @@ namespace PosClient.Tests
         }
 
         [Fact]
+        public void TotalsLeaveOutASubtotalRowAndCountTheRowsAroundIt()
+        {
+            using (FrmRpt f = new FrmRpt("sale", "销售业绩"))
+            {
+                DataSet ds = new DataSet();
+                ds.Tables.Add(DataLayerTests.Table("CargoNo,ReceTotal,Quantity",
+                    new object[] { "RTG01", "300", "3" }, new object[] { "小计", "300", "3" }, new object[] { "RTG02", "50", "1" }));
+                typeof(FrmRpt).GetMethod("TotalRow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { ds, "ReceTotal", "Quantity" });
+                Assert.Equal("4/350.00", Totals(f));
+            }
+        }
+
+        [Fact]
+        public void SearchConditionFollowsTheSortNumbersAndLeavesOutOnlyEmptyValues()
+        {
+            Type type = typeof(FrmMain).Assembly.GetType("PosClient.GeneralQuery.SearchCondition");
+            MethodInfo bySort = type.GetMethod("AddCondition", new[] { typeof(string), typeof(object), typeof(string), typeof(string), typeof(int) });
+            MethodInfo orEmpty = type.GetMethod("AddCondition", new[] { typeof(string), typeof(object), typeof(GeneralQuery.SqlSign), typeof(bool) });
+            object condition = Activator.CreateInstance(type, true);
+            bySort.Invoke(condition, new object[] { "Size", "M", "=", "or", 3 });
+            bySort.Invoke(condition, new object[] { "CargoNo", "A1", "=", "or", 1 });
+            bySort.Invoke(condition, new object[] { "Color", "01", "=", "and", 2 });
+            Assert.Equal("(CargoNo = 'A1') or (Color = '01') and (Size = 'M')", ((string)type.GetMethod("BuildConditionSql").Invoke(condition, null)).Trim());
+
+            condition = Activator.CreateInstance(type, true);
+            orEmpty.Invoke(condition, new object[] { "Quantity", 5, GeneralQuery.SqlSign.MoreThan, true });
+            orEmpty.Invoke(condition, new object[] { "SaleDate", new DateTime(2001, 3, 1), GeneralQuery.SqlSign.MoreThanOrEqual, true });
+            string sql = (string)type.GetMethod("BuildConditionSql").Invoke(condition, null);
+            Assert.Contains("(Quantity > '5')", sql);
+            Assert.Contains("(SaleDate >= '", sql);
+        }
+
+        [Fact]
         public void VipInfoFindsTheVipByPhoneAndShowsNameAndPhoneDecrypted()
         {
             using (FrmRpt f = new FrmRpt("vipinfo", "会员资料"))

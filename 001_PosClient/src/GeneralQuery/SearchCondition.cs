@@ -11,9 +11,11 @@ namespace PosClient.GeneralQuery
     /// </summary>
     internal class SearchCondition
     {
-        private Hashtable conditionTable = new Hashtable();
+        // 按 sort 由小到大取出条件；按字段名加入的条件排在其后
+        private SortedList conditionTable = new SortedList(System.Collections.Generic.Comparer<object>.Create(
+            delegate(object x, object y) { return (x is int) == (y is int) ? Comparer.Default.Compare(x, y) : (x is int ? -1 : 1); }));
 
-        public Hashtable ConditionTable
+        public SortedList ConditionTable
         {
             get { return conditionTable; }
         }
@@ -57,7 +59,7 @@ namespace PosClient.GeneralQuery
                 searchInfo = (SearchInfo)item.Value;
                 if (searchInfo.ExcludeIfEmpty)
                 {
-                    if (string.IsNullOrEmpty((string)searchInfo.FieldValue))
+                    if (string.IsNullOrEmpty(Convert.ToString(searchInfo.FieldValue)))
                         continue;
                 }
                 if (searchInfo.StrSqlSign.ToLower() == "like" || searchInfo.StrSqlSign.ToLower()=="not like")
