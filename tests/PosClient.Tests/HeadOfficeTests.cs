@@ -147,12 +147,12 @@ namespace PosClient.Tests
         }
 
         [Fact]
-        public void CouponsWithAnEmptyAmountAreStoredWithoutOne()
+        public void CouponsWithAnEmptyAmountOrDateAreStoredWithoutThem()
         {
             string id = Guid.NewGuid().ToString(), line = Guid.NewGuid().ToString();
             DataSet coupons = new DataSet();
             coupons.Tables.Add(DataLayerTests.Table("vc_id,vip_cardno,pin_no,cash_amount,bl_date,deadline,Memo",
-                new object[] { id, "HO-VIP1", "HO-PIN1", DBNull.Value, "2026-06-01", "2026-12-31", "" }));
+                new object[] { id, "HO-VIP1", "HO-PIN1", DBNull.Value, DBNull.Value, "2026-12-31", "" }));
             coupons.Tables.Add(DataLayerTests.Table("vcd_id,vc_id,vip_cardno,barcode,vc_amount,status",
                 new object[] { line, id, "HO-VIP1", "HO-CP1", DBNull.Value, "已激活" }));
             using (frmInit form = new frmInit())
@@ -160,7 +160,7 @@ namespace PosClient.Tests
                 typeof(frmInit).GetField("dsCoupon", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, coupons);
                 form.UpdateCoupon();
             }
-            Assert.Equal(1, Count("select count(*) from CouponHd where CouponID='" + id + "' and Amount=0"));
+            Assert.Equal(1, Count("select count(*) from CouponHd where CouponID='" + id + "' and Amount=0 and DeliveryDate is null"));
             Assert.True(new CouponDtl().IsExist(new Guid(line)));
         }
     }

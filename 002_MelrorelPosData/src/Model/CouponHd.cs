@@ -174,7 +174,7 @@ namespace Melrorel.Pos.Data.Model
         public int Insert(CouponHd obj)
         {
             StringBuilder sbSql = new StringBuilder();
-            sbSql.AppendFormat("insert into CouponHd values ('{0}','{1}','{2}',{3},'{4}','{5}','{6}')", obj.CouponID, SqlEscape(obj.VipNo), SqlEscape(obj.PinNo), obj.Amount, obj.DeliveryDate.Value.Date.ToString("yyyy-MM-dd HH:mm:ss"), obj.ExpiryDate.Value.Date.ToString("yyyy-MM-dd HH:mm:ss"), SqlEscape(obj.Memo));
+            sbSql.AppendFormat("insert into CouponHd values ('{0}','{1}','{2}',{3},{4},{5},'{6}')", obj.CouponID, SqlEscape(obj.VipNo), SqlEscape(obj.PinNo), obj.Amount, SqlDate(obj.DeliveryDate), SqlDate(obj.ExpiryDate), SqlEscape(obj.Memo));
             return DbHelperSQL.ExecuteSql(sbSql.ToString());
         }
 
@@ -185,7 +185,7 @@ namespace Melrorel.Pos.Data.Model
         public int Update(CouponHd obj)
         {
             StringBuilder sbSql = new StringBuilder();
-            sbSql.AppendFormat("update CouponHd set DeliveryDate='{0}',ExpiryDate='{1}',Memo='{4}' where VipNo ='{2}' and PinNo='{3}' and CouponID='{5}'", obj.DeliveryDate.Value.Date.ToString("yyyy-MM-dd HH:mm:ss"), obj.ExpiryDate.Value.Date.ToString("yyyy-MM-dd HH:mm:ss"), SqlEscape(obj.VipNo), SqlEscape(obj.PinNo), SqlEscape(obj.Memo), obj.CouponID);
+            sbSql.AppendFormat("update CouponHd set DeliveryDate={0},ExpiryDate={1},Memo='{4}' where VipNo ='{2}' and PinNo='{3}' and CouponID='{5}'", SqlDate(obj.DeliveryDate), SqlDate(obj.ExpiryDate), SqlEscape(obj.VipNo), SqlEscape(obj.PinNo), SqlEscape(obj.Memo), obj.CouponID);
             return DbHelperSQL.ExecuteSql(sbSql.ToString());
         }
 
@@ -210,6 +210,12 @@ namespace Melrorel.Pos.Data.Model
         private static string SqlEscape(string value)
         {
             return value == null ? null : value.Replace("'", "''");
+        }
+
+        // An empty date is written as null.
+        private static string SqlDate(DateTime? value)
+        {
+            return value.HasValue ? "'" + value.Value.Date.ToString("yyyy-MM-dd HH:mm:ss") + "'" : "null";
         }
 	}
 }
