@@ -686,21 +686,18 @@ namespace PosClient
             // Drawing stops at whichever comes first: the bottom of the grid or the last bound
             // row. The count always starts at row 1 from the top cell, with no allowance for
             // scrolling.
-            using (SolidBrush brush = new SolidBrush(Color.Black))
+            for (; top < this.gridDetail.Height - rowHeight && rowIndex < cm.Count; top += rowHeight, rowIndex++)
             {
-                for (; top < this.gridDetail.Height - rowHeight && rowIndex < cm.Count; top += rowHeight, rowIndex++)
-                {
-                    
-                    string rowNumStr = string.Format("{0} ", rowIndex + 1);
-                    e.Graphics.DrawString(rowNumStr, this.gridDetail.Font,
+                
+                string rowNumStr = string.Format("{0} ", rowIndex + 1);
+                e.Graphics.DrawString(rowNumStr, this.gridDetail.Font,
 
-                    brush, 12, top);
+                Brushes.Black, 12, top);
 
-                }
-                e.Graphics.DrawString("序号 ", this.gridDetail.Font,
-
-                      brush, 5, headerHeight);
             }
+            e.Graphics.DrawString("序号 ", this.gridDetail.Font,
+
+                  Brushes.Black, 5, headerHeight);
         }
 
         /// <summary>

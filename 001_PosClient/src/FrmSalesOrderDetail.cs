@@ -84,19 +84,19 @@ namespace PosClient
         private void pd_PrintPage(object sender, PrintPageEventArgs e)
         {
 
-            using (Image image = Properties.Resources.renvitor)
-                e.Graphics.DrawImage(image, 80, 0, 86, 50);
-            using (Font font = new Font("PMingLiU", 9, FontStyle.Regular))
-            {
-                string content = this.GetPrintContent();
+            Image image = Properties.Resources.renvitor;
+            e.Graphics.DrawImage(image, 80, 0, 86, 50);
+            image.Dispose();
+            Font font = new Font("PMingLiU", 9, FontStyle.Regular);
+            string content = this.GetPrintContent();
 
-                if (!string.IsNullOrEmpty(content))
-                {
-                    e.Graphics.DrawString(content, font, Brushes.Black,
-                        e.MarginBounds.X, 40);
-                    
-                }
+            if (!string.IsNullOrEmpty(content))
+            {
+                e.Graphics.DrawString(content, font, Brushes.Black,
+                    e.MarginBounds.X, 40);
+                
             }
+            font.Dispose();
         }
 
         private string GetPrintContent()

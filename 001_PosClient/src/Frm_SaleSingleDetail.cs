@@ -360,19 +360,19 @@ namespace PosClient
 
             // The logo fills the top 50 units of the page. The text starts at y = 40, just under
             // it.
-            using (Image image = Properties.Resources.renvitor)
-                e.Graphics.DrawImage(image, 80, 0, 86, 50);
-            using (System.Drawing.Font printFont = new System.Drawing.Font("PMingLiU", 9, FontStyle.Regular))
+            Image image = Properties.Resources.renvitor;
+            e.Graphics.DrawImage(image, 80, 0, 86, 50);
+            image.Dispose();
+            System.Drawing.Font printFont = new System.Drawing.Font("PMingLiU", 9, FontStyle.Regular);
+            string strContent = GetPrintContent();
+
+            if (!String.IsNullOrEmpty(strContent))
             {
-                string strContent = GetPrintContent();
+                e.Graphics.DrawString(strContent, printFont, Brushes.Black, (float)e.MarginBounds.X,
+                   (float)40);
 
-                if (!String.IsNullOrEmpty(strContent))
-                {
-                    e.Graphics.DrawString(strContent, printFont, Brushes.Black, (float)e.MarginBounds.X,
-                       (float)40);
-
-                }
             }
+            printFont.Dispose();
 
 
         }

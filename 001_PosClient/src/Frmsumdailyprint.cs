@@ -154,46 +154,45 @@ namespace PosClient
         }
         private void pd_PrintPage2(object sender, PrintPageEventArgs e)
         {
-            using (Font printFont = new Font("PMingLiU", 9, FontStyle.Regular))
+            Font printFont = new Font("PMingLiU", 9, FontStyle.Regular);
+            // The content is rebuilt on every page event but is only used to decide whether
+            // anything prints. The lines actually drawn come from lineReader, which NewPrint2
+            // filled before calling Print.
+            string line = this.GetPrintContent2();
+            if (!string.IsNullOrEmpty(line))
             {
-                // The content is rebuilt on every page event but is only used to decide whether
-                // anything prints. The lines actually drawn come from lineReader, which NewPrint2
-                // filled before calling Print.
-                string line = this.GetPrintContent2();
-                if (!string.IsNullOrEmpty(line))
+                float linePerPage = 0f;
+                float yPos = 0f;
+                int count = 0;
+                Rectangle bounds = e.MarginBounds;
+                float topMargin = (float)bounds.Top;
+                string textLine = null;
+                // 1090 is a fixed printable height in page units, divided by the font's line
+                // height. For example, a line height of about 14 gives roughly 77 lines per page.
+                linePerPage = (float)1090f / printFont.GetHeight(e.Graphics);
+                // lineReader lives in a field so each PrintPage call continues where the previous
+                // page stopped. A page stops at linePerPage lines or when the text runs out.
+                while (count < linePerPage && (textLine = this.lineReader.ReadLine()) != null)
                 {
-                    float linePerPage = 0f;
-                    float yPos = 0f;
-                    int count = 0;
-                    Rectangle bounds = e.MarginBounds;
-                    float topMargin = (float)bounds.Top;
-                    string textLine = null;
-                    // 1090 is a fixed printable height in page units, divided by the font's line
-                    // height. For example, a line height of about 14 gives roughly 77 lines per page.
-                    linePerPage = (float)1090f / printFont.GetHeight(e.Graphics);
-                    // lineReader lives in a field so each PrintPage call continues where the previous
-                    // page stopped. A page stops at linePerPage lines or when the text runs out.
-                    while (count < linePerPage && (textLine = this.lineReader.ReadLine()) != null)
-                    {
-                        yPos = topMargin + (float)count * printFont.GetHeight(e.Graphics);
-                        e.Graphics.DrawString(textLine, printFont, Brushes.Black, (float)e.MarginBounds.X, yPos);
-                        count++;
-                    }
-                    // A non-null textLine means the loop ended on the line limit with text still
-                    // unread, so another page is requested.
-                    if (textLine != null)
-                    {
-                        e.HasMorePages = true;
-                    }
-                    else
-                    {
-                        e.HasMorePages = false;
-                        // Swapped for an empty reader so a later print event draws nothing instead of
-                        // reading past the end.
-                        this.lineReader = new StringReader("");
-                    }
+                    yPos = topMargin + (float)count * printFont.GetHeight(e.Graphics);
+                    e.Graphics.DrawString(textLine, printFont, Brushes.Black, (float)e.MarginBounds.X, yPos);
+                    count++;
+                }
+                // A non-null textLine means the loop ended on the line limit with text still
+                // unread, so another page is requested.
+                if (textLine != null)
+                {
+                    e.HasMorePages = true;
+                }
+                else
+                {
+                    e.HasMorePages = false;
+                    // Swapped for an empty reader so a later print event draws nothing instead of
+                    // reading past the end.
+                    this.lineReader = new StringReader("");
                 }
             }
+            printFont.Dispose();
         }
         private string GetPrintContent2()
         {

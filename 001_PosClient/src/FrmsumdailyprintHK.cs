@@ -99,50 +99,49 @@ namespace PosClient
         /// </summary>
         private void pd_PrintPage2(object sender, System.Drawing.Printing.PrintPageEventArgs e)
         {
-            using (System.Drawing.Font printDocFont = new System.Drawing.Font("PMingLiU", 9, FontStyle.Regular))
-            {
+            System.Drawing.Font printDocFont = new System.Drawing.Font("PMingLiU", 9, FontStyle.Regular);
 
-                string printContent = GetPrintContent2();
-                if (!string.IsNullOrEmpty(printContent))
+            string printContent = GetPrintContent2();
+            if (!string.IsNullOrEmpty(printContent))
+            {
+                float lineOffsetBottom = e.MarginBounds.Top;
+                int linXNum = 0;
+                string lineContent = null;
+                // Determine how many lines from the string to draw on the page
+                Rectangle margin = e.MarginBounds;
+                float lineOffsetBottom1 = (float)margin.Top;
+                // The page holds 1090 divided by the font height in lines. With a 15-unit line
+                // height that is 72.7, so the loop draws up to 73 lines.
+                for (linXNum = 0;
+                linXNum < Convert.ToInt32(1090) / printDocFont.GetHeight(
+                e.Graphics);
+                linXNum++)
                 {
-                    float lineOffsetBottom = e.MarginBounds.Top;
-                    int linXNum = 0;
-                    string lineContent = null;
-                    // Determine how many lines from the string to draw on the page
-                    Rectangle margin = e.MarginBounds;
-                    float lineOffsetBottom1 = (float)margin.Top;
-                    // The page holds 1090 divided by the font height in lines. With a 15-unit line
-                    // height that is 72.7, so the loop draws up to 73 lines.
-                    for (linXNum = 0;
-                    linXNum < Convert.ToInt32(1090) / printDocFont.GetHeight(
-                    e.Graphics);
-                    linXNum++)
+                    lineContent = lineReader.ReadLine();
+                    if (lineContent == null)
                     {
-                        lineContent = lineReader.ReadLine();
-                        if (lineContent == null)
-                        {
-                            break;
-                        }
-                        else
-                        {
-                            lineOffsetBottom = lineOffsetBottom1 + (linXNum * printDocFont.GetHeight(e.Graphics));
-                            e.Graphics.DrawString(lineContent, printDocFont, Brushes.Black, e.MarginBounds.X, lineOffsetBottom);
-                        }
-                    }
-                    // A non-null last line means the page filled before the text ran out, so another
-                    // page is requested. Reaching the end resets lineReader, so a later print starts
-                    // from an empty reader.
-                    if (lineContent != null)
-                    {
-                        e.HasMorePages = true;
+                        break;
                     }
                     else
                     {
-                        e.HasMorePages = false;
-                        lineReader = new StringReader(string.Empty);
+                        lineOffsetBottom = lineOffsetBottom1 + (linXNum * printDocFont.GetHeight(e.Graphics));
+                        e.Graphics.DrawString(lineContent, printDocFont, Brushes.Black, e.MarginBounds.X, lineOffsetBottom);
                     }
                 }
+                // A non-null last line means the page filled before the text ran out, so another
+                // page is requested. Reaching the end resets lineReader, so a later print starts
+                // from an empty reader.
+                if (lineContent != null)
+                {
+                    e.HasMorePages = true;
+                }
+                else
+                {
+                    e.HasMorePages = false;
+                    lineReader = new StringReader(string.Empty);
+                }
             }
+            printDocFont.Dispose();
         }
 
         /// <summary>
