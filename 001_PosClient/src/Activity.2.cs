@@ -168,8 +168,8 @@ namespace PosClient
                 {
                     if (DateTime.Now.Date <= DateTime.Parse("2016-08-28"))
                     {
-                        // The item codes are joined with no separator. An item code that matches
-                        // any substring of this string, including a shortened code, is treated as
+                        // The item codes are joined with no separator. The string is cut before
+                        // each "M", and only an item code equal to one of the pieces is treated as
                         // listed.
                         string number="MH14034"+
 "MH14035"+
@@ -199,7 +199,7 @@ namespace PosClient
                             // still match the list and the database.
                             i = dr[0].ToString().Trim();
 
-                            if (number.ToString().Contains(i))
+                            if (number.Replace("M", ",M").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Contains(i))
                             {
                                 // Listed items may go down to a 0.7 rate. For example, 0.69 fails
                                 // and 0.7 passes. Column 4 must parse as a decimal, or

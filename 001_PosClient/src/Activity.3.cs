@@ -223,11 +223,12 @@ namespace PosClient
             int temp = 0;
             if (_ShopNo.ToString() == "BF-325001")
             {
-                // Matched by substring, not by exact code: a trimmed row code that appears
-                // anywhere inside this run counts as listed, so a code that is the start of a
-                // longer listed code also matches.
+                // Matched by exact code: every listed code starts with "M", so the run is cut
+                // before each "M" and a trimmed row code counts as listed only when it equals one
+                // of the pieces.
                 string _callShow = @"MW902MW904MW2903MW2907MW2912MW2913MW6110MW6112MW6119MW6123MW826MW937MW78601MW78603MW78006MW78003MW731MW734MH15539MW38015" +
                     "MW38016MW38017MW38019MW38020MW7315MW7318MH14537MH14538MH14543MH14544MW6479MW6482MW6486MW6490MW6491MW6492MW6496";
+                string[] _codes = _callShow.Replace("M", ",M").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 string temp1 = "";
                 if (DateTime.Parse("2016-09-01") <= DateTime.Now.Date)
                 {
@@ -238,7 +239,7 @@ namespace PosClient
                         foreach (DataRow dr in dt.Rows)
                         {
                             temp1 = dr[0].ToString().Trim();
-                            if (_callShow.ToString().Contains(temp1))
+                            if (_codes.Contains(temp1))
                             {
                                 // A row is left out only when column 1 is "C09" and column 10 is
                                 // "贈品類" together; either one alone still counts.
@@ -259,7 +260,7 @@ namespace PosClient
                             foreach (DataRow dr in dt.Rows)
                             {
                                 temp1 = dr[0].ToString().Trim();
-                                if (_callShow.ToString().Contains(temp1))
+                                if (_codes.Contains(temp1))
                                 {
                                     dr[4] = 0.90D;
                                 }
@@ -270,7 +271,7 @@ namespace PosClient
                             foreach (DataRow dr in dt.Rows)
                             {
                                 temp1 = dr[0].ToString().Trim();
-                                if (_callShow.ToString().Contains(temp1))
+                                if (_codes.Contains(temp1))
                                 {
                                     dr[4] = 0.85D;
                                 }
@@ -281,7 +282,7 @@ namespace PosClient
                             foreach (DataRow dr in dt.Rows)
                             {
                                 temp1 = dr[0].ToString().Trim();
-                                if (_callShow.ToString().Contains(temp1))
+                                if (_codes.Contains(temp1))
                                 {
                                     dr[4] = 0.80D;
                                 }

@@ -80,8 +80,10 @@ namespace PosClient
                     if ((DateTime.Parse("2015-05-27") <= System.DateTime.Now.Date) && System.DateTime.Now.Date <= DateTime.Parse("2015-05-31")&& Money >= 1000 &&S_sale1>= 1000)
                     {
                           
-                        FrmWeiXin fm = new FrmWeiXin("", S_sale1.ToString());
-                        fm.ShowDialog();
+                        using (FrmWeiXin fm = new FrmWeiXin("", S_sale1.ToString()))
+                        {
+                            fm.ShowDialog();
+                        }
                     }
                     
                 }
@@ -106,8 +108,10 @@ namespace PosClient
                     if ((DateTime.Parse("2016-04-27") <= System.DateTime.Now.Date) && System.DateTime.Now.Date <= DateTime.Parse("2016-04-27") && Money >= 600)
                     {
 
-                        FrmWeiXin fm = new FrmWeiXin(txtSaleNo.ToString(),Money.ToString());
-                        fm.ShowDialog();
+                        using (FrmWeiXin fm = new FrmWeiXin(txtSaleNo.ToString(),Money.ToString()))
+                        {
+                            fm.ShowDialog();
+                        }
                     }
 
                 }
@@ -254,14 +258,16 @@ namespace PosClient
                     {
                         if (S_sale >= 1000)
                         {
-                            // Gift rows are zeroed before the quantity check. When the limit is
-                            // exceeded, the message is shown but the rows stay at price 0.
+                            // Gift rows are zeroed only while the running gift quantity is
+                            // within the limit. A row that takes it over the limit keeps its
+                            // rate, and the message below is shown.
                             if (dr[0].ToString().ToUpper() == "9030C" || dr[0].ToString().ToUpper() == "9536")
                             {
+                                iProquantity1 = iProquantity1 + int.Parse(dr[5].ToString());
                                 // Stores a double into the price column. The DataTable converts it
                                 // to the column's type.
-                                dr[4] = 0d;
-                                iProquantity1 = iProquantity1 + int.Parse(dr[5].ToString());
+                                if (iProquantity1 <= iProquantity)
+                                    dr[4] = 0d;
                             }
                         }
                     }
@@ -289,8 +295,9 @@ namespace PosClient
                         {
                             if (dr[0].ToString().ToUpper() == "9030C" || dr[0].ToString().ToUpper() == "9536")
                             {
-                                dr[4] = 0d;
                                 iProquantity1 = iProquantity1 + int.Parse(dr[5].ToString());
+                                if (iProquantity1 <= iProquantity)
+                                    dr[4] = 0d;
                             }
                         }
                     }
@@ -315,8 +322,9 @@ namespace PosClient
                         {
                             if (dr[0].ToString().ToUpper() == "9030C" || dr[0].ToString().ToUpper() == "9536")
                             {
-                                dr[4] = 0d;
                                 iProquantity1 = iProquantity1 + int.Parse(dr[5].ToString());
+                                if (iProquantity1 <= iProquantity)
+                                    dr[4] = 0d;
                             }
                         }
                     }
@@ -343,8 +351,9 @@ namespace PosClient
                         {
                             if (dr[0].ToString().ToUpper() == "9030C" || dr[0].ToString().ToUpper() == "9536")
                             {
-                                dr[4] = 0d;
                                 iProquantity1 = iProquantity1 + int.Parse(dr[5].ToString());
+                                if (iProquantity1 <= iProquantity)
+                                    dr[4] = 0d;
                             }
                         }
                     }
@@ -369,8 +378,9 @@ namespace PosClient
                         {
                             if (dr[0].ToString().ToUpper() == "9030C" || dr[0].ToString().ToUpper() == "9536")
                             {
-                                dr[4] = 0d;
                                 iProquantity1 = iProquantity1 + int.Parse(dr[5].ToString());
+                                if (iProquantity1 <= iProquantity)
+                                    dr[4] = 0d;
                             }
                         }
                     }
@@ -395,8 +405,9 @@ namespace PosClient
                         {
                             if (dr[0].ToString().ToUpper() == "9030C" || dr[0].ToString().ToUpper() == "9536")
                             {
-                                dr[4] = 0d;
                                 iProquantity1 = iProquantity1 + int.Parse(dr[5].ToString());
+                                if (iProquantity1 <= iProquantity)
+                                    dr[4] = 0d;
                             }
                         }
                     }
@@ -412,8 +423,8 @@ namespace PosClient
             #endregion
         }
         /// <summary>
-        /// Returns 0 when no rule applies, 1 when a "#C00" line's quantity exceeds one per full
-        /// 1000 of fl, and 2 when a "#C00" line exists but fewer than 2 units have column 4 ≥ 0.5.
+        /// Returns 0 when no rule applies, 1 when the "#C00" lines' total quantity exceeds one per
+        /// full 1000 of fl, and 2 when a "#C00" line exists but fewer than 2 units have column 4 ≥ 0.5.
         /// </summary>
         public static int ven2016(DataTable dt, decimal fl)
         {
@@ -445,18 +456,17 @@ namespace PosClient
                     {
                         if (dr[0].ToString().ToUpper() == "#C00")
                         {
-                            // Each "#C00" row is checked on its own. Quantities from several
-                            // "#C00" rows are not summed, so two lines of 2 each pass with a limit
-                            // of 2.
+                            // Quantities from several "#C00" rows are summed before the limit
+                            // check, so two lines of 2 each fail with a limit of 2.
                             if (iProquantity1 >= 2)
                             {
-                                iProquantity2 = int.Parse(dr[5].ToString());
+                                iProquantity2 = iProquantity2 + int.Parse(dr[5].ToString());
                                 if (iProquantity2 <= iProquantity)
                                 {
                                     continue;
                                 }
-                                // Returns on the first "#C00" row over the limit. Rows after it
-                                // are not examined.
+                                // Returns on the first "#C00" row that takes the sum over the
+                                // limit. Rows after it are not examined.
                                 return 1;
                             }
                             else
@@ -495,7 +505,7 @@ namespace PosClient
                         {
                             if (iProquantity1 >= 2)
                             {
-                                iProquantity2 = int.Parse(dr[5].ToString());
+                                iProquantity2 = iProquantity2 + int.Parse(dr[5].ToString());
                                 if (iProquantity2 <= iProquantity )
                                 {
                                     continue;
@@ -516,8 +526,8 @@ namespace PosClient
             return 0;
         }
         /// <summary>
-        /// Returns 2 if a row with column 4 below 0.7 comes before the "#C05" line, and 1 if the
-        /// "#C05" quantity exceeds one per full 500 of fl. Otherwise it returns 0.
+        /// Returns 2 if any row has column 4 below 0.7 and there is a "#C05" line, and 1 if the
+        /// "#C05" lines' total quantity exceeds one per full 500 of fl. Otherwise it returns 0.
         /// </summary>
         public static int HK053(DataTable dt, decimal fl)
         {
@@ -535,13 +545,16 @@ namespace PosClient
                 iProquantity1 = (int)fl / 500;//优惠促销商品的数量
                 foreach (DataRow dr in dt.Rows)
                 {
-                    // z only turns on and never resets. Only rows before the "#C05" row influence
-                    // the outcome, so row order matters.
+                    // z only turns on and never resets. Every row is read before any "#C05" row
+                    // is checked, so row order does not matter.
                     if (decimal.Parse(dr[4].ToString()) < 0.7m)
                     {
                         z= 1;
                        
                     } 
+                }
+                foreach (DataRow dr in dt.Rows)
+                {
                     if (dr[0].ToString().ToUpper() == "#C05")
                     {
                         if (z==1)
@@ -551,7 +564,7 @@ namespace PosClient
                         }
                         else
                         {
-                            iProquantity = int.Parse(dr[5].ToString());
+                            iProquantity = iProquantity + int.Parse(dr[5].ToString());
                             if (iProquantity > iProquantity1)
                             {
                                 i = 1;

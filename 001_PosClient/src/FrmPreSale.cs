@@ -338,8 +338,8 @@ namespace PosClient
 		/// <param name="e"></param>
 		void myKeyDown(object sender, KeyEventArgs e)
 		{
-			// F10 opens payment, and then the remaining key checks still run.
-			if( e.KeyCode	== Keys.F10			) PopupPayForm();
+			// F10 opens payment as the pay button does, and then the remaining key checks still run.
+			if( e.KeyCode	== Keys.F10			) btnPay_Click(sender,e);
 			// Insert and F4 are caught here and do nothing further.
 			if( e.KeyCode	== Keys.Insert		) return;
 			if( e.KeyCode	== Keys.Delete		) 
@@ -494,10 +494,9 @@ namespace PosClient
 						newDr["Total"]			= stockModel.Total;//总金额
 						newDr["ReceTotal"]		= stockModel.RcvTotal;//折后金额
 						newDr["unitPoint"]		= stockModel.Point;//积分
-						// On a new row the total points are unit points times quantity, with no
-						// agio applied. After a repeat scan the agio is applied, because the
-						// recalculation above multiplies by it.
-						newDr["totalPoint"]		= stockModel.Point * stockModel.Quantity; //总积分					
+						// On a new row the total points are unit points times agio times quantity,
+						// as in the recalculation above after a repeat scan.
+						newDr["totalPoint"]		= stockModel.Point * stockModel.Agio * stockModel.Quantity; //总积分					
 						dt.Rows.Add(newDr);
 					}
 				}			
@@ -652,7 +651,7 @@ namespace PosClient
 				// Cutting the text to 400 characters fires this handler again; that second call
 				// sees exactly 400 and does not trim again.
 				txtRemark.Text = txtRemark.Text.Substring(0,400);
-				MessageBox.Show("您所输入的备注信息过长!\\n备注信息不能超过400字!");
+				MessageBox.Show("您所输入的备注信息过长!\n备注信息不能超过400字!");
 			}
 		}
 
@@ -666,10 +665,11 @@ namespace PosClient
 				// grid.
 				if(CheckIsPay() == false)
 					return;
-				// Backward paging wraps from 0 to the last order. When nothing is saved, the -1
-				// count is clamped so the index stays at 0.
+				// Backward paging wraps from 0 to the last order, and an index past the reloaded
+				// orders also goes to the last one. When nothing is saved, the -1 count is clamped
+				// so the index stays at 0.
 				recordCount = saleDS.Tables[0].Rows.Count - 1;
-				if (viewCount <= 0)
+				if (viewCount <= 0 || viewCount > recordCount)
 				{
 					viewCount = recordCount < 0 ? 0 : recordCount;
 				}

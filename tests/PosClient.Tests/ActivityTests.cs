@@ -1,9 +1,14 @@
+using System;
+using System.Configuration;
 using System.Data;
+using System.Reflection;
 using PosClient;
 using Xunit;
 
 namespace PosClient.Tests
 {
+    // In the db collection so that no other test reads the shop number while one here changes it.
+    [Collection("db")]
     public class ActivityTests
     {
         // A cart as the sale screen holds it: CargoNo, Color, Size, Price, Agio, Quantity.
@@ -60,6 +65,31 @@ namespace PosClient.Tests
                                     new object[] { "#C00", "0", "1", "9", "贈品類" });
             Assert.Equal(0, Activity.ven2016(cart, 1000m));
             Assert.Equal(0, Activity.HK053(cart, 500m));
+        }
+
+        // Mono builds AppSettings afresh on each read from the Configuration its config system keeps.
+        private static void AtShop(string shop, Action check)
+        {
+            string old = CommonHelper.ShpNo;
+            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            object config = system.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system);
+            KeyValueConfigurationElement setting = ((System.Configuration.Configuration)config).AppSettings.Settings["ShpNo"];
+            setting.Value = shop;
+            try { check(); }
+            finally { setting.Value = old; }
+        }
+
+        [Fact]
+        public void HK053RefusesTheGiftWhereverTheDeepDiscountStandsAndCountsEveryGiftLine()
+        {
+            AtShop("A053", delegate
+            {
+                Assert.Equal(2, Activity.HK053(Cart11(new object[] { "#C05", "0", "1", "1", "贈品類" },
+                                                      new object[] { "U100", "1000", "0.6", "1", "內衣類" }), 600m));
+                Assert.Equal(1, Activity.HK053(Cart11(new object[] { "U100", "500", "1", "2", "內衣類" },
+                                                      new object[] { "#C05", "0", "1", "2", "贈品類" },
+                                                      new object[] { "#C05", "0", "1", "1", "贈品類" }), 1000m));
+            });
         }
     }
 }

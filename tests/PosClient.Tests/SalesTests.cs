@@ -70,6 +70,24 @@ namespace PosClient.Tests
             form.Dispose();
         }
 
+        [Fact]
+        public void PagingBackAfterTheCustomerChangesStaysWithinTheirOrders()
+        {
+            foreach (string no in new[] { "S6P1", "S6P2", "S6P3" })
+                new PreSales().Add(no, 1, 1m, 100m, "admin123", "", "", 4, 100m, "翻查甲S6", "", "NEW", 0m);
+            new PreSales().Add("S6Q1", 1, 1m, 100m, "admin123", "", "", 4, 100m, "翻查乙S6", "", "NEW", 0m);
+            FrmPreSale form = new FrmPreSale();
+            Field<TextBox>(form, "textBoxCustomerName").Text = "翻查甲S6";
+            Call(form, "buttonFind_Click");
+            Call(form, "btnLieOverView_Click");
+            Call(form, "btnLieOverView_Click");
+            Assert.Equal("S6P3", Field<TextBox>(form, "txtSaleNo").Text);
+            Field<TextBox>(form, "textBoxCustomerName").Text = "翻查乙S6";
+            Call(form, "btnNext_Click");
+            Assert.Equal("S6Q1", Field<TextBox>(form, "txtSaleNo").Text);
+            form.Dispose();
+        }
+
         /// <summary>
         /// Scans a coupon into a shown FrmCouponPay; a refusal's message box is closed and its caption returned.
         /// </summary>
