@@ -625,6 +625,10 @@ namespace PosClient
 		private void btnLieOverView_Click(object sender, System.EventArgs e)
 		{
 			int recordCount = 0;
+			// As backward paging does, the saved orders are reloaded first, and paging is refused
+			// while an unpaid order with rows is still in the grid.
+			if(CheckIsPay() == false)
+				return;
 			// Forward paging wraps around. With 3 saved orders the index runs 0, 1, 2 and then
 			// back to 0.
 			recordCount = saleDS.Tables[0].Rows.Count - 1;

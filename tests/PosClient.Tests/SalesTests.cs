@@ -85,6 +85,11 @@ namespace PosClient.Tests
             Field<TextBox>(form, "textBoxCustomerName").Text = "翻查乙S6";
             Call(form, "btnNext_Click");
             Assert.Equal("S6Q1", Field<TextBox>(form, "txtSaleNo").Text);
+            // paging forward on a new slip pages through the saved orders too
+            Call(form, "buttonNew_Click");
+            Field<TextBox>(form, "textBoxCustomerName").Text = "翻查乙S6";
+            Call(form, "btnLieOverView_Click");
+            Assert.Equal("S6Q1", Field<TextBox>(form, "txtSaleNo").Text);
             form.Dispose();
         }
 
