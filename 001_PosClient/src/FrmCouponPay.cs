@@ -102,11 +102,13 @@ namespace PosClient
         /// <param name="e"></param>
         private void dgvCoupon_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
         {
-            System.Drawing.SolidBrush senderColor = new System.Drawing.SolidBrush(((DataGridView)sender).RowHeadersDefaultCellStyle.ForeColor);
-            int rowNumber = e.RowIndex + 1;
-            string Number = rowNumber.ToString();
-            // Mono leaves the inherited row style without a font: the grid's own font stands in.
-            e.Graphics.DrawString(Number, e.InheritedRowStyle.Font ?? ((DataGridView)sender).Font, senderColor, e.RowBounds.Location.X, e.RowBounds.Location.Y + 5);
+            using (System.Drawing.SolidBrush senderColor = new System.Drawing.SolidBrush(((DataGridView)sender).RowHeadersDefaultCellStyle.ForeColor))
+            {
+                int rowNumber = e.RowIndex + 1;
+                string Number = rowNumber.ToString();
+                // Mono leaves the inherited row style without a font: the grid's own font stands in.
+                e.Graphics.DrawString(Number, e.InheritedRowStyle.Font ?? ((DataGridView)sender).Font, senderColor, e.RowBounds.Location.X, e.RowBounds.Location.Y + 5);
+            }
         }
 
         //窗口载入
@@ -122,9 +124,9 @@ namespace PosClient
         DataTable dt;
         private void txtBarCode_TextChanged(object sender, EventArgs e)
         {
-            decimal TotalPrice = 0;
+            decimal TotalPrice = _amoutTotal;
 
-            if ((txtBarCode.Text.Length != 12 || !txtBarCode.Text.Contains("8888888")) && (txtBarCode.Text.Length != 13))
+            if ((txtBarCode.Text.Length != 12 || !txtBarCode.Text.Contains("8888888")) && (txtBarCode.Text.Length != 13) && txtBarCode.Text != "666666661234")
             {
              
                 return;
@@ -150,7 +152,7 @@ namespace PosClient
                 if (list.Rows.Count == 0)
                 {
                     string memoNo2 = barcode.Substring(barcode.Length - 5);
-                    DataTable list2 = AttendClass.getDaijin2016(m_useVipNo, memoNo2);
+                    list = AttendClass.getDaijin2016(m_useVipNo, memoNo2);
                 }
                 if (barcode != "666666661234" && list.Rows.Count > 0)
                 {
@@ -241,7 +243,7 @@ namespace PosClient
                                     }
                                     if (txtBarCode.Text.Substring(0, 7) == "8888888")
                                     {
-                                        if (CommonHelper.Shop.ToString().ToUpper() != "BF-388001")
+                                        if (CommonHelper.ShpNo.ToUpper() != "BF-388001")
                                         {
                                             if (min_ago != 1)
                                             {
@@ -299,7 +301,7 @@ namespace PosClient
                         //列置顶
                         for (int i = 0; i < dgvCoupon.RowCount; i++)
                         {
-                            if (dgvCoupon.Rows[i].Cells["colBarCode"].Value.ToString().Equals(txtBarCode.Text.Trim()))
+                            if (dgvCoupon.Rows[i].Cells["colBarCode"].Value.ToString().Equals(barcode))
                             {
                                 dgvCoupon.Rows[i].Cells["colBarCode"].Selected = true;
                                 break;
@@ -316,7 +318,7 @@ namespace PosClient
                 {
 
                     DataRow dr = dt.NewRow();
-                    dr["CouponDtlID"] = "";
+                    dr["CouponDtlID"] = Guid.Empty;
                     dr["VipNo"] = "";
                     dr["BarCode"] = "666666661234";
                     dr["Price"] = "0.9";

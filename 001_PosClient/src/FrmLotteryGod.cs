@@ -20,19 +20,16 @@ namespace PosClient
         public FrmLotteryGod()
         {
             InitializeComponent();
-            // Saving runs at construction with an empty phone number and empty sales number,
-            // before the user can enter anything.
-            _SaveDataInfo();
             // Stores whose number contains "A0" take characters 1..3 of the number. Other stores
             // take characters 3..5. Either way ShpNo must be at least 4 or 6 characters long, or
             // Substring throws.
             if (CommonHelper.ShpNo.Contains("A0"))//如果为text店 shpNo为一位
             {
-                strRan = CommonHelper.ShpNo.Substring(1, 3);
+                Rco = CommonHelper.ShpNo.Substring(1, 3);
             }
             else
             {
-                strRan = CommonHelper.ShpNo.Substring(3, 3);
+                Rco = CommonHelper.ShpNo.Substring(3, 3);
             }
         }
         /// <summary>
@@ -131,14 +128,14 @@ namespace PosClient
             {
                 PinCode = "N" + getTreeNumRandom();
             }
-            else if (DateTime.Parse("2017-4-1") <= System.DateTime.Now.Date && (System.DateTime.Now.Date <= System.DateTime.Parse("2017-4-21")))
+            else if (DateTime.Parse("2017-3-17") <= System.DateTime.Now.Date && (System.DateTime.Now.Date <= System.DateTime.Parse("2017-4-21")))
             {
                 //388001为T台 代号为娱
                 if (CommonHelper.ShpNo.ToUpper() == "BF-388001")
                 {
                     PinCode = "B" + getTreeNumRandom();
                 }
-                else if (DateTime.Parse("2017-3-17") <= System.DateTime.Now.Date && (System.DateTime.Now.Date <= System.DateTime.Parse("2017-4-20")))
+                else if (DateTime.Parse("2017-3-17") <= System.DateTime.Now.Date && (System.DateTime.Now.Date <= System.DateTime.Parse("2017-4-21")))
                 {
                     PinCode = "B" + getTreeNumRandom();
                 }
@@ -230,17 +227,15 @@ namespace PosClient
         /// <param name="strCode"></param>
         public string isExsit(string strCode)
         {
-            // The code returned is the first candidate or the first regenerated one. The result of
-            // the recursive check is not assigned back, so a second collision still returns the
-            // earlier candidate, while strRan ends up holding the last one generated.
+            // The code returned is the first candidate that is not yet in the database; strRan
+            // holds the same value.
             string CallCode = strCode;
             bool IsExsit = AttendClass.GetPinCode(strCode);//判断条码是否已存在
             if (IsExsit == true)
             {
                 strRan = Rco;
                 strRan = strRan + GetRandom();//如果已存在，重新随机生成卡号
-                CallCode = strRan;
-                this.isExsit(strRan);//重新判断
+                CallCode = this.isExsit(strRan);//重新判断
             }
             return CallCode;
         }
@@ -268,8 +263,8 @@ namespace PosClient
             }
         }
         /// <summary>
-        /// Replaces tmp with a new random value while it matches an entry of arrNum. The recursive
-        /// result is discarded, so only the value from the outer loop is returned.
+        /// Replaces tmp with a new random value while it matches an entry of arrNum, and returns
+        /// a value that matches none of them.
         /// </summary>
         public int getNum(int[] arrNum, int tmp, int minValue, int maxValue, Random ra)
         {
@@ -278,7 +273,7 @@ namespace PosClient
                 if (arrNum[i] == tmp)
                 {
                     tmp = ra.Next(minValue, maxValue);
-                    getNum(arrNum, tmp, minValue, maxValue, ra);
+                    return getNum(arrNum, tmp, minValue, maxValue, ra);
                 }
             }
             return tmp;
@@ -439,7 +434,7 @@ namespace PosClient
                     Int32 QZ = (Int32)Amount / 800;
                     JEPrice = Convert.ToDecimal((QZ * 100));
                 }
-                else if ((DateTime.Parse("2017-4-1") <= System.DateTime.Now.Date && System.DateTime.Now.Date <= System.DateTime.Parse("2017-5-18")))
+                else if ((DateTime.Parse("2017-3-17") <= System.DateTime.Now.Date && System.DateTime.Now.Date <= System.DateTime.Parse("2017-5-18")))
                 {
                     //388001为T台 代号为娱399不加
                     if (CommonHelper.ShpNo.ToUpper() == "BF-388001" && (DateTime.Parse("2017-4-1") <= System.DateTime.Now.Date && System.DateTime.Now.Date <= System.DateTime.Parse("2017-4-30")))

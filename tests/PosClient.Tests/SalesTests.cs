@@ -118,6 +118,38 @@ namespace PosClient.Tests
         }
 
         [Fact]
+        public void TheFixedCouponIsTakenAndOldAndMarkedCouponsKeepTheirDiscountRules()
+        {
+            foreach (string code in new[] { "888888886062", "88888888#063" })
+            {
+                CouponDtl dtl = new CouponDtl();
+                dtl.CouponDtlID = Guid.NewGuid(); dtl.CouponID = Guid.NewGuid(); dtl.VipNo = "VS6062";
+                dtl.Barcode = code; dtl.Price = 50m; dtl.Status = "已激活"; dtl.BillNo = "";
+                dtl.Insert(dtl);
+            }
+            // a 2016 coupon: found by the last five characters, at most 10% off
+            AttendClass.ExecuteSql("insert into CouponHd values (@v0, 'VS6062', '86062', 50, @v1, @v2, '9折代金卷')",
+                new SqlParameter("@v0", Guid.NewGuid()), new SqlParameter("@v1", DateTime.Today.AddDays(-1)), new SqlParameter("@v2", DateTime.Today.AddDays(1)));
+
+            // the fixed coupon needs no record
+            FrmCouponPay pay = new FrmCouponPay();
+            pay.Show();
+            Assert.Null(Scan(pay, "666666661234"));
+            Assert.Equal(0.9m, pay.Amount);
+
+            FrmCouponPay refused = new FrmCouponPay();
+            refused.UseVipNo = "VS6062"; refused.AccountDue = 1000m; refused.AgoDs = 0.85m; refused.Minagio = 1;
+            refused.AmountTotal = 1000m; refused.cal = 600m; refused.Agio = 800m;
+            refused.Show();
+            Assert.Equal("操作提示", Scan(refused, "888888886062"));
+            // a coupon marked # is refused on a discounted order
+            Assert.NotNull(Scan(refused, "88888888#063"));
+            Assert.Empty(refused.Dt.Rows);
+            pay.Dispose();
+            refused.Dispose();
+        }
+
+        [Fact]
         public void TheLotteryCodeOfASaleIsWrittenWithItsCoupon()
         {
             string no = DataLayerTests.AddSale("BF-286001-S6-LOT1", 1);
@@ -134,6 +166,15 @@ namespace PosClient.Tests
             Assert.Equal(200m, Convert.ToDecimal(head.Rows[0][0]));
             Assert.Single(Query("select * from CouponDtl where BarCode=@v0 and [Status]='已激活'", "88888888" + code).Rows);
             Assert.Equal("1", Query("select [Status] from vipInfo where CardNo=@v0", "VS6071").Rows[0][0].ToString());
+            form.Dispose();
+        }
+
+        [Fact]
+        public void OpeningTheSaleLotteryFormSavesNothingUntilSubmitted()
+        {
+            FrmLotteryGod form = new FrmLotteryGod();
+            // the code is shown only once it is written to the sale
+            Assert.Equal("请记住电子券激活码", Field<TextBox>(form, "txt_CJH").Text);
             form.Dispose();
         }
     }
