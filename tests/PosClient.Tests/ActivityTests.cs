@@ -1,7 +1,4 @@
-using System;
-using System.Configuration;
 using System.Data;
-using System.Reflection;
 using PosClient;
 using Xunit;
 
@@ -67,29 +64,19 @@ namespace PosClient.Tests
             Assert.Equal(0, Activity.HK053(cart, 500m));
         }
 
-        // Mono builds AppSettings afresh on each read from the Configuration its config system keeps.
-        private static void AtShop(string shop, Action check)
-        {
-            string old = CommonHelper.ShpNo;
-            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            object config = system.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system);
-            KeyValueConfigurationElement setting = ((System.Configuration.Configuration)config).AppSettings.Settings["ShpNo"];
-            setting.Value = shop;
-            try { check(); }
-            finally { setting.Value = old; }
-        }
-
         [Fact]
         public void HK053RefusesTheGiftWhereverTheDeepDiscountStandsAndCountsEveryGiftLine()
         {
-            AtShop("A053", delegate
+            ReceiptTests.AsShop("A053");
+            try
             {
                 Assert.Equal(2, Activity.HK053(Cart11(new object[] { "#C05", "0", "1", "1", "贈品類" },
                                                       new object[] { "U100", "1000", "0.6", "1", "內衣類" }), 600m));
                 Assert.Equal(1, Activity.HK053(Cart11(new object[] { "U100", "500", "1", "2", "內衣類" },
                                                       new object[] { "#C05", "0", "1", "2", "贈品類" },
                                                       new object[] { "#C05", "0", "1", "1", "贈品類" }), 1000m));
-            });
+            }
+            finally { ReceiptTests.AsShop("BF-286001"); }
         }
     }
 }

@@ -114,7 +114,7 @@ namespace PosClient.Tests
 
         // Another kind of shop: its number as ShpNo (today's sale numbers) and as CommonHelper.Shop (the layout);
         // "BF-286001" puts back the shop of the test App.config.
-        private static void AsShop(string no)
+        internal static void AsShop(string no)
         {
             // Mono's appSettings are a fresh copy of the loaded configuration on every read: change that configuration.
             object system = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
