@@ -102,13 +102,12 @@ namespace PosClient
         /// <param name="e"></param>
         private void dgvCoupon_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
         {
-            using (System.Drawing.SolidBrush senderColor = new System.Drawing.SolidBrush(((DataGridView)sender).RowHeadersDefaultCellStyle.ForeColor))
-            {
-                int rowNumber = e.RowIndex + 1;
-                string Number = rowNumber.ToString();
-                // Mono leaves the inherited row style without a font: the grid's own font stands in.
-                e.Graphics.DrawString(Number, e.InheritedRowStyle.Font ?? ((DataGridView)sender).Font, senderColor, e.RowBounds.Location.X, e.RowBounds.Location.Y + 5);
-            }
+            System.Drawing.SolidBrush senderColor = new System.Drawing.SolidBrush(((DataGridView)sender).RowHeadersDefaultCellStyle.ForeColor);
+            int rowNumber = e.RowIndex + 1;
+            string Number = rowNumber.ToString();
+            // Mono leaves the inherited row style without a font: the grid's own font stands in.
+            e.Graphics.DrawString(Number, e.InheritedRowStyle.Font ?? ((DataGridView)sender).Font, senderColor, e.RowBounds.Location.X, e.RowBounds.Location.Y + 5);
+            senderColor.Dispose();
         }
 
         //窗口载入
