@@ -7,7 +7,7 @@ mkdir -p var
 up() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
 pids=()
 if ! up 14330; then
-  dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 14330 var/POS.db 002_MelrorelPosData/sql/POS.sql > var/sqlserver.log 2>&1 &
+  dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 14330 var/POS.db Melrorel.Pos.Data/sql/POS.sql > var/sqlserver.log 2>&1 &
   pids+=($!)
 fi
 if ! up 8085; then

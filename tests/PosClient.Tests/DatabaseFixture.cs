@@ -24,7 +24,7 @@ namespace PosClient.Tests
             string db = Path.Combine(Path.GetTempPath(), "pos-test-" + Guid.NewGuid().ToString("N") + ".db");
             string dll = Directory.GetFiles(Path.Combine(root, "stubs/SqlServer/bin"), "SqlServer.dll", SearchOption.AllDirectories)[0];
             ProcessStartInfo info = new ProcessStartInfo("dotnet",
-                string.Format("\"{0}\" {1} \"{2}\" \"{3}\"", dll, Port, db, Path.Combine(root, "002_MelrorelPosData/sql/POS.sql")));
+                string.Format("\"{0}\" {1} \"{2}\" \"{3}\"", dll, Port, db, Path.Combine(root, "Melrorel.Pos.Data/sql/POS.sql")));
             info.UseShellExecute = false;
             server = Process.Start(info);
             info = new ProcessStartInfo("mono", string.Format("\"{0}\" {1} \"{2}\" \"{3}\"",
