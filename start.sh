@@ -29,4 +29,4 @@ lpadmin -d PDF
 # explorer.exe (the daily-sales page) is stubs/explorer/explorer.exe: it records the address in var/explorer.log.
 export PATH="$PWD/stubs/explorer:$PATH" EXPLORER_LOG="$PWD/var/explorer.log"
 export MONO_IOMAP=all
-mono 001_PosClient/bin/Debug/net48/PosClient.exe
+mono PosClient/bin/Debug/net48/PosClient.exe

@@ -1,5 +1,5 @@
 // Stand-in for the Microsoft.Samples.AppUpdater component (which can't be had here), written from
-// its caller 001_PosClient/src/FrmAutoUpdate.cs, not from the original.
+// its caller PosClient/src/FrmAutoUpdate.cs, not from the original.
 //
 // Layout ("AppStart"): the program runs from a version folder under an install root,
 //   <install root>/<version>/PosClient.exe

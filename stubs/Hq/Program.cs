@@ -1,6 +1,6 @@
 // Stand-in for the head-office web service (DataService.asmx, SOAP 1.1), which can't be had here.
 // A small HTTP server on 127.0.0.1 (System.Net.HttpListener) answering the two web methods the
-// client's proxy (001_PosClient/src/Application.cs) calls:
+// client's proxy (PosClient/src/Application.cs) calls:
 //   DataSet DownDataInfo(string shpNo, string lastNo, string kind)
 //   string  UploadDataInfo(string shpNo, string lastNo, string kind, DataSet ds)
 // DataSets travel as ASMX does it (XmlSerializer: inline schema + diffgram), from and into the
