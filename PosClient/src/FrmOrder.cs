@@ -282,8 +282,8 @@ namespace PosClient
                 Melrorel.Pos.Data.Model.Order od = new Melrorel.Pos.Data.Model.Order();
                 Melrorel.Pos.Data.Model.OrderDetail odDetail = new Melrorel.Pos.Data.Model.OrderDetail();
 
-                int dsdd = ds.Tables[1].Rows.Count;
-                int odd = ds.Tables[2].Rows.Count;
+                int lineCount = ds.Tables[1].Rows.Count;
+                int itemCount = ds.Tables[2].Rows.Count;
 
                 Melrorel.Pos.Data.Model.Cargo cg = new Cargo();
                 // Items are written before the try, so an exception here escapes unhandled and
