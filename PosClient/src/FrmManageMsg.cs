@@ -224,8 +224,8 @@ namespace PosClient
         {
             if (e.ColumnIndex == colCallBack.Index && e.Value != null && e.Value != DBNull.Value)
             {
-                string flag = Convert.ToString(e.Value);
-                e.Value = (flag == "1" || flag.ToLower() == "true") ? "是" : "否";
+                string callBack = Convert.ToString(e.Value);
+                e.Value = (callBack == "1" || callBack.ToLower() == "true") ? "是" : "否";
                 e.FormattingApplied = true;
             }
         }
@@ -269,8 +269,8 @@ namespace PosClient
                 model.MsgSend = ColumnText(row, "MsgSend");
                 model.MsgRcv = ColumnText(row, "MsgRcv");
                 model.Msg = ColumnText(row, "Msg");
-                string flag = ColumnText(row, "IsCallBack");
-                model.IsCallBack = (flag == "1" || flag.ToLower() == "true") ? 1 : 0;
+                string callBack = ColumnText(row, "IsCallBack");
+                model.IsCallBack = (callBack == "1" || callBack.ToLower() == "true") ? 1 : 0;
             }
             txtMsg.Text = "日期：" + model.msgDate.ToString("yyyy-MM-dd HH:mm:ss") + "\r\n"
                 + "发送者：" + model.MsgSend + "\r\n"
