@@ -276,7 +276,7 @@ namespace PosClient
             result = MessageBox.Show("如果进行信息更新,请按点击确认!", "信息更新", MessageBoxButtons.OKCancel);
             if (result == DialogResult.OK)
             {
-                int flag = 0;
+                int detailResult = 0;
 
                 DataSet ds = gridOrder.DataSource as DataSet;
                 Melrorel.Pos.Data.Model.Order od = new Melrorel.Pos.Data.Model.Order();
@@ -300,14 +300,14 @@ namespace PosClient
                         // The header is written before its lines; an exception stops the loop,
                         // leaving the earlier headers and lines already written.
                         od.Add(dr, CommonHelper.UserName);
-                        // flag only keeps the value from the last header and is never read.
-                        flag = odDetail.Add(dr["ch_id"].ToString(), ds.Tables[1],lblMsg);
+                        // detailResult only keeps the value from the last header and is never read.
+                        detailResult = odDetail.Add(dr["ch_id"].ToString(), ds.Tables[1],lblMsg);
                     }
 
                 }
                 catch (Exception ex)
                 {
-                    flag++;
+                    detailResult++;
                     MessageBox.Show(ex.Message);
                 }
             }
@@ -321,7 +321,7 @@ namespace PosClient
             result = MessageBox.Show("如果进行信息更新,请按点击确认!", "信息更新", MessageBoxButtons.OKCancel);
             if (result == DialogResult.OK)
             {
-                int flag = 0;
+                int detailResult = 0;
                 DataSet ds = gridOrder.DataSource as DataSet;
                 Melrorel.Pos.Data.Model.Order od = new Order();
                 Melrorel.Pos.Data.Model.OrderDetail odDetail = new OrderDetail();
@@ -337,13 +337,13 @@ namespace PosClient
                     foreach (DataRow dr in ds.Tables[0].Rows)
                     {
                         od.AddProfit(dr, CommonHelper.UserName);
-                        flag = odDetail.AddProfitDetail(dr["pl_id"].ToString(), ds.Tables[1], lblMsg);
+                        detailResult = odDetail.AddProfitDetail(dr["pl_id"].ToString(), ds.Tables[1], lblMsg);
                     }
 
                 }
                 catch (Exception ex)
                 {
-                    flag++;
+                    detailResult++;
                     MessageBox.Show(ex.Message);
                 }
             }
