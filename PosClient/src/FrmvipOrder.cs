@@ -201,7 +201,7 @@ namespace PosClient
 			
 			if(result == DialogResult.OK)
 			{
-				int i=0;
+				int detailResult=0;
 				DataSet ds = gridOrder.DataSource as DataSet;
 				Order order = new Order();
 				OrderDetail orderDetail = new OrderDetail();
@@ -224,7 +224,7 @@ namespace PosClient
 					foreach(DataRow row in ds.Tables[0].Rows)
 					{
 						order.Add(row,CommonHelper.UserName); 
-						i = orderDetail.Add(row["ch_id"].ToString(),ds.Tables[1],lblMsg);
+						detailResult = orderDetail.Add(row["ch_id"].ToString(),ds.Tables[1],lblMsg);
 
 
 					}
@@ -232,7 +232,7 @@ namespace PosClient
 				}
 				catch(Exception ex)
 				{
-					i++;
+					detailResult++;
 					MessageBox.Show(ex.Message);
 				}
 
