@@ -28,8 +28,8 @@ namespace PosClient
         public Form f1;
 
         private string SalesNo;
-        DataTable Ndt = null;
-        DataTable Ndt1 = null;
+        DataTable headerTable = null;
+        DataTable detailTable = null;
         string strnod;
         #endregion
 
@@ -308,8 +308,8 @@ namespace PosClient
             txt_SalesNo.Text = No;
             string sql = "SELECT * FROM [dbo].[Sales_Single] where NO= @No";
             string sql1 = "SELECT * FROM dbo.Sales_Single_Detail where SalesNo= @No";
-            Ndt = ExecuteDataTable(sql, new SqlParameter("@No", SalesNo.Trim()));
-            Ndt1 = ExecuteDataTable(sql1, new SqlParameter("@No", SalesNo.Trim()));
+            headerTable = ExecuteDataTable(sql, new SqlParameter("@No", SalesNo.Trim()));
+            detailTable = ExecuteDataTable(sql1, new SqlParameter("@No", SalesNo.Trim()));
 
 
         }
@@ -402,23 +402,23 @@ namespace PosClient
                 sb.AppendFormat("单号:{0}\r\n", SalesNo.PadLeft(33));
                 // This reads Rows[0] of the header table, so it needs the sale row to exist. An
                 // unknown number throws here.
-                sb.AppendFormat("日期:{0}\r\n", Ndt.Rows[0]["SaleDate"].ToString().PadLeft(44));
+                sb.AppendFormat("日期:{0}\r\n", headerTable.Rows[0]["SaleDate"].ToString().PadLeft(44));
                 string shopNo = "店铺号:  " + CommonHelper.Shop.NO;
 
                 // The shop number is padded to 23 characters so the salesperson starts at a fixed
                 // column.
                 sb.AppendFormat(shopNo.PadRight(23) + "销售员: {0}\r\n",
-                  Ndt.Rows[0]["Saller"].ToString());
+                  headerTable.Rows[0]["Saller"].ToString());
 
                 string vip = "";
-                if (Ndt.Rows[0]["VipNo"].ToString().Trim().Length > 0)
+                if (headerTable.Rows[0]["VipNo"].ToString().Trim().Length > 0)
                 {
-                    vip = "会员号: " + Ndt.Rows[0]["VipNo"].ToString();
+                    vip = "会员号: " + headerTable.Rows[0]["VipNo"].ToString();
                 }
                 // An empty line is written even when there is no VIP number, which keeps the
                 // layout height constant.
                 sb.AppendFormat("{0}\r\n", vip);
-                if (Ndt == null)
+                if (headerTable == null)
                 {
                     return string.Empty;
 
@@ -436,7 +436,7 @@ namespace PosClient
                 sb.Append("总额".PadRight(11));
                 sb.Append("\r\n");
                 string content = "";
-                foreach (DataRow row in Ndt1.Rows)
+                foreach (DataRow row in detailTable.Rows)
                 {
                     content += row["CargoNo"].ToString().PadRight(10);
                     content += row["Color"].ToString().PadRight(7);
@@ -465,9 +465,9 @@ namespace PosClient
                 sb.Append("\r\n");
                 // The total, cash and change lines come only from TotalMoney. Cash always equals
                 // the total and change is always printed as 0.00.
-                sb.AppendFormat("总金额:{0}\r\n", Validator.ConvertToDecimal(Ndt.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(47));
+                sb.AppendFormat("总金额:{0}\r\n", Validator.ConvertToDecimal(headerTable.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(47));
                 sb.Append("现金:");
-                sb.AppendFormat("{0}\r\n", (Validator.ConvertToDecimal(Ndt.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(55)));
+                sb.AppendFormat("{0}\r\n", (Validator.ConvertToDecimal(headerTable.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(55)));
                 sb.Append("找零:");
                 sb.AppendFormat("{0}\r\n", Validator.ConvertToDecimal("0.00").ToString("0.00").PadLeft(43));
 
@@ -493,19 +493,19 @@ namespace PosClient
                 sb.AppendFormat("Tel:{0}\r\n", CommonHelper.Shop.Tel);
 
                 sb.AppendFormat("Invoice No:{0}\r\n", SalesNo.PadLeft(33));
-                sb.AppendFormat("Date:{0}\r\n", Ndt.Rows[0]["SaleDate"].ToString().PadLeft(44));
+                sb.AppendFormat("Date:{0}\r\n", headerTable.Rows[0]["SaleDate"].ToString().PadLeft(44));
                 string shopNo = "Shop No:  " + CommonHelper.Shop.NO;
 
                 sb.AppendFormat(shopNo.PadRight(23) + "Sales : {0}\r\n",
-                  Ndt.Rows[0]["Saller"].ToString());
+                  headerTable.Rows[0]["Saller"].ToString());
 
                 string vip = "";
-                if (Ndt.Rows[0]["VipNo"].ToString().Trim().Length > 0)
+                if (headerTable.Rows[0]["VipNo"].ToString().Trim().Length > 0)
                 {
-                    vip = "Vip No: " + Ndt.Rows[0]["VipNo"].ToString();
+                    vip = "Vip No: " + headerTable.Rows[0]["VipNo"].ToString();
                 }
                 sb.AppendFormat("{0}\r\n", vip);
-                if (Ndt == null)
+                if (headerTable == null)
                 {
                     return string.Empty;
 
@@ -523,7 +523,7 @@ namespace PosClient
                 string content = "";
                 // Same layout as the Chinese branch, including the column widths. Only the labels
                 // and terms differ.
-                foreach (DataRow row in Ndt1.Rows)
+                foreach (DataRow row in detailTable.Rows)
                 {
                     content += row["CargoNo"].ToString().PadRight(10);
                     content += row["Color"].ToString().PadRight(7);
@@ -546,9 +546,9 @@ namespace PosClient
 
 
                 sb.Append("\r\n");
-                sb.AppendFormat("Total Amt:{0}\r\n", Validator.ConvertToDecimal(Ndt.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(47));
+                sb.AppendFormat("Total Amt:{0}\r\n", Validator.ConvertToDecimal(headerTable.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(47));
                 sb.Append("Cash:");
-                sb.AppendFormat("{0}\r\n", (Validator.ConvertToDecimal(Ndt.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(55)));
+                sb.AppendFormat("{0}\r\n", (Validator.ConvertToDecimal(headerTable.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(55)));
                 sb.Append("Change Due:");
                 sb.AppendFormat("{0}\r\n", Validator.ConvertToDecimal("0.00").ToString("0.00").PadLeft(43));
 
@@ -599,22 +599,22 @@ namespace PosClient
         {
             // The header and details are loaded in the constructor, so this only fills the
             // controls. Either table may be empty and is then skipped.
-            if (Ndt.Rows.Count > 0)
+            if (headerTable.Rows.Count > 0)
             {
-                txt_Amount.Text = Ndt.Rows[0]["TotalMoney"].ToString();
-                txt_Date.Text = Ndt.Rows[0]["SaleDate"].ToString();
-                txt_Employee.Text = Ndt.Rows[0]["Saller"].ToString();
+                txt_Amount.Text = headerTable.Rows[0]["TotalMoney"].ToString();
+                txt_Date.Text = headerTable.Rows[0]["SaleDate"].ToString();
+                txt_Employee.Text = headerTable.Rows[0]["Saller"].ToString();
                 // A Flag of "1" marks a pre-sale that has already been converted, so the
                 // conversion button is disabled.
-                if (Ndt.Rows[0]["Flag"].ToString().Trim() == "1")
+                if (headerTable.Rows[0]["Flag"].ToString().Trim() == "1")
                 {
                     btn_Trans.Enabled = false;
                 }
             }
-            if (Ndt1.Rows.Count > 0)
+            if (detailTable.Rows.Count > 0)
             {
                 lst_Details.Items.Clear();
-                foreach (DataRow r in Ndt1.Rows)
+                foreach (DataRow r in detailTable.Rows)
                 {
                     ListViewItem lvi = new ListViewItem(r["CargoNo"].ToString());
                     lvi.Tag = r["CargoNo"].ToString();
@@ -651,18 +651,18 @@ namespace PosClient
         /// </summary>
         private void Frm_SaleSingleDetail_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (Ndt != null && Ndt.Rows.Count > 0 && Ndt.Rows[0]["Flag"].ToString().Trim() != "1")
+            if (headerTable != null && headerTable.Rows.Count > 0 && headerTable.Rows[0]["Flag"].ToString().Trim() != "1")
             {
                 string sql = "SELECT * FROM [dbo].[Sales_Single] where NO= @No";
 
                 // The key comes from the loaded row's NO column, not from the text box.
-                DataTable dt = ExecuteDataTable(sql, new SqlParameter("@No", Ndt.Rows[0]["NO"].ToString().Trim()));
+                DataTable dt = ExecuteDataTable(sql, new SqlParameter("@No", headerTable.Rows[0]["NO"].ToString().Trim()));
                 if (dt.Rows.Count > 0 && dt.Rows[0]["Flag"].ToString().Trim() == "1")
                 {
                     if (f1 != null)
                     {
                         f1.Close();
-                        getstrno(Ndt.Rows[0]["NO"].ToString().Trim());
+                        getstrno(headerTable.Rows[0]["NO"].ToString().Trim());
 
                     }
                 }
