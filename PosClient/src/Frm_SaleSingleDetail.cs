@@ -307,9 +307,9 @@ namespace PosClient
 
             txt_SalesNo.Text = No;
             string sql = "SELECT * FROM [dbo].[Sales_Single] where NO= @No";
-            string sql1 = "SELECT * FROM dbo.Sales_Single_Detail where SalesNo= @No";
+            string detailSql = "SELECT * FROM dbo.Sales_Single_Detail where SalesNo= @No";
             headerTable = ExecuteDataTable(sql, new SqlParameter("@No", SalesNo.Trim()));
-            detailTable = ExecuteDataTable(sql1, new SqlParameter("@No", SalesNo.Trim()));
+            detailTable = ExecuteDataTable(detailSql, new SqlParameter("@No", SalesNo.Trim()));
 
 
         }
@@ -317,14 +317,14 @@ namespace PosClient
         #region Events
         private void btn_Print_Click(object sender, EventArgs e)
         {
-            NewPrint1();
+            PrintReceipt();
         }
 
         #endregion
 
         #region Private methods
 
-        private void NewPrint1()
+        private void PrintReceipt()
         {
             // Prints one receipt page. The paper is 297 x 8000 hundredths of an inch (about 2.97
             // in wide, 80 in long), so a long item list fits on a single page without
