@@ -368,8 +368,8 @@ namespace PosClient
 
             if (!String.IsNullOrEmpty(strContent))
             {
-                e.Graphics.DrawString(strContent, printFont, Brushes.Black, (float)e.MarginBounds.X,
-                   (float)40);
+                e.Graphics.DrawString(strContent, printFont, Brushes.Black, e.MarginBounds.X,
+                   40);
 
             }
             printFont.Dispose();
