@@ -358,8 +358,8 @@ namespace PosClient
         private void pd_PrintPage(object sender, PrintPageEventArgs e)
         {
 
-            // The logo fills the top 50 units of the page. The text starts at y = 40, just under
-            // it.
+            // The logo fills the top 50 units of the page. The text starts at y = 40, overlapping
+            // its bottom 10 units.
             Image image = Properties.Resources.renvitor;
             e.Graphics.DrawImage(image, 80, 0, 86, 50);
             image.Dispose();
