@@ -597,11 +597,11 @@ namespace PosClient
                     // In the "sale" report both sums are halved, so grid sums of 10 pieces and
                     // 300.00 show as 5 and 150.00. Any parse failure is swallowed by the empty
                     // catch, and the labels keep whatever was set before the failure.
-                    decimal d = Convert.ToDecimal(this.lblQuantity.Text) / (decimal)2;
-                    this.lblQuantity.Text = d.ToString("##0");
+                    decimal quantity = Convert.ToDecimal(this.lblQuantity.Text) / 2;
+                    this.lblQuantity.Text = quantity.ToString("##0");
 
-                    decimal l = Convert.ToDecimal(this.lblTotalMoney.Text) / 2;
-                    this.lblTotalMoney.Text = l.ToString("##0.00");
+                    decimal money = Convert.ToDecimal(this.lblTotalMoney.Text) / 2;
+                    this.lblTotalMoney.Text = money.ToString("##0.00");
                 }
             }
             catch
@@ -617,8 +617,8 @@ namespace PosClient
                 this.Hide();
                 // Column 2 of the current row is passed to frmVipNumber. This form is hidden
                 // before the dialog opens and is not shown again afterwards.
-                string v=gridDetail[gridDetail.CurrentRowIndex,2].ToString();
-                Form f = new frmVipNumber(v);
+                string cardNo=gridDetail[gridDetail.CurrentRowIndex,2].ToString();
+                Form f = new frmVipNumber(cardNo);
                 f.ShowDialog();
             }
         }
