@@ -63,11 +63,11 @@ namespace PosClient
             set { _amoutTotal = value; }
         }
 
-        private decimal _AgioA = 0.0M; //折扣
+        private decimal _agio = 0.0M; //折扣
         public decimal Agio
         {
-            get { return _AgioA; }
-            set { _AgioA = value; }
+            get { return _agio; }
+            set { _agio = value; }
         }
 
         //开关判断
