@@ -102,12 +102,12 @@ namespace PosClient
         /// <param name="e"></param>
         private void dgvCoupon_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
         {
-            System.Drawing.SolidBrush senderColor = new System.Drawing.SolidBrush(((DataGridView)sender).RowHeadersDefaultCellStyle.ForeColor);
+            System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(((DataGridView)sender).RowHeadersDefaultCellStyle.ForeColor);
             int rowNumber = e.RowIndex + 1;
             string Number = rowNumber.ToString();
             // Mono leaves the inherited row style without a font: the grid's own font stands in.
-            e.Graphics.DrawString(Number, e.InheritedRowStyle.Font ?? ((DataGridView)sender).Font, senderColor, e.RowBounds.Location.X, e.RowBounds.Location.Y + 5);
-            senderColor.Dispose();
+            e.Graphics.DrawString(Number, e.InheritedRowStyle.Font ?? ((DataGridView)sender).Font, brush, e.RowBounds.Location.X, e.RowBounds.Location.Y + 5);
+            brush.Dispose();
         }
 
         //窗口载入
@@ -202,10 +202,10 @@ namespace PosClient
                                     }
                                       else
                                     {
-                                        decimal count = (int)(m_accountDue / 500M) * 100;
-                                        if ((m_amount + Convert.ToDecimal(r["Price"])) > count)
+                                        decimal couponLimit = (int)(m_accountDue / 500M) * 100;
+                                        if ((m_amount + Convert.ToDecimal(r["Price"])) > couponLimit)
                                         {
-                                            MessageBox.Show("对不起！您此次消费$" + m_accountDue + "，只能使用电子券$" + count + "。", "操作提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                            MessageBox.Show("对不起！您此次消费$" + m_accountDue + "，只能使用电子券$" + couponLimit + "。", "操作提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                             return;
                                         }
                                     }
@@ -402,9 +402,9 @@ namespace PosClient
                         DataRow[] drs = dt.Select("BarCode='" + barCode.Replace("'", "''") + "'");
                         if (drs.Length > 0)
                         {
-                            foreach (DataRow o in drs)
+                            foreach (DataRow row in drs)
                             {
-                                dt.Rows.Remove(o);
+                                dt.Rows.Remove(row);
                             }
                             bindingSourceCoupon.DataSource = dt;
                             dgvCoupon.DataSource = bindingSourceCoupon;
