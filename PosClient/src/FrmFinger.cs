@@ -355,7 +355,7 @@ namespace PosClient
         /// Loads every registered template and compares each with the captured one in turn, so the
         /// first row that matches decides who is clocked in.
         /// </summary>
-        private void Verify_finger_one_to_one(String tmp)
+        private void Verify_finger_one_to_one(String capturedTemplate)
         {
             // Nothing is matched or written until a shift other than the placeholder has been
             // chosen.
@@ -365,7 +365,7 @@ namespace PosClient
             }
             else
             {
-                string clon = "";
+                string storedTemplate = "";
 
                 if (this.axZKFPEngX1.FPEngineVersion == "10")
                     cmd = new SqlCommand("select FingerTemp,ID,CnName from WorkAttendInfo ", conn);
@@ -397,10 +397,10 @@ namespace PosClient
                 {
                     if (!(reader[0] is System.DBNull))
                     {
-                        clon = (String)reader[0];
+                        storedTemplate = (String)reader[0];
                         // Engine version 10 matches with process10 (1 = match), older versions
                         // with process; either match records the clock-in below.
-                        if (this.axZKFPEngX1.FPEngineVersion == "10" ? process10(clon, tmp) == 1 : process(clon, tmp))
+                        if (this.axZKFPEngX1.FPEngineVersion == "10" ? process10(storedTemplate, capturedTemplate) == 1 : process(storedTemplate, capturedTemplate))
                         {
                             // Column order follows the select list: 0 is FingerTemp, 1 is ID,
                             // 2 is CnName.

@@ -105,7 +105,7 @@ namespace PosClient
             this.Verify_finger_one_to_one(s_Temp);
         }
 
-        private void Verify_finger_one_to_one(string tmp)
+        private void Verify_finger_one_to_one(string capturedTemplate)
         {
             // No template is matched until a real shift is picked. Index 0 is the "--请选择--"
             // placeholder set in the constructor.
@@ -114,7 +114,7 @@ namespace PosClient
                 MessageBox.Show("请选择打卡班次！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            string s_temp = "";
+            string storedTemplate = "";
             if (axZKFPEngX1.FPEngineVersion == "10")
             {
                 cmd = new SqlCommand("select FingerTemp,ID,CnName from WorkAttendInfo ", conn);
@@ -145,10 +145,10 @@ namespace PosClient
             {
                 if(!(reader[0] is DBNull))
                 {
-                    s_temp = (string)reader[0];
+                    storedTemplate = (string)reader[0];
                     // Engine version 10 matches with process10 (1 = match), older versions with
                     // process; either match records the clock-in below.
-                    if (axZKFPEngX1.FPEngineVersion == "10" ? process10(s_temp, tmp) == 1 : process(s_temp, tmp))
+                    if (axZKFPEngX1.FPEngineVersion == "10" ? process10(storedTemplate, capturedTemplate) == 1 : process(storedTemplate, capturedTemplate))
                     {
                         // The ID column is read as text and parsed. A non-numeric value throws
                         // here, after the template has already matched.
