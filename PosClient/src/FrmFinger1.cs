@@ -156,7 +156,7 @@ namespace PosClient
                         string empName = reader[2].ToString();
 
                         byte[] img = null;
-                        img = ph();
+                        img = CapturePhoto();
 
                         this.statusBar1.Panels[2].Text = "已签到...谢谢！姓名：" + empName.ToString();
                         // When the late reason is empty, only the sign-in message is shown.
@@ -265,7 +265,7 @@ namespace PosClient
             videoSourcePlayer1.Start();
         }
 
-        private byte[] ph()
+        private byte[] CapturePhoto()
         {
             // Stays a one-byte array when the camera is not running or the capture throws. The
             // attendance row then stores that single byte rather than a null image.
@@ -331,7 +331,7 @@ namespace PosClient
                     frame.Dispose();
                     PngBitmapEncoder encoder = new PngBitmapEncoder();
                     encoder.Frames.Add(BitmapFrame.Create(bitmapSource));
-                    // Names the file the same way as ph, to the second, so both methods can
+                    // Names the file the same way as CapturePhoto, to the second, so both methods can
                     // overwrite each other's files within one second.
                     string fName = GetImagePath() + "\\" + DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day + " " + DateTime.Now.Hour + " " + DateTime.Now.Minute + " " + DateTime.Now.Second + "wangxm.jpg";
                     if (File.Exists(fName))
@@ -364,7 +364,7 @@ namespace PosClient
         /// <returns></returns>
         private string GetImagePath()
         {
-            // The folder is created on first use, so ph and Photograph_Click can write without
+            // The folder is created on first use, so CapturePhoto and Photograph_Click can write without
             // checking. Under Mono (MONO_IOMAP) file names map '\\' to '/', so the folder is made
             // with the platform's separator.
             string path = "D:\\PersonImg";
