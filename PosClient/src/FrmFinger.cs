@@ -347,8 +347,7 @@ namespace PosClient
         }
         private void axZKFPEngX1_OnCapture(object sender, AxZKFPEngXControl.IZKFPEngXEvents_OnCaptureEvent e)
         {
-            string template = this.axZKFPEngX1.GetTemplateAsString();
-            this.Verify_finger_one_to_one(template);
+            this.Verify_finger_one_to_one(this.axZKFPEngX1.GetTemplateAsString());
         }
 
         /// <summary>

@@ -81,8 +81,7 @@ namespace PosClient
         #region 指纹仪操作事件
         private void axZKFPEngX1_OnFeatureInfo(object sender, IZKFPEngXEvents_OnFeatureInfoEvent e)
         {
-            string sQuality;
-            sQuality = "指纹质量";
+            string sQuality = "指纹质量";
             // Quality 0 is accepted. Quality 1 means too few feature points, and any other value
             // is rejected. Only the rejected cases write the failure text to the info label.
             if (e.aQuality == 0)
@@ -100,9 +99,7 @@ namespace PosClient
 
         private void axZKFPEngX1_OnCapture(object sender, IZKFPEngXEvents_OnCaptureEvent e)
         {
-            string s_Temp;
-            s_Temp = axZKFPEngX1.GetTemplateAsString();
-            this.Verify_finger_one_to_one(s_Temp);
+            this.Verify_finger_one_to_one(axZKFPEngX1.GetTemplateAsString());
         }
 
         private void Verify_finger_one_to_one(string capturedTemplate)
@@ -155,8 +152,7 @@ namespace PosClient
                         Int32 empID= Int32.Parse(reader[1].ToString());
                         string empName = reader[2].ToString();
 
-                        byte[] img = null;
-                        img = CapturePhoto();
+                        byte[] img = CapturePhoto();
 
                         this.statusBar1.Panels[2].Text = "已签到...谢谢！姓名：" + empName.ToString();
                         // When the late reason is empty, only the sign-in message is shown.
@@ -205,8 +201,7 @@ namespace PosClient
         }
         private void axZKFPEngX1_OnEnroll(object sender, IZKFPEngXEvents_OnEnrollEvent e)
         {
-            string sTmpData;
-            sTmpData = axZKFPEngX1.GetTemplateAsString();
+            string sTmpData = axZKFPEngX1.GetTemplateAsString();
             byte[] aTemplate = (byte[])e.aTemplate;
         }
         #endregion
@@ -381,8 +376,7 @@ namespace PosClient
             // empty while the placeholder is selected.
             if (com_Banci.Text.Trim() != "--请选择--")
             {
-                Graphics myGraphics;
-                myGraphics = pic_Box.CreateGraphics();
+                Graphics myGraphics = pic_Box.CreateGraphics();
                 myGraphics.Dispose();
                 System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(pic_Box.Width, pic_Box.Height);
                 myGraphics = Graphics.FromImage(bitmap);
