@@ -41,11 +41,9 @@ namespace PosClient
 
             if (chb_Time.Checked == true)
             {
-                DateTime StaTime2 = dt_StartTime.Value;
                 // Only the day part is passed on; the pickers' time of day is dropped.
-                StaTime = DateTime.Parse(StaTime2.ToString()).ToString("yyyy-MM-dd");
-                DateTime EndTime2 = dt_EndTime.Value;
-                EndTime = DateTime.Parse(EndTime2.ToString()).ToString("yyyy-MM-dd");
+                StaTime = DateTime.Parse(dt_StartTime.Value.ToString()).ToString("yyyy-MM-dd");
+                EndTime = DateTime.Parse(dt_EndTime.Value.ToString()).ToString("yyyy-MM-dd");
             }
             if (txt_Name.Text.Trim().Length != 0)
             {
