@@ -516,8 +516,8 @@ namespace PosClient
             Ping p = new Ping();
             try
             {
-                PingReply rt = p.Send(ConfigurationSettings.AppSettings["PingHost"]);
-                if (rt.Status != IPStatus.Success)
+                PingReply reply = p.Send(ConfigurationSettings.AppSettings["PingHost"]);
+                if (reply.Status != IPStatus.Success)
                 {
                     MessageBox.Show("网络连接失败,请检查宽带是否已连接。", "操作提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
