@@ -81,8 +81,7 @@ namespace PosClient
         #region 指纹仪操作事件
         private void axZKFPEngX1_OnFeatureInfo(object sender, IZKFPEngXEvents_OnFeatureInfoEvent e)
         {
-            string sQuality;
-            sQuality = "指纹质量";
+            string sQuality = "指纹质量";
             // Quality 0 is accepted. Quality 1 means too few feature points, and any other value
             // is rejected. Only the rejected cases write the failure text to the info label.
             if (e.aQuality == 0)
@@ -100,12 +99,10 @@ namespace PosClient
 
         private void axZKFPEngX1_OnCapture(object sender, IZKFPEngXEvents_OnCaptureEvent e)
         {
-            string s_Temp;
-            s_Temp = axZKFPEngX1.GetTemplateAsString();
-            this.Verify_finger_one_to_one(s_Temp);
+            this.Verify_finger_one_to_one(axZKFPEngX1.GetTemplateAsString());
         }
 
-        private void Verify_finger_one_to_one(string tmp)
+        private void Verify_finger_one_to_one(string capturedTemplate)
         {
             // No template is matched until a real shift is picked. Index 0 is the "--请选择--"
             // placeholder set in the constructor.
@@ -114,7 +111,7 @@ namespace PosClient
                 MessageBox.Show("请选择打卡班次！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            string s_temp = "";
+            string storedTemplate = "";
             if (axZKFPEngX1.FPEngineVersion == "10")
             {
                 cmd = new SqlCommand("select FingerTemp,ID,CnName from WorkAttendInfo ", conn);
@@ -145,18 +142,17 @@ namespace PosClient
             {
                 if(!(reader[0] is DBNull))
                 {
-                    s_temp = (string)reader[0];
+                    storedTemplate = (string)reader[0];
                     // Engine version 10 matches with process10 (1 = match), older versions with
                     // process; either match records the clock-in below.
-                    if (axZKFPEngX1.FPEngineVersion == "10" ? process10(s_temp, tmp) == 1 : process(s_temp, tmp))
+                    if (axZKFPEngX1.FPEngineVersion == "10" ? process10(storedTemplate, capturedTemplate) == 1 : process(storedTemplate, capturedTemplate))
                     {
                         // The ID column is read as text and parsed. A non-numeric value throws
                         // here, after the template has already matched.
                         Int32 empID= Int32.Parse(reader[1].ToString());
                         string empName = reader[2].ToString();
 
-                        byte[] img = null;
-                        img = ph();
+                        byte[] img = CapturePhoto();
 
                         this.statusBar1.Panels[2].Text = "已签到...谢谢！姓名：" + empName.ToString();
                         // When the late reason is empty, only the sign-in message is shown.
@@ -205,8 +201,7 @@ namespace PosClient
         }
         private void axZKFPEngX1_OnEnroll(object sender, IZKFPEngXEvents_OnEnrollEvent e)
         {
-            string sTmpData;
-            sTmpData = axZKFPEngX1.GetTemplateAsString();
+            string sTmpData = axZKFPEngX1.GetTemplateAsString();
             byte[] aTemplate = (byte[])e.aTemplate;
         }
         #endregion
@@ -265,7 +260,7 @@ namespace PosClient
             videoSourcePlayer1.Start();
         }
 
-        private byte[] ph()
+        private byte[] CapturePhoto()
         {
             // Stays a one-byte array when the camera is not running or the capture throws. The
             // attendance row then stores that single byte rather than a null image.
@@ -331,7 +326,7 @@ namespace PosClient
                     frame.Dispose();
                     PngBitmapEncoder encoder = new PngBitmapEncoder();
                     encoder.Frames.Add(BitmapFrame.Create(bitmapSource));
-                    // Names the file the same way as ph, to the second, so both methods can
+                    // Names the file the same way as CapturePhoto, to the second, so both methods can
                     // overwrite each other's files within one second.
                     string fName = GetImagePath() + "\\" + DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day + " " + DateTime.Now.Hour + " " + DateTime.Now.Minute + " " + DateTime.Now.Second + "wangxm.jpg";
                     if (File.Exists(fName))
@@ -364,7 +359,7 @@ namespace PosClient
         /// <returns></returns>
         private string GetImagePath()
         {
-            // The folder is created on first use, so ph and Photograph_Click can write without
+            // The folder is created on first use, so CapturePhoto and Photograph_Click can write without
             // checking. Under Mono (MONO_IOMAP) file names map '\\' to '/', so the folder is made
             // with the platform's separator.
             string path = "D:\\PersonImg";
@@ -381,8 +376,7 @@ namespace PosClient
             // empty while the placeholder is selected.
             if (com_Banci.Text.Trim() != "--请选择--")
             {
-                Graphics myGraphics;
-                myGraphics = pic_Box.CreateGraphics();
+                Graphics myGraphics = pic_Box.CreateGraphics();
                 myGraphics.Dispose();
                 System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(pic_Box.Width, pic_Box.Height);
                 myGraphics = Graphics.FromImage(bitmap);
