@@ -90,7 +90,7 @@ namespace PosClient
             // characters. Each "_" in a LIKE pattern matches exactly one character, so for shop
             // "AB1" the pattern is "AB1" + eight date digits + "____". It matches only today's
             // numbers with exactly four trailing characters.
-            this.SalesNoP = CommonHelper.ShpNo.ToUpper().ToString() + DateTime.Now.ToString("yyyyMMdd") + "____";
+            this.SalesNoP = CommonHelper.ShpNo.ToUpper() + DateTime.Now.ToString("yyyyMMdd") + "____";
             this.sqlP = "SELECT * FROM [POS].[dbo].[SaleDetail] where SaleNo like @SalesNoP";
             this.sqlP1 = "SELECT * FROM [POS].[dbo].[Sales] where No like @SalesNoP";
             this.sqlP2 = "select SaleNo,ReceTotal from dbo.SaleDetail where cargono='C09' and SaleNo like @SalesNoP";
@@ -169,7 +169,7 @@ namespace PosClient
                 string textLine = null;
                 // 1090 is a fixed printable height in page units, divided by the font's line
                 // height. For example, a line height of about 14 gives roughly 77 lines per page.
-                linePerPage = (float)1090f / printFont.GetHeight(e.Graphics);
+                linePerPage = 1090f / printFont.GetHeight(e.Graphics);
                 // lineReader lives in a field so each PrintPage call continues where the previous
                 // page stopped. A page stops at linePerPage lines or when the text runs out.
                 while (count < linePerPage && (textLine = this.lineReader.ReadLine()) != null)
@@ -216,8 +216,7 @@ namespace PosClient
                 // returns an empty string, which makes pd_PrintPage2 draw nothing.
                 if (this.Nsdp1 == null)
                 {
-                    string result = string.Empty;
-                    return result;
+                    return string.Empty;
                 }
                 sb.Append("\r\n");
                 sb.Append("货号".PadRight(10));
@@ -274,8 +273,7 @@ namespace PosClient
                 sb.AppendFormat("日期:{0}\r\n", DateTime.Now.ToString("yyyy-MM-dd"));
                 if (this.Nsdp1 == null)
                 {
-                    string result = string.Empty;
-                    return result;
+                    return string.Empty;
                 }
                 sb.Append("\r\n");
                 sb.Append("单号".PadRight(30));
@@ -460,8 +458,7 @@ namespace PosClient
                 // The header uses the first Sales row, so with no sale today nothing is printed.
                 if (this.Nsdp1 == null || this.Nsdp1.Rows.Count == 0)
                 {
-                    string result = string.Empty;
-                    return result;
+                    return string.Empty;
                 }
                 sb.AppendFormat("Date:{0}\r\n", Nsdp1.Rows[0]["SaleDate"].ToString().PadLeft(44));
                 string str = "Shop No:  " + CommonHelper.Shop.NO;
