@@ -209,7 +209,7 @@ namespace PosClient
                 {
                     sb.AppendFormat("{0}示例专柜\r\n", CommonHelper.Shop.Name);
                 }
-                string text = CommonHelper.Shop.Address;
+                string address = CommonHelper.Shop.Address;
                 sb.AppendFormat("电话:{0}\r\n", CommonHelper.Shop.Tel);
                 sb.AppendFormat("日期:{0}\r\n", DateTime.Now.ToString("yyyy-MM-dd"));
                 // Nsdp1 is tested for null only after the header has been built. A null table
@@ -228,8 +228,8 @@ namespace PosClient
                 sb.Append("\r\n");
                 string line = "";
                 double val = 0.0;
-                int intQ = 0;
-                int intQQ = 0;
+                int totalQuantity = 0;
+                int saleCount = 0;
                 foreach (DataRow dr in this.Nsdp.Rows)
                 {
                     line += dr["CargoNo"].ToString().ToUpper().PadRight(11);
@@ -253,22 +253,22 @@ namespace PosClient
                     val += double.Parse(Validator.ConvertToDecimal(dr["ReceTotal"]).ToString("0.00"));
                     // int.Parse accepts the trailing spaces added by PadRight. A non-integer
                     // Quantity throws.
-                    intQ += int.Parse(dr["Quantity"].ToString().PadRight(6));
+                    totalQuantity += int.Parse(dr["Quantity"].ToString().PadRight(6));
                 }
                 // The sale count is the number of today's Sales rows, not the number of detail
                 // lines.
-                intQQ = Nsdp1.Rows.Count;
+                saleCount = Nsdp1.Rows.Count;
                 sb.Append("\r\n");
-                sb.AppendFormat("销售单数:{0}\r\n", intQQ.ToString().PadLeft(47));
+                sb.AppendFormat("销售单数:{0}\r\n", saleCount.ToString().PadLeft(47));
                 sb.Append("\r\n");
-                sb.AppendFormat("总数量:{0}\r\n", intQ.ToString().PadLeft(47));
+                sb.AppendFormat("总数量:{0}\r\n", totalQuantity.ToString().PadLeft(47));
                 sb.Append("\r\n");
                 sb.AppendFormat("总金额:{0}\r\n", val.ToString("0.00").PadLeft(47));
             }
             else if(CommonHelper.Shop.NO.ToUpper().Contains("A"))
             {
                 sb.AppendFormat("{0}示例专柜\r\n", CommonHelper.Shop.Name);
-                string text = CommonHelper.Shop.Address;
+                string address = CommonHelper.Shop.Address;
                 sb.AppendFormat("电话:{0}\r\n", CommonHelper.Shop.Tel);
                 sb.AppendFormat("日期:{0}\r\n", DateTime.Now.ToString("yyyy-MM-dd"));
                 if (this.Nsdp1 == null)
@@ -285,14 +285,14 @@ namespace PosClient
                 sb.Append("\r\n");
                 string line = "";
                 double val = 0.0;
-                int intQ = 0;
-                int intQQ = 0;
+                int totalQuantity = 0;
+                int saleCount = 0;
                 foreach (DataRow dr in this.Nsdp.Rows)
                 {
                     // In the "A" layout the quantity and amount totals still come from every
                     // detail line, including the M088 and C09 lines.
                     val += double.Parse(Validator.ConvertToDecimal(dr["ReceTotal"]).ToString("0.00"));
-                    intQ += int.Parse(dr["Quantity"].ToString().PadRight(6));
+                    totalQuantity += int.Parse(dr["Quantity"].ToString().PadRight(6));
                 }
 
                 decimal fen = 0.0m;
@@ -302,10 +302,10 @@ namespace PosClient
                 decimal fenp = 0.0m;
                 foreach (DataRow d in this.Nsdp1.Rows)
                 {
-                    int intA = 0;
-                    int intA1 = 0;
-                    int intA2 = 0;
-                    int intA3 = 0;
+                    int bagLines = 0;
+                    int voucherLines = 0;
+                    int cashLines = 0;
+                    int cardLines = 0;
                     // Each Sales row of today produces one output line. Its columns are sales, bag
                     // fee, voucher, cash and card, in that order.
                     line += d["No"].ToString().ToUpper().PadRight(22);
@@ -336,12 +336,12 @@ namespace PosClient
                                 // Every M088 line on the sale adds a fixed 0.50 fee, so two bag
                                 // lines print "0.50" twice and add 1.00 to the total.
                                 line += "0.50".PadRight(15);
-                                intA++;
+                                bagLines++;
                                 fen += 0.5m;
                             }                            
                         }                        
                         // Keeps the column width when the sale has no bag line.
-                        if (intA == 0)
+                        if (bagLines == 0)
                         {
                             line += "0.00".PadRight(15);
                         } 
@@ -361,11 +361,11 @@ namespace PosClient
                                 // The C09 amount is printed and totalled as an absolute value, so
                                 // a negative ReceTotal counts as a positive voucher amount.
                                 line += Math.Abs(decimal.Parse(p["ReceTotal"].ToString())) + "".PadRight(6);                                                                
-                                intA1++;
+                                voucherLines++;
                                 fen1 += Math.Abs(decimal.Parse(p["ReceTotal"].ToString()));
                             }
                         }
-                        if (intA1 == 0)
+                        if (voucherLines == 0)
                         {
                             line += "".PadRight(20);
                         }
@@ -385,12 +385,12 @@ namespace PosClient
                                 // rows from sqlP5 and sqlP4 are only used to decide which column
                                 // it goes in, by the IsCreditCard flag.
                                 line += d["RCVMoney"].ToString().PadRight(20);
-                                intA2++;
+                                cashLines++;
                                 fen2 += decimal.Parse(d["RCVMoney"].ToString());
                             }
                             
                         }
-                        if (intA2 == 0)
+                        if (cashLines == 0)
                         {
                             line += "".PadRight(20);
                         }
@@ -408,12 +408,12 @@ namespace PosClient
                             if (d[1].ToString().ToUpper() == p[0].ToString().ToUpper())
                             {                                
                                 line += d["RCVMoney"].ToString().PadRight(10);
-                                intA3++;
+                                cardLines++;
                                 fen3 += decimal.Parse(d["RCVMoney"].ToString());
                             }
                             
                         }
-                        if (intA3 == 0)
+                        if (cardLines == 0)
                         {
                             line += "".PadRight(10);
                         }
@@ -439,21 +439,21 @@ namespace PosClient
                 sb.Append(fen1.ToString().PadRight(15));
                 sb.Append(fen2.ToString().PadRight(12));
                 sb.Append(fen3.ToString().PadRight(10));                
-                intQQ = Nsdp1.Rows.Count;
+                saleCount = Nsdp1.Rows.Count;
                 sb.Append("\r\n");
-                sb.AppendFormat("销售单数:{0}\r\n", intQQ.ToString().PadLeft(47));
+                sb.AppendFormat("销售单数:{0}\r\n", saleCount.ToString().PadLeft(47));
                 sb.Append("\r\n");
-                sb.AppendFormat("总数量:{0}\r\n", intQ.ToString().PadLeft(47));
+                sb.AppendFormat("总数量:{0}\r\n", totalQuantity.ToString().PadLeft(47));
                 sb.Append("\r\n");
                 sb.AppendFormat("总金额:{0}\r\n", val.ToString("0.00").PadLeft(47));
             }
             else
             {
                 sb.AppendFormat("{0}\r\n", CommonHelper.Shop.Name);
-                string text = CommonHelper.Shop.Address;
+                string address = CommonHelper.Shop.Address;
                 // An address longer than 44 characters is split once at character 44; anything
                 // longer still stays on the second line.
-                sb.AppendFormat("{0}\r\n", (text.Length > 44 ? text.Insert(44, "\r\n") : text));
+                sb.AppendFormat("{0}\r\n", (address.Length > 44 ? address.Insert(44, "\r\n") : address));
                 sb.AppendFormat("Tel:{0}\r\n", CommonHelper.Shop.Tel);
                 // The header uses the first Sales row, so with no sale today nothing is printed.
                 if (this.Nsdp1 == null || this.Nsdp1.Rows.Count == 0)
@@ -461,8 +461,8 @@ namespace PosClient
                     return string.Empty;
                 }
                 sb.AppendFormat("Date:{0}\r\n", Nsdp1.Rows[0]["SaleDate"].ToString().PadLeft(44));
-                string str = "Shop No:  " + CommonHelper.Shop.NO;
-                sb.AppendFormat(str.PadRight(23) + "Sales : {0}\r\n", Nsdp1.Rows[0]["Saller"].ToString());
+                string shopNoLabel = "Shop No:  " + CommonHelper.Shop.NO;
+                sb.AppendFormat(shopNoLabel.PadRight(23) + "Sales : {0}\r\n", Nsdp1.Rows[0]["Saller"].ToString());
                 string VipNo = "";
                 // The VIP line is printed empty when the first sale has no VIP number.
                 if (Nsdp1.Rows[0]["VipNo"].ToString().Trim().Length > 0)
