@@ -68,7 +68,7 @@ namespace PosClient
             // In LIKE, '_' matches exactly one character. For shop "a01" the pattern is "A01",
             // today's eight yyyyMMdd digits, then four wildcards, so only sale numbers exactly
             // four characters longer than that prefix match.
-            SalesNoP = CommonHelper.ShpNo.ToUpper().ToString() + System.DateTime.Now.ToString("yyyyMMdd") + "____";
+            SalesNoP = CommonHelper.ShpNo.ToUpper() + System.DateTime.Now.ToString("yyyyMMdd") + "____";
             // The pattern is bound as the @SalesNo parameter, not spliced into the text. Every
             // query here that uses @SalesNo must go through the two-argument ExecuteDataTable.
             sqlP = "SELECT * FROM [POS].[dbo].[SaleDetail] where SaleNo like @SalesNo";
@@ -113,7 +113,7 @@ namespace PosClient
                 // The page holds 1090 divided by the font height in lines. With a 15-unit line
                 // height that is 72.7, so the loop draws up to 73 lines.
                 for (linXNum = 0;
-                linXNum < Convert.ToInt32(1090) / printDocFont.GetHeight(
+                linXNum < 1090 / printDocFont.GetHeight(
                 e.Graphics);
                 linXNum++)
                 {
