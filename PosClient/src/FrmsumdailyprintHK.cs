@@ -255,10 +255,10 @@ namespace PosClient
                 // position, so the Sales table's column order decides what is matched.
                 foreach (DataRow dr in Nsdp1.Rows)
                 {
-                    int num = 0;
-                    int num2 = 0;
-                    int num3 = 0;
-                    int num4 = 0;
+                    int bagLines = 0;
+                    int voucherLines = 0;
+                    int cashLines = 0;
+                    int cardLines = 0;
                     sD += dr["No"].ToString().ToUpper().PadRight(22);
                     foreach(DataRow rs in Nsdp6.Rows)
                     {
@@ -278,11 +278,11 @@ namespace PosClient
                                 // Each matching M088 line adds 0.50. A sale with two such lines
                                 // prints "0.50" twice and adds 1.00 to tunmber.
                                 sD += "0.50".PadRight(15);
-                                num++;
+                                bagLines++;
                                 tunmber += 0.5m;
                             }
                         }
-                        if (num == 0)
+                        if (bagLines == 0)
                         {
                             sD += "0.00".PadRight(15);
                         }
@@ -300,11 +300,11 @@ namespace PosClient
                                 // Voucher amounts are printed and summed as absolute values, so a
                                 // C09 line of -20.00 counts as 20.00.
                                 sD += Math.Abs(decimal.Parse(rs["ReceTotal"].ToString())).ToString() + "".PadRight(6);
-                                num2++;
+                                voucherLines++;
                                 v_tunmber += Math.Abs(decimal.Parse(rs["ReceTotal"].ToString()));
                             }                            
                         }
-                        if (num2 == 0)
+                        if (voucherLines == 0)
                         {
                             sD += "".PadRight(20);
                         }
@@ -324,12 +324,12 @@ namespace PosClient
                                 // column a sale lands in is decided only by its presence in the
                                 // IsCreditCard '0' or '1' result.
                                 sD += dr["RCVMoney"].ToString().PadRight(20);
-                                num3++;
+                                cashLines++;
                                 c_tunmber += decimal.Parse(dr["RCVMoney"].ToString());
 
                             }
                         }
-                        if (num3 == 0)
+                        if (cashLines == 0)
                         {
                             sD += "".PadRight(20);
                         }
@@ -346,11 +346,11 @@ namespace PosClient
                             if (dr[1].ToString().ToUpper() == rs[0].ToString().ToUpper())
                             {
                                 sD += dr["RCVMoney"].ToString().PadRight(10);
-                                num4++;
+                                cardLines++;
                                 t_tunmber += decimal.Parse(dr["RCVMoney"].ToString());
                             }
                         }
-                        if (num4 == 0)
+                        if (cardLines == 0)
                         {
                             sD += "".PadRight(10);
                         }
@@ -399,14 +399,14 @@ namespace PosClient
                 }
                 printInfo.AppendFormat("Date:{0}\r\n", Nsdp1.Rows[0]["SaleDate"].ToString().PadLeft(44));
 
-                string PH = "Shop No:  " + CommonHelper.Shop.NO;
-                printInfo.AppendFormat(PH.PadRight(23) + "Sales : {0}\r\n", Nsdp1.Rows[0]["Saller"].ToString());
-                string PH1 = "";
+                string shopNoLabel = "Shop No:  " + CommonHelper.Shop.NO;
+                printInfo.AppendFormat(shopNoLabel.PadRight(23) + "Sales : {0}\r\n", Nsdp1.Rows[0]["Saller"].ToString());
+                string vipLine = "";
                 if (Nsdp1.Rows[0]["VipNo"].ToString().Trim().Length > 0)
                 {
-                    PH1 = "Vip No: " + Nsdp1.Rows[0]["VipNo"].ToString();
+                    vipLine = "Vip No: " + Nsdp1.Rows[0]["VipNo"].ToString();
                 }
-                printInfo.AppendFormat("{0}\r\n", PH1);
+                printInfo.AppendFormat("{0}\r\n", vipLine);
                 printInfo.Append("\r\n");
                 printInfo.Append("Item No".PadRight(10));
                 printInfo.Append("Col".PadRight(7));
