@@ -57,27 +57,27 @@ namespace PosClient
 
         private void NewPrint1()
         {
-            PrintDocument ppp = new PrintDocument();
+            PrintDocument printDocument = new PrintDocument();
             try
             {
                 // Zero margins make MarginBounds.X zero, so the receipt text starts at the left
                 // edge of the narrow paper.
                 Margins margins = new Margins(0, 0, 0, 0);
-                ppp.DefaultPageSettings.Margins = margins;
+                printDocument.DefaultPageSettings.Margins = margins;
                 // PaperSize is in hundredths of an inch, so the page is 2.97 in wide and 80 in
                 // long. The whole receipt is drawn in one PrintPage call without HasMorePages, so
                 // it must fit on this single long page.
                 PaperSize ps = new PaperSize("First custom size", 297, 800 * 10);
-                ppp.DefaultPageSettings.PaperSize = ps;       //设置纸张类型
-                ppp.PrintPage += pd_PrintPage;
-                ppp.Print();
+                printDocument.DefaultPageSettings.PaperSize = ps;       //设置纸张类型
+                printDocument.PrintPage += pd_PrintPage;
+                printDocument.Print();
             }
             catch (Exception e)
             {
                 MessageBox.Show(e.Message, "打印出错", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 // Ends the print job through the controller when Print throws, so the failed
                 // document does not stay open.
-                ppp.PrintController.OnEndPrint(ppp, new PrintEventArgs());
+                printDocument.PrintController.OnEndPrint(printDocument, new PrintEventArgs());
             }
         }
 
@@ -117,10 +117,10 @@ namespace PosClient
                 // The header table must have at least one row here. Rows[0] throws when the order
                 // number matched nothing.
                 sb.AppendFormat("日期:{0}\r\n", Ndt.Rows[0]["SaleDate"].ToString().PadLeft(44));
-                string nowTime = "店铺号:  " + CommonHelper.Shop.NO;
+                string shopNoLabel = "店铺号:  " + CommonHelper.Shop.NO;
                 // The shop label is padded to 23 characters so the seller name starts in the same
                 // column whatever the shop number length.
-                sb.AppendFormat("{0}" + "销售员: {1}\r\n", nowTime.PadRight(23), Ndt.Rows[0]["Saller"].ToString());
+                sb.AppendFormat("{0}" + "销售员: {1}\r\n", shopNoLabel.PadRight(23), Ndt.Rows[0]["Saller"].ToString());
                 string vipNo = "";
                 if (Ndt.Rows[0]["VipNo"].ToString().Trim().Length > 0)
                 {
@@ -140,25 +140,25 @@ namespace PosClient
                 sb.Append("数量".PadRight(6));
                 sb.Append("总额".PadRight(11));
                 sb.Append("\r\n");
-                string format = "";
+                string line = "";
                 foreach (DataRow dr in Ndt1.Rows)
                 {
-                    format += dr["CargoNo"].ToString().PadRight(10);
-                    format += dr["Color"].ToString().PadRight(7);
-                    format += dr["Size"].ToString().PadRight(8);
+                    line += dr["CargoNo"].ToString().PadRight(10);
+                    line += dr["Color"].ToString().PadRight(7);
+                    line += dr["Size"].ToString().PadRight(8);
 
                     // Money values always print with two decimals, so 12.5 becomes "12.50" before
                     // padding.
-                    format += Validator.ConvertToDecimal(dr["Price"]).ToString("0.00").PadRight(11);
-                    format += dr["Quantity"].ToString().PadRight(6);
-                    format += Validator.ConvertToDecimal(dr["Total"]).ToString("0.00").PadRight(11);
-                    sb.Append(format + "\r\n");
+                    line += Validator.ConvertToDecimal(dr["Price"]).ToString("0.00").PadRight(11);
+                    line += dr["Quantity"].ToString().PadRight(6);
+                    line += Validator.ConvertToDecimal(dr["Total"]).ToString("0.00").PadRight(11);
+                    sb.Append(line + "\r\n");
                     // Cleared so that each item row starts empty.
-                    format = "";
+                    line = "";
 
                     // One goods-name lookup runs for every detail line.
-                    string aaa = new Cargo().GetGoodsName(dr["CargoNo"].ToString());
-                    sb.AppendFormat("货品名：{0}\r\n", aaa);
+                    string goodsName = new Cargo().GetGoodsName(dr["CargoNo"].ToString());
+                    sb.AppendFormat("货品名：{0}\r\n", goodsName);
 
                     // The PadLeft widths right-align each value against its label on the narrow
                     // paper. For example, "0.00".PadLeft(43) is 39 spaces followed by the amount.
@@ -192,8 +192,8 @@ namespace PosClient
                 sb.AppendFormat("Tel:{0}\r\n", CommonHelper.Shop.Tel);
                 sb.AppendFormat("Invoice No:{0}\r\n", SalesNo.PadLeft(33));
                 sb.AppendFormat("Date:{0}\r\n", Ndt.Rows[0]["SaleDate"].ToString().PadLeft(44));
-                string nowTime = "Shop No:  " + CommonHelper.Shop.NO;
-                sb.AppendFormat("{0}" + "Sales : {1}\r\n", nowTime.PadRight(23), Ndt.Rows[0]["Saller"].ToString());
+                string shopNoLabel = "Shop No:  " + CommonHelper.Shop.NO;
+                sb.AppendFormat("{0}" + "Sales : {1}\r\n", shopNoLabel.PadRight(23), Ndt.Rows[0]["Saller"].ToString());
                 string vipNo = "";
                 if (Ndt.Rows[0]["VipNo"].ToString().Trim().Length > 0)
                 {
@@ -209,21 +209,21 @@ namespace PosClient
                 sb.Append("Qty".PadRight(6));
                 sb.Append("Amount".PadRight(11));
                 sb.Append("\r\n");
-                string format = "";
+                string line = "";
                 foreach (DataRow dr in Ndt1.Rows)
                 {
-                    format += dr["CargoNo"].ToString().PadRight(10);
-                    format += dr["Color"].ToString().PadRight(7);
-                    format += dr["Size"].ToString().PadRight(8);
+                    line += dr["CargoNo"].ToString().PadRight(10);
+                    line += dr["Color"].ToString().PadRight(7);
+                    line += dr["Size"].ToString().PadRight(8);
 
-                    format += Validator.ConvertToDecimal(dr["Price"]).ToString("0.00").PadRight(11);
-                    format += dr["Quantity"].ToString().PadRight(6);
-                    format += Validator.ConvertToDecimal(dr["Total"]).ToString("0.00").PadRight(11);
-                    sb.Append(format + "\r\n");
-                    format = "";
+                    line += Validator.ConvertToDecimal(dr["Price"]).ToString("0.00").PadRight(11);
+                    line += dr["Quantity"].ToString().PadRight(6);
+                    line += Validator.ConvertToDecimal(dr["Total"]).ToString("0.00").PadRight(11);
+                    sb.Append(line + "\r\n");
+                    line = "";
 
-                    string aaa = new Cargo().GetGoodsName(dr["CargoNo"].ToString());
-                    sb.AppendFormat("{0}\r\n", aaa);
+                    string goodsName = new Cargo().GetGoodsName(dr["CargoNo"].ToString());
+                    sb.AppendFormat("{0}\r\n", goodsName);
 
                     sb.AppendFormat("Discount:{0}\r\n", dr["Agio"].ToString().PadLeft(51));
                     sb.AppendFormat("{0}\r\n", Validator.ConvertToDecimal(dr["ReceTotal"]).ToString("0.00").PadLeft(69));
@@ -298,11 +298,11 @@ namespace PosClient
                 this.lst_Details.Items.Clear();
                 foreach (DataRow row in Ndt1.Rows)
                 {
-                    ListViewItem iii = new ListViewItem(row["CargoNo"].ToString());
-                    iii.Tag = row["CargoNo"].ToString();
+                    ListViewItem item = new ListViewItem(row["CargoNo"].ToString());
+                    item.Tag = row["CargoNo"].ToString();
                     // Index 1 refers to the second image in imageList1.
-                    iii.ImageIndex = 1;
-                    iii.SubItems.AddRange(new string[] { 
+                    item.ImageIndex = 1;
+                    item.SubItems.AddRange(new string[] { 
                             row["Color"].ToString(),
                             row["Size"].ToString(),
                             row["Quantity"].ToString(),
@@ -312,11 +312,11 @@ namespace PosClient
                         });
                     // Without this the per-cell colours below are ignored and the item style
                     // applies to the whole row.
-                    iii.UseItemStyleForSubItems = false;
-                    iii.SubItems[0].ForeColor = Color.Blue;
+                    item.UseItemStyleForSubItems = false;
+                    item.SubItems[0].ForeColor = Color.Blue;
                     // Sub-item 0 is the item number, so index 6 is the receivable total column.
-                    iii.SubItems[6].ForeColor = Color.Red;
-                    this.lst_Details.Items.Add(iii);
+                    item.SubItems[6].ForeColor = Color.Red;
+                    this.lst_Details.Items.Add(item);
                 }
 
             }
