@@ -42,9 +42,8 @@ namespace PosClient
             dr[0] = count;
 
             dt.Rows.Add(dr);
-            DataSet ds = CreateDateSet(dt);
 
-            return ds;
+            return CreateDateSet(dt);
         }
 
         /// <summary>
@@ -65,9 +64,7 @@ namespace PosClient
                 dt.Rows.Add(dr);
             }
 
-            DataSet ds = CreateDateSet(dt);
-
-            return ds;
+            return CreateDateSet(dt);
         }
 
 
