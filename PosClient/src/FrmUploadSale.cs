@@ -155,7 +155,7 @@ namespace PosClient
             try
             {
                 Melrorel.Pos.Data.Model.Sales model = new Melrorel.Pos.Data.Model.Sales();
-                System.Data.DataSet ds = model.GetUploadList(0, CommonHelper.SaleLastUploadNo);
+                System.Data.DataSet ds = model.GetUploadList((int)PosClient.Configuration.SaleType.Sale, CommonHelper.SaleLastUploadNo);
                 if(ds.Tables[0].Rows.Count>0)
                 {
                     SetDsRelation(ds, "sales");

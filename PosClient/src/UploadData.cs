@@ -92,7 +92,7 @@ namespace PosClient
             Sales sale = new Sales();
             // The first argument picks which sales records are read; this overload leaves the last
             // uploaded number unchanged.
-            DataSet ds = sale.GetUploadList(0, CommonHelper.SaleLastUploadNo);
+            DataSet ds = sale.GetUploadList((int)PosClient.Configuration.SaleType.Sale, CommonHelper.SaleLastUploadNo);
 
             Application.DataService.UploadDataInfo(CommonHelper.ShpNo, CommonHelper.SaleLastUploadNo, "Sales", ds);
         }
