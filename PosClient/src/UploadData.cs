@@ -42,9 +42,8 @@ namespace PosClient
             dr[0] = count;
 
             dt.Rows.Add(dr);
-            DataSet ds = CreateDateSet(dt);
 
-            return ds;
+            return CreateDateSet(dt);
         }
 
         /// <summary>
@@ -65,9 +64,7 @@ namespace PosClient
                 dt.Rows.Add(dr);
             }
 
-            DataSet ds = CreateDateSet(dt);
-
-            return ds;
+            return CreateDateSet(dt);
         }
 
 
@@ -95,7 +92,7 @@ namespace PosClient
             Sales sale = new Sales();
             // The first argument picks which sales records are read; this overload leaves the last
             // uploaded number unchanged.
-            DataSet ds = sale.GetUploadList(0, CommonHelper.SaleLastUploadNo);
+            DataSet ds = sale.GetUploadList((int)PosClient.Configuration.SaleType.Sale, CommonHelper.SaleLastUploadNo);
 
             Application.DataService.UploadDataInfo(CommonHelper.ShpNo, CommonHelper.SaleLastUploadNo, "Sales", ds);
         }
