@@ -72,7 +72,7 @@ namespace PosClient
         /// Result of Stock.UpdatePrice. 1 means some goods have a new price. 9 means the price
         /// download brought no tables.
         /// </summary>
-        private int isClosed;
+        private int priceUpdateResult;
         private string m_sContent = string.Empty;
         
         public frmInit()
@@ -632,8 +632,8 @@ namespace PosClient
             if (dsPrice.Tables.Count > 0)
             {
                 DataTable dtTemp = dsPrice.Tables[dsPrice.Tables.Count - 1];
-                this.isClosed = new Stock().UpdatePrice(dtTemp);
-                if (this.isClosed == 1)
+                this.priceUpdateResult = new Stock().UpdatePrice(dtTemp);
+                if (this.priceUpdateResult == 1)
                 {
                     UploadData.AddUpdatePriceLog("有货品有新价格，请留意！", 99);
                     m_sContent += "有货品有新价格，请留意!!";
@@ -642,7 +642,7 @@ namespace PosClient
             else
             {
                 UploadData.AddUpdatePriceLog("没有货品有新价格:", 99);
-                this.isClosed = 9;
+                this.priceUpdateResult = 9;
             }
         }
 
