@@ -25,9 +25,9 @@ namespace PosClient
             // Add and remove lock on this instance, so a handler can be attached from the worker
             // thread while the UI thread is also touching the event.
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { h += value; }
+            add { downLoadProgressHandler += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { h -= value; }
+            remove { downLoadProgressHandler -= value; }
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace PosClient
         /// also rebinds the grid to dsInSt.
         /// </summary>
         private bool isInst;
-        private dDownloadProgress h;
+        private dDownloadProgress downLoadProgressHandler;
         /// <summary>
         /// Holds the last answer from the update confirmation box.
         /// </summary>
@@ -119,8 +119,8 @@ namespace PosClient
                 // 1.5 seconds before any network call is made.
                 for (int i = 0; i < 30; i++)
                 {
-                    if (h != null)
-                        h(100, i, m_sContent);
+                    if (downLoadProgressHandler != null)
+                        downLoadProgressHandler(100, i, m_sContent);
 
                     System.Threading.Thread.Sleep(50);
                 }
@@ -147,8 +147,8 @@ namespace PosClient
                         new Melrorel.Pos.Data.Model.Message().Add(string.Empty, dsMsg.Tables[0]);
                     // Reporting total 0 and current 0 resets the bar before the per-table loop
                     // sets a new maximum.
-                    if (h != null)
-                        h(0, 0, m_sContent);
+                    if (downLoadProgressHandler != null)
+                        downLoadProgressHandler(0, 0, m_sContent);
                     System.Threading.Thread.Sleep(1000);
                     label2.Text = "正在更新数据，请稍候。。。";
                     // The initial-load user downloads into ds with the InitPosClient set; everyone
@@ -192,8 +192,8 @@ namespace PosClient
                             // classType is set before the report so the progress handler shows the
                             // table that follows the one being written.
                             classType = i + 1;
-                            if (h != null)
-                                h(ds.Tables.Count, i, m_sContent);
+                            if (downLoadProgressHandler != null)
+                                downLoadProgressHandler(ds.Tables.Count, i, m_sContent);
                             System.Threading.Thread.Sleep(50);
                             switch (i)
                             {
@@ -269,8 +269,8 @@ namespace PosClient
                                     break;
                             }
                             classType = i + 1;
-                            if (h != null)
-                                h(dsInfo.Tables.Count, i, m_sContent);
+                            if (downLoadProgressHandler != null)
+                                downLoadProgressHandler(dsInfo.Tables.Count, i, m_sContent);
                             System.Threading.Thread.Sleep(50);
                             switch (i)
                             {
@@ -313,8 +313,8 @@ namespace PosClient
                     // details keyed by pl_id, and 2 the goods they reference.
                     if (dsInSt.Tables[0].Rows.Count > 0)
                     {
-                        if (h != null)
-                            h(0, 0, m_sContent);
+                        if (downLoadProgressHandler != null)
+                            downLoadProgressHandler(0, 0, m_sContent);
                         System.Threading.Thread.Sleep(1000);
                         Order orderM = new Order();
                         OrderDetail order = new OrderDetail();
@@ -334,8 +334,8 @@ namespace PosClient
                                 orderM.AddProfit(dr, CommonHelper.UserName);
 
                                 order.AddProfitDetail(dr["pl_id"].ToString(), dsInSt.Tables[1], lblMsg);
-                                if (h != null)
-                                    h(dsInSt.Tables[0].Rows.Count, ++i, m_sContent);
+                                if (downLoadProgressHandler != null)
+                                    downLoadProgressHandler(dsInSt.Tables[0].Rows.Count, ++i, m_sContent);
                                 System.Threading.Thread.Sleep(50);
                             }
                             lblContent.Text = "库存调整单更新完成。";
