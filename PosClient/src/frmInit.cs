@@ -317,7 +317,7 @@ namespace PosClient
                             downLoadProgressHandler(0, 0, m_sContent);
                         System.Threading.Thread.Sleep(1000);
                         Order orderM = new Order();
-                        OrderDetail order = new OrderDetail();
+                        OrderDetail orderDetail = new OrderDetail();
                         // Goods are written before the orders so the detail rows can point at
                         // goods already present locally.
                         new Cargo().Add(dsInSt.Tables[2], lblMsg);
@@ -333,7 +333,7 @@ namespace PosClient
                             {
                                 orderM.AddProfit(dr, CommonHelper.UserName);
 
-                                order.AddProfitDetail(dr["pl_id"].ToString(), dsInSt.Tables[1], lblMsg);
+                                orderDetail.AddProfitDetail(dr["pl_id"].ToString(), dsInSt.Tables[1], lblMsg);
                                 if (downLoadProgressHandler != null)
                                     downLoadProgressHandler(dsInSt.Tables[0].Rows.Count, ++i, m_sContent);
                                 System.Threading.Thread.Sleep(50);
@@ -421,8 +421,8 @@ namespace PosClient
         {
             if (this.InvokeRequired)
             {
-                dDownloadProgress ft = frmInit_onDownLoadProgress;
-                this.Invoke(ft, new object[] { total, current, sContent });
+                dDownloadProgress progressHandler = frmInit_onDownLoadProgress;
+                this.Invoke(progressHandler, new object[] { total, current, sContent });
                 lblContent.Text = sContent;
             }
             else
@@ -842,8 +842,8 @@ namespace PosClient
             gridListInfo.DataMember = ds.Tables[tbIndex].TableName;
             gridListInfo.DataSource = bindingSourceListInfo.DataSource; ;
             bindingNavigatorListInfo.BindingSource = bindingSourceListInfo;
-            DisplayStyles samle = new InitInfoGridStyle();
-            samle.SetDataGridStyle(gridListInfo);
+            DisplayStyles gridStyle = new InitInfoGridStyle();
+            gridStyle.SetDataGridStyle(gridListInfo);
         }
 
         /// <summary>
