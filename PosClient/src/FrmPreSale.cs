@@ -244,7 +244,7 @@ namespace PosClient
 
 			SetTotalMoneyPointsInfo();
 		}
-		void CalcTotalMoneyPoints1()
+		void CalcTotalMoneyPointsAllRows()
 		{
 			DataTable dt = CommonHelper.GetGridDataSource( gridSale );
 
@@ -547,7 +547,7 @@ namespace PosClient
 				// Commits the cell still being edited, so the recalculation and the values passed
 				// to payment include the last typed value.
 				this.BindingContext[pDataTable].EndCurrentEdit();	
-				CalcTotalMoneyPoints1();
+				CalcTotalMoneyPointsAllRows();
 			}
 			DataSet pDataSet;
 			if(this.gridSale.DataSource.GetType().Name == "DataSet")
@@ -566,7 +566,7 @@ namespace PosClient
 					return;
 				}		
 				this.BindingContext[pDataSet].EndCurrentEdit();	
-				CalcTotalMoneyPoints1();
+				CalcTotalMoneyPointsAllRows();
 			}
 			
 			Form FrmPrePay		= new FrmPrePay( txtSaleNo.Text, 
