@@ -363,8 +363,8 @@ namespace PosClient
 			}
 			if( e.KeyCode	== Keys.F6			) 
 			{
-				int pRowCount1 = this.gridSale.VisibleRowCount;			
-				if(pRowCount1 >= 0)
+				int visibleRowCount = this.gridSale.VisibleRowCount;			
+				if(visibleRowCount >= 0)
 					this.gridSale.Select(0);									
 			}
 			if( e.KeyCode	== Keys.F8			) btnStock_Click(sender,e);
@@ -747,10 +747,10 @@ namespace PosClient
 			DataView dv = DisplayStyles.CurrentView(gridSale);
 
 			PreSales saleModel	= new PreSales();
-			int flag = saleModel.IsPayFinish(txtSaleNo.Text);
+			int payStatus = saleModel.IsPayFinish(txtSaleNo.Text);
 			if( gridSale.ReadOnly )
 			{
-				if(flag ==0)
+				if(payStatus ==0)
 				{
 					btnPay.Enabled = false;
 				}
@@ -803,12 +803,12 @@ namespace PosClient
 				string filter				= "saleno='"+ txtSaleNo.Text + "'";
 				// Only the detail rows whose saleno matches the displayed order are copied into
 				// the table the grid shows.
-				DataTable gridDateSource	= Validator.GetDataTableSourceImportToDuplicateDataTable(saleDS.Tables[1],filter);
+				DataTable gridDataSource	= Validator.GetDataTableSourceImportToDuplicateDataTable(saleDS.Tables[1],filter);
 				// Clearing DataSource first makes the grid rebind to the new table rather than
 				// keep the previous binding.
 				gridSale.DataSource			= null;
 
-				gridSale.DataSource			= gridDateSource;
+				gridSale.DataSource			= gridDataSource;
 				CommonHelper.GridHideColumn(gridSale);
 				SetTotalMoneyPointsInfo();
 			}
