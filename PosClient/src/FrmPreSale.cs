@@ -830,7 +830,7 @@ namespace PosClient
 		private void btnSave_Click(object sender, System.EventArgs e)
 		{
 			// Flag 4 is passed to the save and to the success or failure message helpers.
-			AddSaleOrder(4);
+			AddSaleOrder((int)PosClient.Configuration.SaleType.PreSale);
 		}
 
         private void buttonFind_Click(object sender, EventArgs e)
