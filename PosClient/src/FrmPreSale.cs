@@ -244,7 +244,7 @@ namespace PosClient
 
 			SetTotalMoneyPointsInfo();
 		}
-		void CalcTotalMoneyPoints1()
+		void CalcTotalMoneyPointsAllRows()
 		{
 			DataTable dt = CommonHelper.GetGridDataSource( gridSale );
 
@@ -363,8 +363,8 @@ namespace PosClient
 			}
 			if( e.KeyCode	== Keys.F6			) 
 			{
-				int pRowCount1 = this.gridSale.VisibleRowCount;			
-				if(pRowCount1 >= 0)
+				int visibleRowCount = this.gridSale.VisibleRowCount;			
+				if(visibleRowCount >= 0)
 					this.gridSale.Select(0);									
 			}
 			if( e.KeyCode	== Keys.F8			) btnStock_Click(sender,e);
@@ -547,7 +547,7 @@ namespace PosClient
 				// Commits the cell still being edited, so the recalculation and the values passed
 				// to payment include the last typed value.
 				this.BindingContext[pDataTable].EndCurrentEdit();	
-				CalcTotalMoneyPoints1();
+				CalcTotalMoneyPointsAllRows();
 			}
 			DataSet pDataSet;
 			if(this.gridSale.DataSource.GetType().Name == "DataSet")
@@ -566,7 +566,7 @@ namespace PosClient
 					return;
 				}		
 				this.BindingContext[pDataSet].EndCurrentEdit();	
-				CalcTotalMoneyPoints1();
+				CalcTotalMoneyPointsAllRows();
 			}
 			
 			Form FrmPrePay		= new FrmPrePay( txtSaleNo.Text, 
@@ -747,10 +747,10 @@ namespace PosClient
 			DataView dv = DisplayStyles.CurrentView(gridSale);
 
 			PreSales saleModel	= new PreSales();
-			int flag = saleModel.IsPayFinish(txtSaleNo.Text);
+			int payStatus = saleModel.IsPayFinish(txtSaleNo.Text);
 			if( gridSale.ReadOnly )
 			{
-				if(flag ==0)
+				if(payStatus ==0)
 				{
 					btnPay.Enabled = false;
 				}
@@ -803,12 +803,12 @@ namespace PosClient
 				string filter				= "saleno='"+ txtSaleNo.Text + "'";
 				// Only the detail rows whose saleno matches the displayed order are copied into
 				// the table the grid shows.
-				DataTable gridDateSource	= Validator.GetDataTableSourceImportToDuplicateDataTable(saleDS.Tables[1],filter);
+				DataTable gridDataSource	= Validator.GetDataTableSourceImportToDuplicateDataTable(saleDS.Tables[1],filter);
 				// Clearing DataSource first makes the grid rebind to the new table rather than
 				// keep the previous binding.
 				gridSale.DataSource			= null;
 
-				gridSale.DataSource			= gridDateSource;
+				gridSale.DataSource			= gridDataSource;
 				CommonHelper.GridHideColumn(gridSale);
 				SetTotalMoneyPointsInfo();
 			}
@@ -830,7 +830,7 @@ namespace PosClient
 		private void btnSave_Click(object sender, System.EventArgs e)
 		{
 			// Flag 4 is passed to the save and to the success or failure message helpers.
-			AddSaleOrder(4);
+			AddSaleOrder((int)PosClient.Configuration.SaleType.PreSale);
 		}
 
         private void buttonFind_Click(object sender, EventArgs e)

@@ -25,9 +25,9 @@ namespace PosClient
             // Add and remove lock on this instance, so a handler can be attached from the worker
             // thread while the UI thread is also touching the event.
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { h += value; }
+            add { downLoadProgressHandler += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { h -= value; }
+            remove { downLoadProgressHandler -= value; }
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace PosClient
         /// also rebinds the grid to dsInSt.
         /// </summary>
         private bool isInst;
-        private dDownloadProgress h;
+        private dDownloadProgress downLoadProgressHandler;
         /// <summary>
         /// Holds the last answer from the update confirmation box.
         /// </summary>
@@ -72,7 +72,7 @@ namespace PosClient
         /// Result of Stock.UpdatePrice. 1 means some goods have a new price. 9 means the price
         /// download brought no tables.
         /// </summary>
-        private int isClosed;
+        private int priceUpdateResult;
         private string m_sContent = string.Empty;
         
         public frmInit()
@@ -119,8 +119,8 @@ namespace PosClient
                 // 1.5 seconds before any network call is made.
                 for (int i = 0; i < 30; i++)
                 {
-                    if (h != null)
-                        h(100, i, m_sContent);
+                    if (downLoadProgressHandler != null)
+                        downLoadProgressHandler(100, i, m_sContent);
 
                     System.Threading.Thread.Sleep(50);
                 }
@@ -147,8 +147,8 @@ namespace PosClient
                         new Melrorel.Pos.Data.Model.Message().Add(string.Empty, dsMsg.Tables[0]);
                     // Reporting total 0 and current 0 resets the bar before the per-table loop
                     // sets a new maximum.
-                    if (h != null)
-                        h(0, 0, m_sContent);
+                    if (downLoadProgressHandler != null)
+                        downLoadProgressHandler(0, 0, m_sContent);
                     System.Threading.Thread.Sleep(1000);
                     label2.Text = "正在更新数据，请稍候。。。";
                     // The initial-load user downloads into ds with the InitPosClient set; everyone
@@ -192,8 +192,8 @@ namespace PosClient
                             // classType is set before the report so the progress handler shows the
                             // table that follows the one being written.
                             classType = i + 1;
-                            if (h != null)
-                                h(ds.Tables.Count, i, m_sContent);
+                            if (downLoadProgressHandler != null)
+                                downLoadProgressHandler(ds.Tables.Count, i, m_sContent);
                             System.Threading.Thread.Sleep(50);
                             switch (i)
                             {
@@ -269,8 +269,8 @@ namespace PosClient
                                     break;
                             }
                             classType = i + 1;
-                            if (h != null)
-                                h(dsInfo.Tables.Count, i, m_sContent);
+                            if (downLoadProgressHandler != null)
+                                downLoadProgressHandler(dsInfo.Tables.Count, i, m_sContent);
                             System.Threading.Thread.Sleep(50);
                             switch (i)
                             {
@@ -313,11 +313,11 @@ namespace PosClient
                     // details keyed by pl_id, and 2 the goods they reference.
                     if (dsInSt.Tables[0].Rows.Count > 0)
                     {
-                        if (h != null)
-                            h(0, 0, m_sContent);
+                        if (downLoadProgressHandler != null)
+                            downLoadProgressHandler(0, 0, m_sContent);
                         System.Threading.Thread.Sleep(1000);
                         Order orderM = new Order();
-                        OrderDetail order = new OrderDetail();
+                        OrderDetail orderDetail = new OrderDetail();
                         // Goods are written before the orders so the detail rows can point at
                         // goods already present locally.
                         new Cargo().Add(dsInSt.Tables[2], lblMsg);
@@ -333,9 +333,9 @@ namespace PosClient
                             {
                                 orderM.AddProfit(dr, CommonHelper.UserName);
 
-                                order.AddProfitDetail(dr["pl_id"].ToString(), dsInSt.Tables[1], lblMsg);
-                                if (h != null)
-                                    h(dsInSt.Tables[0].Rows.Count, ++i, m_sContent);
+                                orderDetail.AddProfitDetail(dr["pl_id"].ToString(), dsInSt.Tables[1], lblMsg);
+                                if (downLoadProgressHandler != null)
+                                    downLoadProgressHandler(dsInSt.Tables[0].Rows.Count, ++i, m_sContent);
                                 System.Threading.Thread.Sleep(50);
                             }
                             lblContent.Text = "库存调整单更新完成。";
@@ -421,8 +421,8 @@ namespace PosClient
         {
             if (this.InvokeRequired)
             {
-                dDownloadProgress ft = frmInit_onDownLoadProgress;
-                this.Invoke(ft, new object[] { total, current, sContent });
+                dDownloadProgress progressHandler = frmInit_onDownLoadProgress;
+                this.Invoke(progressHandler, new object[] { total, current, sContent });
                 lblContent.Text = sContent;
             }
             else
@@ -632,8 +632,8 @@ namespace PosClient
             if (dsPrice.Tables.Count > 0)
             {
                 DataTable dtTemp = dsPrice.Tables[dsPrice.Tables.Count - 1];
-                this.isClosed = new Stock().UpdatePrice(dtTemp);
-                if (this.isClosed == 1)
+                this.priceUpdateResult = new Stock().UpdatePrice(dtTemp);
+                if (this.priceUpdateResult == 1)
                 {
                     UploadData.AddUpdatePriceLog("有货品有新价格，请留意！", 99);
                     m_sContent += "有货品有新价格，请留意!!";
@@ -642,7 +642,7 @@ namespace PosClient
             else
             {
                 UploadData.AddUpdatePriceLog("没有货品有新价格:", 99);
-                this.isClosed = 9;
+                this.priceUpdateResult = 9;
             }
         }
 
@@ -842,8 +842,8 @@ namespace PosClient
             gridListInfo.DataMember = ds.Tables[tbIndex].TableName;
             gridListInfo.DataSource = bindingSourceListInfo.DataSource; ;
             bindingNavigatorListInfo.BindingSource = bindingSourceListInfo;
-            DisplayStyles samle = new InitInfoGridStyle();
-            samle.SetDataGridStyle(gridListInfo);
+            DisplayStyles gridStyle = new InitInfoGridStyle();
+            gridStyle.SetDataGridStyle(gridListInfo);
         }
 
         /// <summary>
