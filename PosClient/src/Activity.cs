@@ -248,7 +248,7 @@ namespace PosClient
             {
                 if ((DateTime.Parse("2015-06-09") <= System.DateTime.Now.Date) && System.DateTime.Now.Date <= DateTime.Parse("2015-06-28"))
                 {
-                    decimal S_sale = decimal.Parse(Money.ToString().Trim());
+                    decimal S_sale = decimal.Parse(Money.Trim());
                     // The decimal is truncated to int before the integer division, so 2999.99 →
                     // 2999 / 1000 = 2 gifts. A value beyond the int range throws
                     // OverflowException.
@@ -286,7 +286,7 @@ namespace PosClient
                 // The two ranges leave out 2015-06-19..2015-06-22 for this shop.
                 if ((DateTime.Parse("2015-06-09") <= System.DateTime.Now.Date && System.DateTime.Now.Date <= DateTime.Parse("2015-06-18")) || (DateTime.Parse("2015-06-23") <= System.DateTime.Now.Date && System.DateTime.Now.Date <= DateTime.Parse("2015-06-28")))
                 {
-                    decimal S_sale = decimal.Parse(Money.ToString().Trim());
+                    decimal S_sale = decimal.Parse(Money.Trim());
                     int iProquantity = (int)S_sale / 1000;
                     int iProquantity1 = 0;
                     foreach (DataRow dr in dt.Rows)
@@ -313,7 +313,7 @@ namespace PosClient
             {
                 if ((DateTime.Parse("2015-06-09") <= System.DateTime.Now.Date) && System.DateTime.Now.Date <= DateTime.Parse("2015-06-25"))
                 {
-                    decimal S_sale = decimal.Parse(Money.ToString().Trim());
+                    decimal S_sale = decimal.Parse(Money.Trim());
                     int iProquantity = (int)S_sale / 1000;
                     int iProquantity1 = 0;
                     foreach (DataRow dr in dt.Rows)
@@ -342,7 +342,7 @@ namespace PosClient
                 // 06-15..06-18.
                 if ((DateTime.Parse("2015-06-15") <= System.DateTime.Now.Date && System.DateTime.Now.Date <= DateTime.Parse("2015-06-18")) || (DateTime.Parse("2015-06-09") <= System.DateTime.Now.Date && System.DateTime.Now.Date <= DateTime.Parse("2015-06-11")))
                 {
-                    decimal S_sale = decimal.Parse(Money.ToString().Trim());
+                    decimal S_sale = decimal.Parse(Money.Trim());
                     int iProquantity = (int)S_sale / 1000;
                     int iProquantity1 = 0;
                     foreach (DataRow dr in dt.Rows)
@@ -369,7 +369,7 @@ namespace PosClient
             {
                 if ((DateTime.Parse("2015-06-09") <= System.DateTime.Now.Date) && System.DateTime.Now.Date <= DateTime.Parse("2015-06-18"))
                 {
-                    decimal S_sale = decimal.Parse(Money.ToString().Trim());
+                    decimal S_sale = decimal.Parse(Money.Trim());
                     int iProquantity = (int)S_sale / 1000;
                     int iProquantity1 = 0;
                     foreach (DataRow dr in dt.Rows)
@@ -396,7 +396,7 @@ namespace PosClient
             {
                 if ((DateTime.Parse("2015-06-23") <= System.DateTime.Now.Date) && System.DateTime.Now.Date <= DateTime.Parse("2015-06-28"))
                 {
-                    decimal S_sale = decimal.Parse(Money.ToString().Trim());
+                    decimal S_sale = decimal.Parse(Money.Trim());
                     int iProquantity = (int)S_sale / 1000;
                     int iProquantity1 = 0;
                     foreach (DataRow dr in dt.Rows)
@@ -636,9 +636,9 @@ namespace PosClient
             string sql1 = "DUMP TRANSACTION POS WITH NO_LOG ";
             string sql2 = "BACKUP LOG POS WITH NO_LOG ";
             string sql3 = "DBCC SHRINKDATABASE(POS) ";
-            DbHelperSQL.ExecuteSql(sql1.ToString());
-            DbHelperSQL.ExecuteSql(sql2.ToString());
-            DbHelperSQL.ExecuteSql(sql3.ToString());
+            DbHelperSQL.ExecuteSql(sql1);
+            DbHelperSQL.ExecuteSql(sql2);
+            DbHelperSQL.ExecuteSql(sql3);
         }
         /// <summary>
         /// 清除库存多余的数据
@@ -656,7 +656,7 @@ namespace PosClient
             if (Convert.ToInt32(obj) > 0)
             {
                     string sql = "delete [POS].[dbo].[DaliyStock] where [UpdateDate]<'" + dt + "'";
-                    DbHelperSQL.ExecuteSql(sql.ToString());
+                    DbHelperSQL.ExecuteSql(sql);
                     syslogclear();
             }
         }
