@@ -645,17 +645,17 @@ namespace PosClient
         /// </summary>
         public static void dailystockclear()
         {
-            string dt, StrSQL;
-            object obj;
+            string cutoffDate, StrSQL;
+            object rowCount;
             //判断多余数据
-            dt = DateTime.Now.AddYears(-2).ToString("yyyy-MM-dd");
-            StrSQL = "select count(*) from [POS].[dbo].[DaliyStock] where [UpdateDate]<'" + dt + "'";
-            obj = DbHelperSQL.ExecuteScalar(StrSQL);
+            cutoffDate = DateTime.Now.AddYears(-2).ToString("yyyy-MM-dd");
+            StrSQL = "select count(*) from [POS].[dbo].[DaliyStock] where [UpdateDate]<'" + cutoffDate + "'";
+            rowCount = DbHelperSQL.ExecuteScalar(StrSQL);
             // The count check means the delete and the database shrink run only when there are
             // rows to remove.
-            if (Convert.ToInt32(obj) > 0)
+            if (Convert.ToInt32(rowCount) > 0)
             {
-                    string sql = "delete [POS].[dbo].[DaliyStock] where [UpdateDate]<'" + dt + "'";
+                    string sql = "delete [POS].[dbo].[DaliyStock] where [UpdateDate]<'" + cutoffDate + "'";
                     DbHelperSQL.ExecuteSql(sql);
                     syslogclear();
             }
