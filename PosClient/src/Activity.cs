@@ -439,17 +439,17 @@ namespace PosClient
                 // below. That window is only for BF-310001.
                 if (str.Contains(CommonHelper.ShpNo.ToUpper()))
                 {
-                    int iProquantity = 0;
-                    int iProquantity1 = 0;
+                    int giftLimit = 0;
+                    int qualifyingQuantity = 0;
 
                     // (int)fl is truncated before dividing: fl = 2500 allows 2.
-                    iProquantity = (int)fl / 1000;//优惠促销商品的数量
-                    int iProquantity2 = 0;
+                    giftLimit = (int)fl / 1000;//优惠促销商品的数量
+                    int giftQuantity = 0;
                     foreach (DataRow dr in dt.Rows)
                     {
                         if (decimal.Parse(dr[4].ToString()) >= 0.5m && dr[0].ToString().ToUpper() != "#C00")
                         {
-                            iProquantity1 = iProquantity1 + int.Parse(dr[5].ToString());
+                            qualifyingQuantity = qualifyingQuantity + int.Parse(dr[5].ToString());
                         }
                     }
                     foreach (DataRow dr in dt.Rows)
@@ -458,10 +458,10 @@ namespace PosClient
                         {
                             // Quantities from several "#C00" rows are summed before the limit
                             // check, so two lines of 2 each fail with a limit of 2.
-                            if (iProquantity1 >= 2)
+                            if (qualifyingQuantity >= 2)
                             {
-                                iProquantity2 = iProquantity2 + int.Parse(dr[5].ToString());
-                                if (iProquantity2 <= iProquantity)
+                                giftQuantity = giftQuantity + int.Parse(dr[5].ToString());
+                                if (giftQuantity <= giftLimit)
                                 {
                                     continue;
                                 }
@@ -487,15 +487,15 @@ namespace PosClient
                 str = "BF-310001";
                 if (str.Contains(CommonHelper.ShpNo.ToUpper()))
                 {
-                    int iProquantity = 0;
-                    int iProquantity1 = 0;
-                    iProquantity = (int)fl / 1000;//优惠促销商品的数量
-                    int iProquantity2 = 0;
+                    int giftLimit = 0;
+                    int qualifyingQuantity = 0;
+                    giftLimit = (int)fl / 1000;//优惠促销商品的数量
+                    int giftQuantity = 0;
                     foreach (DataRow dr in dt.Rows)
                     {
                         if (decimal.Parse(dr[4].ToString()) >= 0.5m && dr[0].ToString().ToUpper() != "#C00")
                         {
-                            iProquantity1 = iProquantity1 + int.Parse(dr[5].ToString());
+                            qualifyingQuantity = qualifyingQuantity + int.Parse(dr[5].ToString());
                         }
                     }
                     foreach (DataRow dr in dt.Rows)
@@ -503,10 +503,10 @@ namespace PosClient
                       
                         if (dr[0].ToString().ToUpper() == "#C00")
                         {
-                            if (iProquantity1 >= 2)
+                            if (qualifyingQuantity >= 2)
                             {
-                                iProquantity2 = iProquantity2 + int.Parse(dr[5].ToString());
-                                if (iProquantity2 <= iProquantity )
+                                giftQuantity = giftQuantity + int.Parse(dr[5].ToString());
+                                if (giftQuantity <= giftLimit )
                                 {
                                     continue;
                                 }
@@ -532,24 +532,24 @@ namespace PosClient
         public static int HK053(DataTable dt, decimal fl)
         {
             int i=0;
-            int z = 0;
+            int lowRateFound = 0;
             string str = "A053";
             // The check is reversed: "A053" must contain the shop number, so any substring of
             // "A053" passes.
             if (str.Contains(CommonHelper.ShpNo.ToUpper()))
             {
-                int iProquantity = 0;
-                int iProquantity1 = 0;
+                int giftQuantity = 0;
+                int giftLimit = 0;
 
                 // Example: fl = 1200 → 1200 / 500 = 2 allowed.
-                iProquantity1 = (int)fl / 500;//优惠促销商品的数量
+                giftLimit = (int)fl / 500;//优惠促销商品的数量
                 foreach (DataRow dr in dt.Rows)
                 {
-                    // z only turns on and never resets. Every row is read before any "#C05" row
+                    // lowRateFound only turns on and never resets. Every row is read before any "#C05" row
                     // is checked, so row order does not matter.
                     if (decimal.Parse(dr[4].ToString()) < 0.7m)
                     {
-                        z= 1;
+                        lowRateFound= 1;
                        
                     } 
                 }
@@ -557,15 +557,15 @@ namespace PosClient
                 {
                     if (dr[0].ToString().ToUpper() == "#C05")
                     {
-                        if (z==1)
+                        if (lowRateFound==1)
                         {
                             i =2;
                             return i;
                         }
                         else
                         {
-                            iProquantity = iProquantity + int.Parse(dr[5].ToString());
-                            if (iProquantity > iProquantity1)
+                            giftQuantity = giftQuantity + int.Parse(dr[5].ToString());
+                            if (giftQuantity > giftLimit)
                             {
                                 i = 1;
                                 return i;
