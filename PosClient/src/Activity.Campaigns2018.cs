@@ -377,9 +377,7 @@ namespace PosClient
         {
             string _checkCategory = "SELECT count(*) FROM [POS].[dbo].[Stock] where Category=''";
             // count(*) comes back as a SQL int, which the direct cast to int relies on.
-            int returnvalue = (int)Melrorel.Pos.Data.SQLServerDAL.DbHelperSQL.ExecuteScalar(_checkCategory);
-
-            return returnvalue;
+            return (int)Melrorel.Pos.Data.SQLServerDAL.DbHelperSQL.ExecuteScalar(_checkCategory);
         }
         #endregion
     }
