@@ -15,7 +15,7 @@ namespace PosClient
         public static int huodong109()
         {
             string _Shopall = "";
-            int temp1 = 0;
+            int takesPart = 0;
             if (DateTime.Parse("2018-02-01") <= DateTime.Now.Date)
             {
                 if (DateTime.Now.Date <= DateTime.Parse("2018-02-28"))
@@ -29,32 +29,32 @@ namespace PosClient
                         // Set before the blackout checks on purpose: each check below can only
                         // turn participation back off, so their order does not matter and
                         // overlapping windows are harmless.
-                        temp1 = 1;
+                        takesPart = 1;
 
                         // The single & evaluates all three operands every time; the result is the
                         // same as &&, only without short-circuiting.
                         if (DateTime.Parse("2018-02-02") <= DateTime.Now.Date & DateTime.Now.Date <= DateTime.Parse("2018-02-04") & CommonHelper.ShpNo.ToUpper().Contains("BF-286001"))
                         {
-                            temp1 = 0;
+                            takesPart = 0;
                         }
                         // BF-281001 and BF-351001 are out for the first half of the month,
                         // 2018-02-01 through 2018-02-15.
                         if (DateTime.Parse("2018-02-01") <= DateTime.Now.Date & DateTime.Now.Date <= DateTime.Parse("2018-02-15") & CommonHelper.ShpNo.ToUpper().Contains("BF-281001"))
                         {
-                            temp1 = 0;
+                            takesPart = 0;
                         }
                         if (DateTime.Parse("2018-02-01") <= DateTime.Now.Date & DateTime.Now.Date <= DateTime.Parse("2018-02-15") & CommonHelper.ShpNo.ToUpper().Contains("BF-351001"))
                         {
-                            temp1 = 0;
+                            takesPart = 0;
                         }
                         if (DateTime.Parse("2018-02-02") <= DateTime.Now.Date & DateTime.Now.Date <= DateTime.Parse("2018-02-04") & CommonHelper.ShpNo.ToUpper().Contains("BF-309001"))
                         {
-                            temp1 = 0;
+                            takesPart = 0;
                         }
                     }
                 }
             }
-            return temp1;
+            return takesPart;
         }
         #endregion
 
@@ -66,7 +66,7 @@ namespace PosClient
         public static int huodong110()
         {
             string _Shopall = "";
-            int temp1 = 0;
+            int takesPart = 0;
             if (DateTime.Parse("2018-03-01") <= DateTime.Now.Date)
             {
                 if (DateTime.Now.Date <= DateTime.Parse("2018-03-31"))
@@ -75,30 +75,30 @@ namespace PosClient
                     "383001BF-392001BF-295001BF-281001BF-351001BF-309001BF-310001BF-359001BF-344001BF-364001BF-323001BF-387001BF-317001";
                     if (_Shopall.Contains(CommonHelper.ShpNo.ToUpper()))
                     {
-                        temp1 = 1;
+                        takesPart = 1;
 
                         if (DateTime.Parse("2018-03-02") <= DateTime.Now.Date & DateTime.Now.Date <= DateTime.Parse("2018-03-11") & CommonHelper.ShpNo.ToUpper().Contains("BF-368001"))
                         {
-                            temp1 = 0;
+                            takesPart = 0;
                         }
                         // BF-370001 has a longer blackout, 2018-03-07 through 2018-03-26, than the
                         // other three stores here.
                         if (DateTime.Parse("2018-03-07") <= DateTime.Now.Date & DateTime.Now.Date <= DateTime.Parse("2018-03-26") & CommonHelper.ShpNo.ToUpper().Contains("BF-370001"))
                         {
-                            temp1 = 0;
+                            takesPart = 0;
                         }
                         if (DateTime.Parse("2018-03-02") <= DateTime.Now.Date & DateTime.Now.Date <= DateTime.Parse("2018-03-11") & CommonHelper.ShpNo.ToUpper().Contains("BF-309001"))
                         {
-                            temp1 = 0;
+                            takesPart = 0;
                         }
                         if (DateTime.Parse("2018-03-02") <= DateTime.Now.Date & DateTime.Now.Date <= DateTime.Parse("2018-03-11") & CommonHelper.ShpNo.ToUpper().Contains("BF-310001"))
                         {
-                            temp1 = 0;
+                            takesPart = 0;
                         }
                     }
                 }
             }
-            return temp1;
+            return takesPart;
         }
         #endregion
 
@@ -109,7 +109,7 @@ namespace PosClient
         public static int huodong111()
         {
             string _Shopall = "";
-            int temp1 = 0;
+            int takesPart = 0;
             if (DateTime.Parse("2018-04-01") <= DateTime.Now.Date)
             {
                 if (DateTime.Now.Date <= DateTime.Parse("2018-04-30"))
@@ -117,17 +117,17 @@ namespace PosClient
                     _Shopall = "BF-316001BF-317001BF-275001BF-383001BF-392001BF-309001BF-310001BF-359001BF-344001BF-364001BF-323001BF-387001";
                     if (_Shopall.Contains(CommonHelper.ShpNo.ToUpper()))
                     {
-                        temp1 = 1;
+                        takesPart = 1;
 
                         // Covers the last three days of the campaign, so BF-316001 ends early.
                         if (DateTime.Parse("2018-04-28") <= DateTime.Now.Date & DateTime.Now.Date <= DateTime.Parse("2018-04-30") & CommonHelper.ShpNo.ToUpper().Contains("BF-316001"))
                         {
-                            temp1 = 0;
+                            takesPart = 0;
                         }
                     }
                 }
             }
-            return temp1;
+            return takesPart;
         }
         #endregion
 
@@ -139,7 +139,7 @@ namespace PosClient
         public static int huodong112()
         {
             string _Shopall = "";
-            int temp1 = 0;
+            int takesPart = 0;
             if (DateTime.Parse("2018-05-01") <= DateTime.Now.Date)
             {
                 if (DateTime.Now.Date <= DateTime.Parse("2018-06-12"))
@@ -147,21 +147,21 @@ namespace PosClient
                     _Shopall = "BF-309001BF-310001BF-359001BF-344001BF-364001BF-323001BF-387001BF-349001";
                     if (_Shopall.Contains(CommonHelper.ShpNo.ToUpper()))
                     {
-                        temp1 = 1;
+                        takesPart = 1;
 
                         // BF-349001 joins only from 2018-05-26.
                         if (DateTime.Parse("2018-05-01") <= DateTime.Now.Date & DateTime.Now.Date <= DateTime.Parse("2018-05-25") & CommonHelper.ShpNo.ToUpper().Contains("BF-349001"))
                         {
-                            temp1 = 0;
+                            takesPart = 0;
                         }
                         if (DateTime.Parse("2018-05-28") <= DateTime.Now.Date & DateTime.Now.Date <= DateTime.Parse("2018-05-31") & CommonHelper.ShpNo.ToUpper().Contains("BF-309001"))
                         {
-                            temp1 = 0;
+                            takesPart = 0;
                         }
                     }
                 }
             }
-            return temp1;
+            return takesPart;
         }
         #endregion
 
@@ -172,7 +172,7 @@ namespace PosClient
         public static int huodong113()
         {
             string _Shopall = "";
-            int temp1 = 0;
+            int takesPart = 0;
             if (DateTime.Parse("2018-06-13") <= DateTime.Now.Date)
             {
                 if (DateTime.Now.Date <= DateTime.Parse("2018-07-02"))
@@ -181,34 +181,34 @@ namespace PosClient
                     "317001BF-275001BF-383001BF-295001BF-281001BF-351001BF-309001BF-310001BF-359001BF-344001BF-364001BF-384001BF-323001BF-387001BF-360001BF-398001";
                     if (_Shopall.Contains(CommonHelper.ShpNo.ToUpper()))
                     {
-                        temp1 = 1;                        
+                        takesPart = 1;                        
                         if (DateTime.Parse("2018-06-13") <= DateTime.Now.Date & DateTime.Now.Date <= DateTime.Parse("2018-06-24") & CommonHelper.ShpNo.ToUpper().Contains("BF-370001"))
                         {
-                            temp1 = 0;
+                            takesPart = 0;
                         }
                         // BF-281001 and BF-351001 each have two separate blackouts; a day is
                         // excluded if it falls in either one, and 2018-06-25 and 2018-07-02 stay
                         // open.
                         if (DateTime.Parse("2018-06-14") <= DateTime.Now.Date & DateTime.Now.Date <= DateTime.Parse("2018-06-18") & CommonHelper.ShpNo.ToUpper().Contains("BF-281001"))
                         {
-                            temp1 = 0;
+                            takesPart = 0;
                         }
                         if (DateTime.Parse("2018-06-26") <= DateTime.Now.Date & DateTime.Now.Date <= DateTime.Parse("2018-07-01") & CommonHelper.ShpNo.ToUpper().Contains("BF-281001"))
                         {
-                            temp1 = 0;
+                            takesPart = 0;
                         }
                         if (DateTime.Parse("2018-06-14") <= DateTime.Now.Date & DateTime.Now.Date <= DateTime.Parse("2018-06-18") & CommonHelper.ShpNo.ToUpper().Contains("BF-351001"))
                         {
-                            temp1 = 0;
+                            takesPart = 0;
                         }
                         if (DateTime.Parse("2018-06-26") <= DateTime.Now.Date & DateTime.Now.Date <= DateTime.Parse("2018-07-01") & CommonHelper.ShpNo.ToUpper().Contains("BF-351001"))
                         {
-                            temp1 = 0;
+                            takesPart = 0;
                         }
                     }
                 }
             }
-            return temp1;
+            return takesPart;
         }
         #endregion
 
@@ -220,7 +220,7 @@ namespace PosClient
         /// </summary>
         public static void TJxiaozhen(DataTable dt, string _ShopNo)
         {
-            int temp = 0;
+            int quantity = 0;
             if (_ShopNo.ToString() == "BF-325001")
             {
                 // Matched by exact code: every listed code starts with "M", so the run is cut
@@ -229,7 +229,7 @@ namespace PosClient
                 string _callShow = @"MW902MW904MW2903MW2907MW2912MW2913MW6110MW6112MW6119MW6123MW826MW937MW78601MW78603MW78006MW78003MW731MW734MH15539MW38015" +
                     "MW38016MW38017MW38019MW38020MW7315MW7318MH14537MH14538MH14543MH14544MW6479MW6482MW6486MW6490MW6491MW6492MW6496";
                 string[] _codes = _callShow.Replace("M", ",M").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                string temp1 = "";
+                string itemNo = "";
                 if (DateTime.Parse("2016-09-01") <= DateTime.Now.Date)
                 {
                     if (DateTime.Now.Date <= DateTime.Parse("2017-02-28"))
@@ -238,51 +238,51 @@ namespace PosClient
                         // from the whole table before any row is changed.
                         foreach (DataRow dr in dt.Rows)
                         {
-                            temp1 = dr[0].ToString().Trim();
-                            if (_codes.Contains(temp1))
+                            itemNo = dr[0].ToString().Trim();
+                            if (_codes.Contains(itemNo))
                             {
                                 // A row is left out only when column 1 is "C09" and column 10 is
                                 // "贈品類" together; either one alone still counts.
                                 if (dr[1].ToString() != "C09" || dr[10].ToString() != "贈品類")
                                 {
                                     // Throws if column 5 is not an integer string. Example: listed
-                                    // rows with quantities 1 and 2 give temp = 3, so every listed
+                                    // rows with quantities 1 and 2 give quantity = 3, so every listed
                                     // row gets 0.80.
-                                    temp += int.Parse(dr[5].ToString());
+                                    quantity += int.Parse(dr[5].ToString());
                                 }
                             }
                         }
                         // A total of 0 (no listed items, or only excluded ones) leaves column 4
                         // unchanged. Note that the rate passes below do not apply the gift
                         // exclusion, so an excluded listed row still gets the rate.
-                        if (temp == 1)
+                        if (quantity == 1)
                         {
                             foreach (DataRow dr in dt.Rows)
                             {
-                                temp1 = dr[0].ToString().Trim();
-                                if (_codes.Contains(temp1))
+                                itemNo = dr[0].ToString().Trim();
+                                if (_codes.Contains(itemNo))
                                 {
                                     dr[4] = 0.90D;
                                 }
                             }
                         }
-                        else if (temp == 2)
+                        else if (quantity == 2)
                         {
                             foreach (DataRow dr in dt.Rows)
                             {
-                                temp1 = dr[0].ToString().Trim();
-                                if (_codes.Contains(temp1))
+                                itemNo = dr[0].ToString().Trim();
+                                if (_codes.Contains(itemNo))
                                 {
                                     dr[4] = 0.85D;
                                 }
                             }
                         }
-                        else if (temp >= 3)
+                        else if (quantity >= 3)
                         {
                             foreach (DataRow dr in dt.Rows)
                             {
-                                temp1 = dr[0].ToString().Trim();
-                                if (_codes.Contains(temp1))
+                                itemNo = dr[0].ToString().Trim();
+                                if (_codes.Contains(itemNo))
                                 {
                                     dr[4] = 0.80D;
                                 }
@@ -301,7 +301,7 @@ namespace PosClient
         /// </summary>
         public static void TJshijiduhui(DataTable dt, string _ShopNo)
         {
-            int temp = 0;
+            int quantity = 0;
             if (_ShopNo.ToString() == "BF-395001")
             {
                 if (DateTime.Parse("2016-11-24") <= DateTime.Now.Date)
@@ -316,14 +316,14 @@ namespace PosClient
                                 // changed. Column 4 must parse as a double or this throws.
                                 if (double.Parse(dr[4].ToString()) >= 0.75)
                                 {
-                                    temp += int.Parse(dr[5].ToString());
+                                    quantity += int.Parse(dr[5].ToString());
                                 }
                             }
                         }
                         // Every new rate (0.9, 0.85, 0.8) is itself at least 0.75, so a row
                         // changed here still qualifies if this runs again on the same table; each
                         // pass below re-tests the original filter before writing.
-                        if (temp == 1)
+                        if (quantity == 1)
                         {
                             foreach (DataRow dr in dt.Rows)
                             {
@@ -336,7 +336,7 @@ namespace PosClient
                                 }
                             }
                         }
-                        else if (temp == 2)
+                        else if (quantity == 2)
                         {
                             foreach (DataRow dr in dt.Rows)
                             {
@@ -349,7 +349,7 @@ namespace PosClient
                                 }
                             }
                         }
-                        else if (temp >= 3)
+                        else if (quantity >= 3)
                         {
                             foreach (DataRow dr in dt.Rows)
                             {
