@@ -143,9 +143,9 @@ namespace PosClient
                         {
                             if (DateTime.Now.Date <= DateTime.Parse("2016-06-26") )
                             {
-                                foreach (System.Data.DataRow i in dt.Rows)
+                                foreach (System.Data.DataRow dr in dt.Rows)
                                 {
-                                    i[4] = 1d;
+                                    dr[4] = 1d;
                                 }
                             }
                         }
@@ -159,9 +159,9 @@ namespace PosClient
         /// </summary>
         public static decimal SYzhongxin(System.Data.DataTable dt, string _shopNo)
         { 
-        decimal sdcount=1;
-     string i,item;
-     object Dscount;
+        decimal allowed=1;
+     string itemNo,sql;
+     object discountRows;
             if (_shopNo.ToString() == "BF-310001")
             {
                 if (DateTime.Parse("2016-08-18") <= System.DateTime.Now.Date)
@@ -197,17 +197,17 @@ namespace PosClient
                         {
                             // Column 0 holds the item code. It is trimmed so that padded codes
                             // still match the list and the database.
-                            i = dr[0].ToString().Trim();
+                            itemNo = dr[0].ToString().Trim();
 
-                            if (number.Replace("M", ",M").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Contains(i))
+                            if (number.Replace("M", ",M").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Contains(itemNo))
                             {
                                 // Listed items may go down to a 0.7 rate. For example, 0.69 fails
                                 // and 0.7 passes. Column 4 must parse as a decimal, or
                                 // decimal.Parse throws.
                                 if (decimal.Parse(dr[4].ToString()) < 0.7m)
                                 {
-                                sdcount = 0;
-                                return sdcount;
+                                allowed = 0;
+                                return allowed;
                                 }
                             }
                             else
@@ -218,17 +218,17 @@ namespace PosClient
                                 {
     // Single quotes are doubled so that an item code with an apostrophe stays inside the SQL
     // string literal.
-    item = "SELECT count(*)  FROM [POS].[dbo].[Discount] where item='" + i.Replace("'", "''") + "'";
+    sql = "SELECT count(*)  FROM [POS].[dbo].[Discount] where item='" + itemNo.Replace("'", "''") + "'";
                                  
                                     // A database query runs for each unlisted line below 0.8.
                                     // Lines that pass go on to the next row.
-                                    Dscount = Melrorel.Pos.Data.SQLServerDAL.DbHelperSQL.ExecuteScalar(item);
+                                    discountRows = Melrorel.Pos.Data.SQLServerDAL.DbHelperSQL.ExecuteScalar(sql);
                                     // A count of zero means the item has no Discount entry, so the
                                     // lower rate is refused for this line.
-                                    if (Dscount.ToString() == "0")
+                                    if (discountRows.ToString() == "0")
                                     {
-                                    sdcount = 0;
-                                    return sdcount;
+                                    allowed = 0;
+                                    return allowed;
                                 }
                             }
                         }
@@ -236,7 +236,7 @@ namespace PosClient
                     }
                 }
             }
-            return sdcount;
+            return allowed;
         }
 
         //9月份
