@@ -9,7 +9,7 @@ namespace PosClient
     {
         private string _salesNo = "";//小票号
         private string strRan = "";//卡号
-        private string Rco = "";
+        private string codePrefix = "";
         private string Vip = "";
         private string strAmount = "0.00";//消费金额
         private string Ss = "";
@@ -25,11 +25,11 @@ namespace PosClient
             // Substring throws.
             if (CommonHelper.ShpNo.Contains("A0"))//如果为text店 shpNo为一位
             {
-                Rco = CommonHelper.ShpNo.Substring(1, 3);
+                codePrefix = CommonHelper.ShpNo.Substring(1, 3);
             }
             else
             {
-                Rco = CommonHelper.ShpNo.Substring(3, 3);
+                codePrefix = CommonHelper.ShpNo.Substring(3, 3);
             }
         }
         /// <summary>
@@ -39,7 +39,7 @@ namespace PosClient
         {
             InitializeComponent();
             this._salesNo = SalesNo;
-            this.Rco = Ran;
+            this.codePrefix = Ran;
             this.Vip = _vip;
             this.strAmount = Money.ToString();
             this.Ss = ss;
@@ -47,7 +47,7 @@ namespace PosClient
             //如果是澳门销售是无需生成电子券
             if (CommonHelper.ShpNo.Contains("A0"))
             {
-                this.Rco = "";
+                this.codePrefix = "";
                 this.lab_sj.Visible = false;
                 this.lab_sjh.Visible = false;
                 this.label4.Visible = false;
@@ -93,7 +93,7 @@ namespace PosClient
             decimal Money = decimal.Parse(this.strAmount);//获取消费金额
             Amount = Calculation(Money);
             //抽奖码
-            strRan = Rco + GetRandom();
+            strRan = codePrefix + GetRandom();
             // Uses strRan as a candidate and regenerates it on a database collision. The returned
             // value is not used further in this method.
             string CJH = this.isExsit(strRan);
@@ -233,7 +233,7 @@ namespace PosClient
             bool IsExsit = AttendClass.GetPinCode(strCode);//判断条码是否已存在
             if (IsExsit == true)
             {
-                strRan = Rco;
+                strRan = codePrefix;
                 strRan = strRan + GetRandom();//如果已存在，重新随机生成卡号
                 CallCode = this.isExsit(strRan);//重新判断
             }
