@@ -22,44 +22,44 @@ namespace PosClient
         /// </summary>
         public static Boolean Isfalse(string strno, decimal ago)
         {
-            Boolean StrCool = false;
-            string Str11229 = "MP9019MW2572MP1800MW832MW82509MW82506MW82504MW82467MW82465MW82434MW82346MW808MW806MW790MW788MW786MW784MW778MW776MW774MW768MW612MW610MW592MW590MW586MW2655MW2653MW2650MW2647MW2637MW2636MW2634MW2631MW2628MW10766MTMW10765MTMW10755MTMW10753MTMW10749MTMW10748MTMW10747MTMW10746MTMW10745MTMW10744MTMW10743MTMW10742MTMW10741MTMW10740MTMW10739MTMW10735TMW10734TMW10710MMW10709TMW10708TMW10707TMW10706TMW10701TMW10700TMW10699MMW10698MMW10696MMW10695MW10693TMW10691MW10688MMW10687MMW10686TMW10683TMW10682TMW10681TMW10661TSMW10660TMW10656MMW10651TMW10567TMV14547MV13531MV12012MP14516BLMP14514SBMP14512SBMP14511SBMP14510SBMP14506SBMP14013BLMP14012SFMP14011SFMP14010SFMP14009SFMP14008SFMP14007SFMP13561BLMP13520BLMP13518SFMP13515SFMP13514BLMP13513SFMP13510BLMP13509BLMP13503PbMP13503PaMP13503BbMP13503BaMP13500PaMP13500BaMP13023SFMP13022SFMP13021SFMP13017BLMP13015SFMP13014SFMP13012SFMP12029SFMP12028SFMP12026BLMP12024SFMP12023BLMP12022BLMP11506BLML13522ML13521ML12544MJ14546MJ14529MJ14523MJ14519MJ14518MJ14517MJ14021MJ14020MJ13558MJ13557MJ13534MJ13532MJ13528MJ13525MJ13524MJ13034MJ13031MJ13029MJ13026MC14032MC13545MC13540CMC13539CMC13055MC13053MC13051MC13049MC13040CMC13037CMC12558MC12557MC12556MC12033MC11668MB14501MB14500MB14018MB14004MB13507MB13505MB13007MB12508BN2160-2BN2153-7BN2153-1BN2151-3BN2151-28BN2151-27BN2151-23BN2151-22BN2151-21BN2151-18BN2151-17BN2151-15BN2151-14BN2151-13BN2151-12BN2151-1BN2150-6BN2150-5BN2150-4BN2150-3BN2150-1BN2146-9BN2146-6BN2146-52BN2146-51BN2146-5BN2146-49BN2146-48BN2146-46BN2146-45BN2146-44BN2146-43BN2146-41BN2146-40BN2146-32BN2146-3BN2146-28BN2146-22BN2146-21BN2146-2BN2146-18BN2146-17BN2146-16BN2146-15BN2146-13BN2146-12BN2146-10BN2146-1BBS82420BBS2660BBS2656BBS2626BBS2625BBS2622BBS2621BBS2620BBS2619";
+            Boolean allowed = false;
+            string itemCodes = "MP9019MW2572MP1800MW832MW82509MW82506MW82504MW82467MW82465MW82434MW82346MW808MW806MW790MW788MW786MW784MW778MW776MW774MW768MW612MW610MW592MW590MW586MW2655MW2653MW2650MW2647MW2637MW2636MW2634MW2631MW2628MW10766MTMW10765MTMW10755MTMW10753MTMW10749MTMW10748MTMW10747MTMW10746MTMW10745MTMW10744MTMW10743MTMW10742MTMW10741MTMW10740MTMW10739MTMW10735TMW10734TMW10710MMW10709TMW10708TMW10707TMW10706TMW10701TMW10700TMW10699MMW10698MMW10696MMW10695MW10693TMW10691MW10688MMW10687MMW10686TMW10683TMW10682TMW10681TMW10661TSMW10660TMW10656MMW10651TMW10567TMV14547MV13531MV12012MP14516BLMP14514SBMP14512SBMP14511SBMP14510SBMP14506SBMP14013BLMP14012SFMP14011SFMP14010SFMP14009SFMP14008SFMP14007SFMP13561BLMP13520BLMP13518SFMP13515SFMP13514BLMP13513SFMP13510BLMP13509BLMP13503PbMP13503PaMP13503BbMP13503BaMP13500PaMP13500BaMP13023SFMP13022SFMP13021SFMP13017BLMP13015SFMP13014SFMP13012SFMP12029SFMP12028SFMP12026BLMP12024SFMP12023BLMP12022BLMP11506BLML13522ML13521ML12544MJ14546MJ14529MJ14523MJ14519MJ14518MJ14517MJ14021MJ14020MJ13558MJ13557MJ13534MJ13532MJ13528MJ13525MJ13524MJ13034MJ13031MJ13029MJ13026MC14032MC13545MC13540CMC13539CMC13055MC13053MC13051MC13049MC13040CMC13037CMC12558MC12557MC12556MC12033MC11668MB14501MB14500MB14018MB14004MB13507MB13505MB13007MB12508BN2160-2BN2153-7BN2153-1BN2151-3BN2151-28BN2151-27BN2151-23BN2151-22BN2151-21BN2151-18BN2151-17BN2151-15BN2151-14BN2151-13BN2151-12BN2151-1BN2150-6BN2150-5BN2150-4BN2150-3BN2150-1BN2146-9BN2146-6BN2146-52BN2146-51BN2146-5BN2146-49BN2146-48BN2146-46BN2146-45BN2146-44BN2146-43BN2146-41BN2146-40BN2146-32BN2146-3BN2146-28BN2146-22BN2146-21BN2146-2BN2146-18BN2146-17BN2146-16BN2146-15BN2146-13BN2146-12BN2146-10BN2146-1BBS82420BBS2660BBS2656BBS2626BBS2625BBS2622BBS2621BBS2620BBS2619";
             if ((DateTime.Parse("2015-03-03") <= System.DateTime.Now.Date) && System.DateTime.Now.Date <= DateTime.Parse("2015-03-12"))
             {
                 if (ago >= 0.8m)
                 {
-                    StrCool = true;
+                    allowed = true;
                 }
                 else
                 {
                     // This is a case-insensitive substring test on one concatenated string, not a
                     // list lookup. A partial code such as "MW82" matches, and so can a code that
                     // straddles two entries.
-                    if (Str11229.ToUpper().Contains(strno.ToUpper()))
+                    if (itemCodes.ToUpper().Contains(strno.ToUpper()))
                     {
                         // These rates are compared by exact decimal equality. 0.70m equals 0.7m,
                         // but 0.701m matches none of them.
                         if (ago == 0.7m || ago == 0.5m || ago == 0.63m || ago == 0.45m || ago == 0.616m || ago == 0.44m)
                         {
-                            StrCool = false;
+                            allowed = false;
                         }
                         else
                         {
-                            StrCool = true;
+                            allowed = true;
                         }
                     }
                     else
                     {
-                        StrCool = true;
+                        allowed = true;
                     }
                 }
             }
             else
             {
-                StrCool = true;
+                allowed = true;
             }
 
-            return StrCool;
+            return allowed;
         }
         #region 国培广州微信返代金券
         /// <summary>
@@ -72,10 +72,10 @@ namespace PosClient
             // shops never appear in that list.
             if (CommonHelper.ShpNo.ToUpper().Contains("BF-") || CommonHelper.ShpNo.ToUpper().Contains("A0"))
             {
-                string Str9531 = "BF-286001BF-242001BF-303001BF-110001BF-368001BF-283001BF-240001BF-370001BF-362001BF-373001BF-383001BF-275001BF-295001BF-281001BF-351001";
+                string shopNos = "BF-286001BF-242001BF-303001BF-110001BF-368001BF-283001BF-240001BF-370001BF-362001BF-373001BF-383001BF-275001BF-295001BF-281001BF-351001";
                 // This is a substring test of the shop number against the concatenated list, so a
                 // shop number that is part of an entry also passes.
-                if (Str9531.Contains(CommonHelper.ShpNo.ToUpper()))
+                if (shopNos.Contains(CommonHelper.ShpNo.ToUpper()))
                 {
                     if ((DateTime.Parse("2015-05-27") <= System.DateTime.Now.Date) && System.DateTime.Now.Date <= DateTime.Parse("2015-05-31")&& Money >= 1000 &&S_sale1>= 1000)
                     {
@@ -101,8 +101,8 @@ namespace PosClient
         {
             if (CommonHelper.ShpNo.ToUpper().Contains("BF-") || CommonHelper.ShpNo.ToUpper().Contains("A0"))
             {
-                string Str9531 = "BF-325001";
-                if (Str9531.Contains(CommonHelper.ShpNo.ToUpper()))
+                string shopNos = "BF-325001";
+                if (shopNos.Contains(CommonHelper.ShpNo.ToUpper()))
                 {
                     // The start and end dates are the same, so the window is a single day.
                     if ((DateTime.Parse("2016-04-27") <= System.DateTime.Now.Date) && System.DateTime.Now.Date <= DateTime.Parse("2016-04-27") && Money >= 600)
@@ -241,14 +241,14 @@ namespace PosClient
         /// <param name="dt"></param>
         public static void Father2015(DataTable dt, string Money)
         {
-            string Str9531 = "BF-359001BF-286001BF-242001BF-303001BF-110001BF-368001BF-283001BF-367001BF-240001BF-362001BF-315001BF-316001BF-341001BF-317001BF-373001BF-295001BF-281001BF-351001BF-360001BF-33301BF-33401BF-309001BF-377001BF-358001BF-336001BF-335001BF-344001BF-364001BF-366001BF-384001BF-276001BF-323001BF-382001";
+            string shopNos = "BF-359001BF-286001BF-242001BF-303001BF-110001BF-368001BF-283001BF-367001BF-240001BF-362001BF-315001BF-316001BF-341001BF-317001BF-373001BF-295001BF-281001BF-351001BF-360001BF-33301BF-33401BF-309001BF-377001BF-358001BF-336001BF-335001BF-344001BF-364001BF-366001BF-384001BF-276001BF-323001BF-382001";
             // The shared list is checked first. The else-if shops below each have their own date
             // windows and are reached only when the shop is not found in this list.
-            if (Str9531.Contains(CommonHelper.ShpNo.ToUpper()))
+            if (shopNos.Contains(CommonHelper.ShpNo.ToUpper()))
             {
                 if ((DateTime.Parse("2015-06-09") <= System.DateTime.Now.Date) && System.DateTime.Now.Date <= DateTime.Parse("2015-06-28"))
                 {
-                    decimal S_sale = decimal.Parse(Money.ToString().Trim());
+                    decimal S_sale = decimal.Parse(Money.Trim());
                     // The decimal is truncated to int before the integer division, so 2999.99 →
                     // 2999 / 1000 = 2 gifts. A value beyond the int range throws
                     // OverflowException.
@@ -286,7 +286,7 @@ namespace PosClient
                 // The two ranges leave out 2015-06-19..2015-06-22 for this shop.
                 if ((DateTime.Parse("2015-06-09") <= System.DateTime.Now.Date && System.DateTime.Now.Date <= DateTime.Parse("2015-06-18")) || (DateTime.Parse("2015-06-23") <= System.DateTime.Now.Date && System.DateTime.Now.Date <= DateTime.Parse("2015-06-28")))
                 {
-                    decimal S_sale = decimal.Parse(Money.ToString().Trim());
+                    decimal S_sale = decimal.Parse(Money.Trim());
                     int iProquantity = (int)S_sale / 1000;
                     int iProquantity1 = 0;
                     foreach (DataRow dr in dt.Rows)
@@ -313,7 +313,7 @@ namespace PosClient
             {
                 if ((DateTime.Parse("2015-06-09") <= System.DateTime.Now.Date) && System.DateTime.Now.Date <= DateTime.Parse("2015-06-25"))
                 {
-                    decimal S_sale = decimal.Parse(Money.ToString().Trim());
+                    decimal S_sale = decimal.Parse(Money.Trim());
                     int iProquantity = (int)S_sale / 1000;
                     int iProquantity1 = 0;
                     foreach (DataRow dr in dt.Rows)
@@ -342,7 +342,7 @@ namespace PosClient
                 // 06-15..06-18.
                 if ((DateTime.Parse("2015-06-15") <= System.DateTime.Now.Date && System.DateTime.Now.Date <= DateTime.Parse("2015-06-18")) || (DateTime.Parse("2015-06-09") <= System.DateTime.Now.Date && System.DateTime.Now.Date <= DateTime.Parse("2015-06-11")))
                 {
-                    decimal S_sale = decimal.Parse(Money.ToString().Trim());
+                    decimal S_sale = decimal.Parse(Money.Trim());
                     int iProquantity = (int)S_sale / 1000;
                     int iProquantity1 = 0;
                     foreach (DataRow dr in dt.Rows)
@@ -369,7 +369,7 @@ namespace PosClient
             {
                 if ((DateTime.Parse("2015-06-09") <= System.DateTime.Now.Date) && System.DateTime.Now.Date <= DateTime.Parse("2015-06-18"))
                 {
-                    decimal S_sale = decimal.Parse(Money.ToString().Trim());
+                    decimal S_sale = decimal.Parse(Money.Trim());
                     int iProquantity = (int)S_sale / 1000;
                     int iProquantity1 = 0;
                     foreach (DataRow dr in dt.Rows)
@@ -396,7 +396,7 @@ namespace PosClient
             {
                 if ((DateTime.Parse("2015-06-23") <= System.DateTime.Now.Date) && System.DateTime.Now.Date <= DateTime.Parse("2015-06-28"))
                 {
-                    decimal S_sale = decimal.Parse(Money.ToString().Trim());
+                    decimal S_sale = decimal.Parse(Money.Trim());
                     int iProquantity = (int)S_sale / 1000;
                     int iProquantity1 = 0;
                     foreach (DataRow dr in dt.Rows)
@@ -439,17 +439,17 @@ namespace PosClient
                 // below. That window is only for BF-310001.
                 if (str.Contains(CommonHelper.ShpNo.ToUpper()))
                 {
-                    int iProquantity = 0;
-                    int iProquantity1 = 0;
+                    int giftLimit = 0;
+                    int qualifyingQuantity = 0;
 
                     // (int)fl is truncated before dividing: fl = 2500 allows 2.
-                    iProquantity = (int)fl / 1000;//优惠促销商品的数量
-                    int iProquantity2 = 0;
+                    giftLimit = (int)fl / 1000;//优惠促销商品的数量
+                    int giftQuantity = 0;
                     foreach (DataRow dr in dt.Rows)
                     {
                         if (decimal.Parse(dr[4].ToString()) >= 0.5m && dr[0].ToString().ToUpper() != "#C00")
                         {
-                            iProquantity1 = iProquantity1 + int.Parse(dr[5].ToString());
+                            qualifyingQuantity = qualifyingQuantity + int.Parse(dr[5].ToString());
                         }
                     }
                     foreach (DataRow dr in dt.Rows)
@@ -458,10 +458,10 @@ namespace PosClient
                         {
                             // Quantities from several "#C00" rows are summed before the limit
                             // check, so two lines of 2 each fail with a limit of 2.
-                            if (iProquantity1 >= 2)
+                            if (qualifyingQuantity >= 2)
                             {
-                                iProquantity2 = iProquantity2 + int.Parse(dr[5].ToString());
-                                if (iProquantity2 <= iProquantity)
+                                giftQuantity = giftQuantity + int.Parse(dr[5].ToString());
+                                if (giftQuantity <= giftLimit)
                                 {
                                     continue;
                                 }
@@ -487,15 +487,15 @@ namespace PosClient
                 str = "BF-310001";
                 if (str.Contains(CommonHelper.ShpNo.ToUpper()))
                 {
-                    int iProquantity = 0;
-                    int iProquantity1 = 0;
-                    iProquantity = (int)fl / 1000;//优惠促销商品的数量
-                    int iProquantity2 = 0;
+                    int giftLimit = 0;
+                    int qualifyingQuantity = 0;
+                    giftLimit = (int)fl / 1000;//优惠促销商品的数量
+                    int giftQuantity = 0;
                     foreach (DataRow dr in dt.Rows)
                     {
                         if (decimal.Parse(dr[4].ToString()) >= 0.5m && dr[0].ToString().ToUpper() != "#C00")
                         {
-                            iProquantity1 = iProquantity1 + int.Parse(dr[5].ToString());
+                            qualifyingQuantity = qualifyingQuantity + int.Parse(dr[5].ToString());
                         }
                     }
                     foreach (DataRow dr in dt.Rows)
@@ -503,10 +503,10 @@ namespace PosClient
                       
                         if (dr[0].ToString().ToUpper() == "#C00")
                         {
-                            if (iProquantity1 >= 2)
+                            if (qualifyingQuantity >= 2)
                             {
-                                iProquantity2 = iProquantity2 + int.Parse(dr[5].ToString());
-                                if (iProquantity2 <= iProquantity )
+                                giftQuantity = giftQuantity + int.Parse(dr[5].ToString());
+                                if (giftQuantity <= giftLimit )
                                 {
                                     continue;
                                 }
@@ -532,24 +532,24 @@ namespace PosClient
         public static int HK053(DataTable dt, decimal fl)
         {
             int i=0;
-            int z = 0;
+            int lowRateFound = 0;
             string str = "A053";
             // The check is reversed: "A053" must contain the shop number, so any substring of
             // "A053" passes.
             if (str.Contains(CommonHelper.ShpNo.ToUpper()))
             {
-                int iProquantity = 0;
-                int iProquantity1 = 0;
+                int giftQuantity = 0;
+                int giftLimit = 0;
 
                 // Example: fl = 1200 → 1200 / 500 = 2 allowed.
-                iProquantity1 = (int)fl / 500;//优惠促销商品的数量
+                giftLimit = (int)fl / 500;//优惠促销商品的数量
                 foreach (DataRow dr in dt.Rows)
                 {
-                    // z only turns on and never resets. Every row is read before any "#C05" row
+                    // lowRateFound only turns on and never resets. Every row is read before any "#C05" row
                     // is checked, so row order does not matter.
                     if (decimal.Parse(dr[4].ToString()) < 0.7m)
                     {
-                        z= 1;
+                        lowRateFound= 1;
                        
                     } 
                 }
@@ -557,15 +557,15 @@ namespace PosClient
                 {
                     if (dr[0].ToString().ToUpper() == "#C05")
                     {
-                        if (z==1)
+                        if (lowRateFound==1)
                         {
                             i =2;
                             return i;
                         }
                         else
                         {
-                            iProquantity = iProquantity + int.Parse(dr[5].ToString());
-                            if (iProquantity > iProquantity1)
+                            giftQuantity = giftQuantity + int.Parse(dr[5].ToString());
+                            if (giftQuantity > giftLimit)
                             {
                                 i = 1;
                                 return i;
@@ -636,27 +636,27 @@ namespace PosClient
             string sql1 = "DUMP TRANSACTION POS WITH NO_LOG ";
             string sql2 = "BACKUP LOG POS WITH NO_LOG ";
             string sql3 = "DBCC SHRINKDATABASE(POS) ";
-            DbHelperSQL.ExecuteSql(sql1.ToString());
-            DbHelperSQL.ExecuteSql(sql2.ToString());
-            DbHelperSQL.ExecuteSql(sql3.ToString());
+            DbHelperSQL.ExecuteSql(sql1);
+            DbHelperSQL.ExecuteSql(sql2);
+            DbHelperSQL.ExecuteSql(sql3);
         }
         /// <summary>
         /// 清除库存多余的数据
         /// </summary>
         public static void dailystockclear()
         {
-            string dt, StrSQL;
-            object obj;
+            string cutoffDate, StrSQL;
+            object rowCount;
             //判断多余数据
-            dt = DateTime.Now.AddYears(-2).ToString("yyyy-MM-dd");
-            StrSQL = "select count(*) from [POS].[dbo].[DaliyStock] where [UpdateDate]<'" + dt + "'";
-            obj = DbHelperSQL.ExecuteScalar(StrSQL);
+            cutoffDate = DateTime.Now.AddYears(-2).ToString("yyyy-MM-dd");
+            StrSQL = "select count(*) from [POS].[dbo].[DaliyStock] where [UpdateDate]<'" + cutoffDate + "'";
+            rowCount = DbHelperSQL.ExecuteScalar(StrSQL);
             // The count check means the delete and the database shrink run only when there are
             // rows to remove.
-            if (Convert.ToInt32(obj) > 0)
+            if (Convert.ToInt32(rowCount) > 0)
             {
-                    string sql = "delete [POS].[dbo].[DaliyStock] where [UpdateDate]<'" + dt + "'";
-                    DbHelperSQL.ExecuteSql(sql.ToString());
+                    string sql = "delete [POS].[dbo].[DaliyStock] where [UpdateDate]<'" + cutoffDate + "'";
+                    DbHelperSQL.ExecuteSql(sql);
                     syslogclear();
             }
         }
