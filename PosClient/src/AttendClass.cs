@@ -432,9 +432,9 @@ namespace PosClient
                 {
                     cmd.Parameters.Add(para);
                 }
-                int num = cmd.ExecuteNonQuery();
+                int rowsAffected = cmd.ExecuteNonQuery();
                 conn.Close();
-                return num;
+                return rowsAffected;
             }
         }
 
@@ -748,21 +748,21 @@ namespace PosClient
         /// <returns>结果集中的第一行第一列的值</returns>
         public static object ExecuteScalar(string cmdText)
         {
-            object obj;
+            object result;
             using (SqlConnection conn = new SqlConnection(connString))
             {
                 SqlCommand cmd = new SqlCommand(cmdText, conn);
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandTimeout = 360;
                 conn.Open();
-                obj = cmd.ExecuteScalar();
+                result = cmd.ExecuteScalar();
                 conn.Close();
             }
             // Both a DBNull result and an empty result set come back as null, so callers cannot
             // tell them apart.
-            if (obj != DBNull.Value)
+            if (result != DBNull.Value)
             {
-                return obj;
+                return result;
             }
             return null;
         }
@@ -774,7 +774,7 @@ namespace PosClient
         /// <returns>结果集中的第一行第一列的值</returns>
         public static object ExecuteScalar(string cmdText, SqlParameter[] parms, CommandType cmdtype)
         {
-            object obj;
+            object result;
             using (SqlConnection conn = new SqlConnection(connString))
             {
                 SqlCommand cmd = new SqlCommand(cmdText, conn);
@@ -785,12 +785,12 @@ namespace PosClient
                     cmd.Parameters.AddRange(parms);
                 }
                 conn.Open();
-                obj = cmd.ExecuteScalar();
+                result = cmd.ExecuteScalar();
                 conn.Close();
             }
-            if (obj != DBNull.Value)
+            if (result != DBNull.Value)
             {
-                return obj;
+                return result;
             }
             return null;
         }
@@ -833,12 +833,12 @@ namespace PosClient
                                    new SqlParameter("@DateTime",DateTime.Parse(dt)),
                                    new SqlParameter("@Remark",Remark )
                                };
-            object obj = ExecuteScalar("Pro_InventoryMain_InsertData", parms, CommandType.StoredProcedure);
+            object mainId = ExecuteScalar("Pro_InventoryMain_InsertData", parms, CommandType.StoredProcedure);
             // A null from the procedure becomes 0, and the details would then be filed under main
             // ID 0.
-            if (obj != null)
+            if (mainId != null)
             {
-                return int.Parse(obj.ToString());
+                return int.Parse(mainId.ToString());
             }
             return 0;
         }
@@ -1265,14 +1265,14 @@ namespace PosClient
             // Returns "" when no upload has been logged, which makes GetUPNO return every
             // inventory record.
             string strSql = "select  top 1 LastUploadNo from dbo.Syslog  where type=88 order by ID desc ";
-            object obj = ExecuteScalar(strSql);
-            if (obj == null)
+            object lastNo = ExecuteScalar(strSql);
+            if (lastNo == null)
             {
                 return "";
             }
             else
             {
-                return obj.ToString();
+                return lastNo.ToString();
             }
         }
 
@@ -1308,14 +1308,14 @@ namespace PosClient
             // Reads the Discount of whichever Shop row comes first. An empty table or a NULL value
             // gives 0.
             string strSql = " SELECT [Discount] FROM [POS].[dbo].[Shop] ";
-            object obj = ExecuteScalar(strSql);
-            if (obj == null)
+            object discount = ExecuteScalar(strSql);
+            if (discount == null)
             {
                 return 0m;
             }
             else
             {
-                return decimal.Parse(obj.ToString());
+                return decimal.Parse(discount.ToString());
             }
         }
 
@@ -1454,14 +1454,14 @@ namespace PosClient
         public static string GetLastUploadNo1()
         {
             string strSql = "select  top 1 LastUploadNo from dbo.Syslog  where type=55 order by ID desc ";
-            object obj = ExecuteScalar(strSql);
-            if (obj == null)
+            object lastNo = ExecuteScalar(strSql);
+            if (lastNo == null)
             {
                 return "";
             }
             else
             {
-                return obj.ToString();
+                return lastNo.ToString();
             }
         }
 
@@ -1613,10 +1613,10 @@ namespace PosClient
             // The date range uses today's date formatted as yyyy-MM-dd. Returns 0 when no control
             // row covers today.
             string strSql = "SELECT top 1 [LowestDiscount] FROM [POS].[dbo].[DiscountControl] where StartDate<='" + DateTime.Now.Date.ToString("yyyy-MM-dd") + "' and EndDate>='" + DateTime.Now.Date.ToString("yyyy-MM-dd") + "'";
-            object obj = ExecuteScalar(strSql);
-            if (obj != null)
+            object lowest = ExecuteScalar(strSql);
+            if (lowest != null)
             {
-                disc = decimal.Parse(obj.ToString().Trim());
+                disc = decimal.Parse(lowest.ToString().Trim());
             }
             return disc;
         }
