@@ -1173,7 +1173,7 @@ namespace PosClient
                                    new SqlParameter("@ErpID",DateTime.Parse(dt.Rows[i]["StandordDate"].ToString())),
                                    new SqlParameter("@Area",dt.Rows[i]["ToWorkTime"].ToString()),
                                };
-                    object obj = ExecuteScalar("", parms, CommandType.StoredProcedure);
+                    ExecuteScalar("", parms, CommandType.StoredProcedure);
                 }
                 catch (Exception)
                 {
@@ -1199,7 +1199,7 @@ namespace PosClient
                                    new SqlParameter("@OverOffTime",dt.Rows[i]["OverOffTime"].ToString()),
                                    new SqlParameter("@Reason",dt.Rows[i]["Reason"].ToString())
                                };
-                    object obj = ExecuteScalar("Pro_WorkAttendOverTime_Insert", parms, CommandType.StoredProcedure);
+                    ExecuteScalar("Pro_WorkAttendOverTime_Insert", parms, CommandType.StoredProcedure);
                 }
                 catch (Exception)
                 {
@@ -1344,7 +1344,7 @@ namespace PosClient
                                    new SqlParameter("@EndDate",DateTime.Parse(dt.Rows[i]["EndDate"].ToString())),
                                    new SqlParameter("@Discount",dt.Rows[i]["Discount"].ToString())
                                };
-                        object obj = ExecuteScalar("Pro_AgioAddDataInfo", parms, CommandType.StoredProcedure);
+                        ExecuteScalar("Pro_AgioAddDataInfo", parms, CommandType.StoredProcedure);
                     }
                     catch (Exception)
                     {
