@@ -991,8 +991,7 @@ namespace PosClient
             // MainID is an int, so concatenating it into the SQL cannot inject text. Sname is the
             // first non-empty shop name, not one tied to this record.
             string strSql = "select *,(select top 1 Name from dbo.Shop where Name<>'' )as Sname  from dbo.InventoryMain where ID= " + MainID.ToString();
-            DataTable dt = ExecuteDataTable(strSql);
-            return dt;
+            return ExecuteDataTable(strSql);
         }
 
         /// <summary>
@@ -1001,8 +1000,7 @@ namespace PosClient
         public static DataTable GetDetailDataByID(int MainID)
         {
             string strSql = "select * from dbo.Inventory where InMainID= " + MainID.ToString();
-            DataTable dt = ExecuteDataTable(strSql);
-            return dt;
+            return ExecuteDataTable(strSql);
         }
 
         /// <summary>
@@ -1155,8 +1153,7 @@ namespace PosClient
             SqlParameter[] parms = {
                                   new SqlParameter("@VipNo",VipNo)                             
                                };
-            DataTable dt = ExecuteDataTable("UP_vipInfo_GetVipData_SelectByVipNo", parms, CommandType.StoredProcedure);
-            return dt;
+            return ExecuteDataTable("UP_vipInfo_GetVipData_SelectByVipNo", parms, CommandType.StoredProcedure);
         }
 
         /// <summary>
@@ -1535,8 +1532,7 @@ namespace PosClient
             // RcvTotal equal to Price. Point is always 0, because isnull(0,1) is 0.
             string strSql = " SELECT [Id],CargoNo,Color,Size,Price,1 as Agio ,1 as Quantity,Price*1 as Total,Price*1*1 as RcvTotal ,Price*1*isnull(0,1) as Point FROM stock where CargoNo=@ItemNum and Color=@Color and Size =@Size";
             SqlParameter[] parms = { new SqlParameter("@ItemNum", ItemNum ?? ""), new SqlParameter("@Color", Color ?? ""), new SqlParameter("@Size", Size ?? "") };
-            DataTable dt = ExecuteDataTable(strSql, parms, CommandType.Text);
-            return dt;
+            return ExecuteDataTable(strSql, parms, CommandType.Text);
         }
 
         /// <summary>
@@ -1589,8 +1585,7 @@ namespace PosClient
         {
             string strSql = "select * from [POS].[dbo].[Order] where Ch_Id=@Ch_Id";
             SqlParameter[] parms = { new SqlParameter("@Ch_Id", Ch_Id ?? "") };
-            DataTable dt = ExecuteDataTable(strSql, parms, CommandType.Text);
-            return dt;
+            return ExecuteDataTable(strSql, parms, CommandType.Text);
         }
 
         /// <summary>
@@ -1600,8 +1595,7 @@ namespace PosClient
         {
             string strSql = "SELECT *  FROM [POS].[dbo].[OrderDetail] where Ch_Id=@Ch_Id";
             SqlParameter[] parms = { new SqlParameter("@Ch_Id", Ch_Id ?? "") };
-            DataTable dt = ExecuteDataTable(strSql, parms, CommandType.Text);
-            return dt;
+            return ExecuteDataTable(strSql, parms, CommandType.Text);
         }
 
         /// <summary>
@@ -1787,11 +1781,9 @@ namespace PosClient
         /// </summary>
         public static DataTable GetSingle(string SalesNo)
         {
-            DataTable dt = null;
             string strSql = "SELECT * FROM dbo.Sales_Single_Detail where SalesNo= @SalesNo";
             SqlParameter[] parms = { new SqlParameter("@SalesNo", SalesNo.Trim()) };
-            dt = ExecuteDataTable(strSql, parms, CommandType.Text);
-            return dt;
+            return ExecuteDataTable(strSql, parms, CommandType.Text);
         }
 
         /// <summary>
@@ -1836,13 +1828,11 @@ namespace PosClient
         /// </summary>
         public static DataTable GetSameCategory_Coat(string strDatetime)
         {
-            DataTable dt = null;
             string strSql = "";
             //添加条件 日期
             strSql = "select [Item],Discount from [POS].[dbo].[Discount] where [BeginDate]<=@strDatetime and @strDatetime<=[EndDate] and Flag ='外衣類折扣' order by Discount desc";
             SqlParameter[] parms = { new SqlParameter("@strDatetime", strDatetime ?? "") };
-            dt = ExecuteDataTable(strSql, parms, CommandType.Text);
-            return dt;
+            return ExecuteDataTable(strSql, parms, CommandType.Text);
         }
 
         /// <summary>
@@ -1850,13 +1840,11 @@ namespace PosClient
         /// </summary>
         public static DataTable GetSameCategory_Underwear(string strDatetime)
         {
-            DataTable dt = null;
             string strSql = "";
             //添加条件 日期
             strSql = "select [Item],Discount from [POS].[dbo].[Discount] where [BeginDate]<=@strDatetime and @strDatetime<=[EndDate] and Flag ='內衣類折扣' order by Discount desc";
             SqlParameter[] parms = { new SqlParameter("@strDatetime", strDatetime ?? "") };
-            dt = ExecuteDataTable(strSql, parms, CommandType.Text);
-            return dt;
+            return ExecuteDataTable(strSql, parms, CommandType.Text);
         }
 
         /// <summary>
@@ -1888,11 +1876,9 @@ namespace PosClient
         /// </summary>
         public static DataTable Getgd(string CargoNo)
         {
-            DataTable dt = null;
             string strSql = "select top 1 [Category] from [POS].[dbo].[Stock] where [CargoNo]=@CargoNo";
             SqlParameter[] parms = { new SqlParameter("@CargoNo", CargoNo ?? "") };
-            dt = ExecuteDataTable(strSql, parms, CommandType.Text);
-            return dt;
+            return ExecuteDataTable(strSql, parms, CommandType.Text);
         }
 
         /// <summary>
@@ -2101,8 +2087,7 @@ namespace PosClient
         {
             string strSql = "select Images from [POS].[dbo].[Sales] where [No]= @No";
             SqlParameter[] parms = { new SqlParameter("@No", strno ?? "") };
-            DataTable dt = ExecuteDataTable(strSql, parms, CommandType.Text);
-            return dt;
+            return ExecuteDataTable(strSql, parms, CommandType.Text);
         }
 
         /// <summary>
