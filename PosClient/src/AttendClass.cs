@@ -1013,7 +1013,7 @@ namespace PosClient
         {
             bool flag = false;
             string strSql = "update dbo.InventoryMain set Remark =@Remark where ID = " + MainID.ToString();
-            int i = ExecuteSql(strSql, new SqlParameter("@Remark", Remark.Trim().ToString()));
+            int i = ExecuteSql(strSql, new SqlParameter("@Remark", Remark.Trim()));
             // Returns true only if at least one row matched the ID.
             if (i > 0)
             {
@@ -1291,7 +1291,7 @@ namespace PosClient
                 // The last upload number is passed as a string and compared against MainID by the
                 // server.
                 strSql = "select MainID from dbo.InventoryMain where MainID > @UploadNo";
-                SqlParameter[] parms = { new SqlParameter("@UploadNo", uploadNo.ToString()) };
+                SqlParameter[] parms = { new SqlParameter("@UploadNo", uploadNo) };
                 return ExecuteDataTable(strSql, parms, CommandType.Text);
             }
         }
@@ -1439,7 +1439,7 @@ namespace PosClient
             else
             {
                 strSql = "select (select AreaNO from dbo.OfficeMain) as off_no,ErpID as emp_no,a.Name as emp_cname,ReDate as atten_date  from dbo.OfficeAttTime as a left join dbo.OfficeInfo as b on a.InfoID=b.ID where a.ID > @UploadNo";
-                parms = new SqlParameter[] { new SqlParameter("@UploadNo", UploadNo.ToString()) };
+                parms = new SqlParameter[] { new SqlParameter("@UploadNo", UploadNo) };
             }
             return ExecuteDataSet(strSql, parms, CommandType.Text);
         }
