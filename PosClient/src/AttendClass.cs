@@ -2033,8 +2033,7 @@ namespace PosClient
             string strTime = "";
             try
             {
-                DateTime dt = DateTime.Now.Date;
-                strTime = dt.ToString("yyyy-MM-dd HH:mm:ss");
+                strTime = DateTime.Now.Date.ToString("yyyy-MM-dd HH:mm:ss");
             }
             catch (Exception ex)
             {
@@ -2055,8 +2054,7 @@ namespace PosClient
             string strTime = "";
             try
             {
-                DateTime dt = DateTime.Now.Date;
-                strTime = dt.ToString("yyyy-MM-dd HH:mm:ss");
+                strTime = DateTime.Now.Date.ToString("yyyy-MM-dd HH:mm:ss");
             }
             catch (Exception ex)
             {
