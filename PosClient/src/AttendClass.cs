@@ -700,16 +700,14 @@ namespace PosClient
             {
                 return (s);
             }
-            TimeSpan dt1, dt2, dt3;
+            TimeSpan start, end, diff;
 
-            DateTime re = DateTime.Parse(Ts1);
-            dt1 = new TimeSpan(re.Ticks);
-            dt2 = new TimeSpan(DateTime.Parse(Ts2).Ticks);
-            if (dt2 > dt1)
+            start = new TimeSpan(DateTime.Parse(Ts1).Ticks);
+            end = new TimeSpan(DateTime.Parse(Ts2).Ticks);
+            if (end > start)
             {
-                dt3 = dt1.Subtract(dt2).Duration();
-                int hours = dt3.Hours;
-                s = hours.ToString() + ":" + dt3.Minutes.ToString("00");
+                diff = start.Subtract(end).Duration();
+                s = diff.Hours.ToString() + ":" + diff.Minutes.ToString("00");
             }
             return (s);
         }
@@ -724,19 +722,17 @@ namespace PosClient
             {
                 return (s);
             }
-            TimeSpan dt1, dt2, dt3;
+            TimeSpan start, end, diff;
 
-            DateTime re = DateTime.Parse(Ts1);
-            dt1 = new TimeSpan(re.Ticks);
-            dt2 = Ts2 == "24:00" ? new TimeSpan(DateTime.Today.AddDays(1).Ticks) : new TimeSpan(DateTime.Parse(Ts2).Ticks);
+            start = new TimeSpan(DateTime.Parse(Ts1).Ticks);
+            end = Ts2 == "24:00" ? new TimeSpan(DateTime.Today.AddDays(1).Ticks) : new TimeSpan(DateTime.Parse(Ts2).Ticks);
             // Both strings are parsed onto the same calendar day ("24:00", overtime planned to end
             // at midnight, onto the end of it), so the tick comparison is effectively a
             // time-of-day comparison.
-            if (dt2 > dt1)
+            if (end > start)
             {
-                dt3 = dt1.Subtract(dt2).Duration();
-                int hours = dt3.Hours;
-                s = hours.ToString() + ":" + (dt3.Minutes >= 30 ? dt3.Minutes.ToString() : "00");
+                diff = start.Subtract(end).Duration();
+                s = diff.Hours.ToString() + ":" + (diff.Minutes >= 30 ? diff.Minutes.ToString() : "00");
             }
             return (s);
         }
