@@ -1007,15 +1007,15 @@ namespace PosClient
         /// <returns>bool类型数据</returns>
         public static bool UpdateByID(int MainID, string Remark)
         {
-            bool flag = false;
+            bool updated = false;
             string strSql = "update dbo.InventoryMain set Remark =@Remark where ID = " + MainID.ToString();
             int i = ExecuteSql(strSql, new SqlParameter("@Remark", Remark.Trim()));
             // Returns true only if at least one row matched the ID.
             if (i > 0)
             {
-                flag = true;
+                updated = true;
             }
-            return flag;
+            return updated;
         }
 
         /// <summary>
@@ -1789,16 +1789,16 @@ namespace PosClient
         /// <returns>bool类型数据</returns>
         public static bool UpdateSingle(string no)
         {
-            bool flag = false;
+            bool updated = false;
             // Flag and Flag1 track two separate upload states for the same slip. Each returns true
             // only when a row matched.
             string strSql = "update dbo.Sales_Single set Flag='1' where [NO]=@no";
             int i = ExecuteSql(strSql, new SqlParameter("@no", no ?? ""));
             if (i > 0)
             {
-                flag = true;
+                updated = true;
             }
-            return flag;
+            return updated;
         }
 
         /// <summary>
@@ -1808,14 +1808,14 @@ namespace PosClient
         /// <returns>bool类型数据</returns>
         public static bool UpdateSingle1(string no)
         {
-            bool flag = false;
+            bool updated = false;
             string strSql = "update dbo.Sales_Single set Flag1='1' where [NO]=@no";
             int i = ExecuteSql(strSql, new SqlParameter("@no", no ?? ""));
             if (i > 0)
             {
-                flag = true;
+                updated = true;
             }
-            return flag;
+            return updated;
         }
 
 
@@ -2125,7 +2125,7 @@ namespace PosClient
         /// </summary>
         public static bool GetPinCode(string code)
         {
-            bool Flag = false;
+            bool found = false;
             DataTable dt = null;
             // Matches sales whose PinNo begins with code, comparing the first 6 characters.
             string strSql = "select * from [POS].[dbo].[Sales] where substring([PinNo],1,6) = @code";
@@ -2135,14 +2135,14 @@ namespace PosClient
                 dt = ExecuteDataTable(strSql, parms, CommandType.Text);
                 if (dt.Rows.Count > 0)
                 {
-                    Flag = true;
+                    found = true;
                 }
             }
             catch (Exception)
             {
                 throw;
             }
-            return Flag;
+            return found;
         }
 
         /// <summary>
