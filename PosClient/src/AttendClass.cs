@@ -1317,7 +1317,6 @@ namespace PosClient
         /// </summary>
         public bool AddDiscount(DataTable dt)
         {
-            bool flag = false;
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 DateTime strStart = DateTime.Parse(dt.Rows[i]["StartDate"].ToString());
@@ -1345,8 +1344,7 @@ namespace PosClient
                     }
                 }
             }
-            flag = true;
-            return flag;
+            return true;
         }
 
         /// <summary>
