@@ -1319,10 +1319,10 @@ namespace PosClient
         {
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                DateTime strStart = DateTime.Parse(dt.Rows[i]["StartDate"].ToString());
-                DateTime strEnd = DateTime.Parse(dt.Rows[i]["EndDate"].ToString());
+                DateTime startDate = DateTime.Parse(dt.Rows[i]["StartDate"].ToString());
+                DateTime endDate = DateTime.Parse(dt.Rows[i]["EndDate"].ToString());
                 string strSql = "SELECT * FROM [POS].[dbo].[Agio] where [StartDate] = @StartDate and [EndDate] = @EndDate";
-                SqlParameter[] findParms = { new SqlParameter("@StartDate", strStart), new SqlParameter("@EndDate", strEnd) };
+                SqlParameter[] findParms = { new SqlParameter("@StartDate", startDate), new SqlParameter("@EndDate", endDate) };
                 DataTable dtAgio = ExecuteDataTable(strSql, findParms, CommandType.Text);
                 // A row is imported only if no Agio row has the same start and end dates.
                 // Duplicates are skipped silently, and the result is true unless an exception
