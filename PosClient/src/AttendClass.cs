@@ -553,14 +553,14 @@ namespace PosClient
                 if (data.AttendTime.Trim().Length != 0 && data.SignOffTime.Trim().Length != 0)
                 {
                     TimeSpan TsTWT;
-                    TimeSpan TsTWT2;
+                    TimeSpan TsOWT;
                     TimeSpan TsAT;
                     TimeSpan TsSot;
                     // AttendTime and SignOffTime were reformatted by ToShortTimeString above, so
                     // they parse onto today's date just like the scheduled times. That is what
                     // makes these tick comparisons consistent.
                     TsTWT = new TimeSpan(DateTime.Parse(data.ToWorkTime).Ticks);
-                    TsTWT2 = new TimeSpan(DateTime.Parse(data.OffWorkTime).Ticks);
+                    TsOWT = new TimeSpan(DateTime.Parse(data.OffWorkTime).Ticks);
                     TsAT = new TimeSpan(DateTime.Parse(data.AttendTime).Ticks);
                     TsSot = new TimeSpan(DateTime.Parse(data.SignOffTime).Ticks);
                     // The effective window is the later of scheduled and actual start up to the
@@ -569,7 +569,7 @@ namespace PosClient
                     // is "8:00".
                     if (TsAT > TsTWT)
                     {
-                        if (TsSot > TsTWT2)
+                        if (TsSot > TsOWT)
                         {
                             data.EffTime = GetTimeInfo(data.AttendTime, data.OffWorkTime);
                         }
@@ -580,7 +580,7 @@ namespace PosClient
                     }
                     else
                     {
-                        if (TsSot > TsTWT2)
+                        if (TsSot > TsOWT)
                         {
                             data.EffTime = GetTimeInfo(data.ToWorkTime, data.OffWorkTime);
                         }
