@@ -182,11 +182,11 @@ namespace PosClient
         {
             switch (flag)
             {
-                case 0: return "销售单保存";
-                case 1: return "挂单";
-                case 2: return "退货单保存";
-                case 3: return "退货单保存";
-                case 4: return "预售单保存";
+                case (int)PosClient.Configuration.SaleType.Sale: return "销售单保存";
+                case (int)PosClient.Configuration.SaleType.LieOver: return "挂单";
+                case (int)PosClient.Configuration.SaleType.ReturnCompany: return "退货单保存";
+                case (int)PosClient.Configuration.SaleType.ReturnShop: return "退货单保存";
+                case (int)PosClient.Configuration.SaleType.PreSale: return "预售单保存";
                 case 9: return "没有商品，付款";
                 default: return "操作";
             }
