@@ -432,9 +432,9 @@ namespace PosClient
                 {
                     cmd.Parameters.Add(para);
                 }
-                int num = cmd.ExecuteNonQuery();
+                int rowsAffected = cmd.ExecuteNonQuery();
                 conn.Close();
-                return num;
+                return rowsAffected;
             }
         }
 
@@ -553,14 +553,14 @@ namespace PosClient
                 if (data.AttendTime.Trim().Length != 0 && data.SignOffTime.Trim().Length != 0)
                 {
                     TimeSpan TsTWT;
-                    TimeSpan TsTWT2;
+                    TimeSpan TsOWT;
                     TimeSpan TsAT;
                     TimeSpan TsSot;
                     // AttendTime and SignOffTime were reformatted by ToShortTimeString above, so
                     // they parse onto today's date just like the scheduled times. That is what
                     // makes these tick comparisons consistent.
                     TsTWT = new TimeSpan(DateTime.Parse(data.ToWorkTime).Ticks);
-                    TsTWT2 = new TimeSpan(DateTime.Parse(data.OffWorkTime).Ticks);
+                    TsOWT = new TimeSpan(DateTime.Parse(data.OffWorkTime).Ticks);
                     TsAT = new TimeSpan(DateTime.Parse(data.AttendTime).Ticks);
                     TsSot = new TimeSpan(DateTime.Parse(data.SignOffTime).Ticks);
                     // The effective window is the later of scheduled and actual start up to the
@@ -569,7 +569,7 @@ namespace PosClient
                     // is "8:00".
                     if (TsAT > TsTWT)
                     {
-                        if (TsSot > TsTWT2)
+                        if (TsSot > TsOWT)
                         {
                             data.EffTime = GetTimeInfo(data.AttendTime, data.OffWorkTime);
                         }
@@ -580,7 +580,7 @@ namespace PosClient
                     }
                     else
                     {
-                        if (TsSot > TsTWT2)
+                        if (TsSot > TsOWT)
                         {
                             data.EffTime = GetTimeInfo(data.ToWorkTime, data.OffWorkTime);
                         }
@@ -700,16 +700,14 @@ namespace PosClient
             {
                 return (s);
             }
-            TimeSpan dt1, dt2, dt3;
+            TimeSpan start, end, diff;
 
-            DateTime re = DateTime.Parse(Ts1);
-            dt1 = new TimeSpan(re.Ticks);
-            dt2 = new TimeSpan(DateTime.Parse(Ts2).Ticks);
-            if (dt2 > dt1)
+            start = new TimeSpan(DateTime.Parse(Ts1).Ticks);
+            end = new TimeSpan(DateTime.Parse(Ts2).Ticks);
+            if (end > start)
             {
-                dt3 = dt1.Subtract(dt2).Duration();
-                int hours = dt3.Hours;
-                s = hours.ToString() + ":" + dt3.Minutes.ToString("00");
+                diff = start.Subtract(end).Duration();
+                s = diff.Hours.ToString() + ":" + diff.Minutes.ToString("00");
             }
             return (s);
         }
@@ -724,19 +722,17 @@ namespace PosClient
             {
                 return (s);
             }
-            TimeSpan dt1, dt2, dt3;
+            TimeSpan start, end, diff;
 
-            DateTime re = DateTime.Parse(Ts1);
-            dt1 = new TimeSpan(re.Ticks);
-            dt2 = Ts2 == "24:00" ? new TimeSpan(DateTime.Today.AddDays(1).Ticks) : new TimeSpan(DateTime.Parse(Ts2).Ticks);
+            start = new TimeSpan(DateTime.Parse(Ts1).Ticks);
+            end = Ts2 == "24:00" ? new TimeSpan(DateTime.Today.AddDays(1).Ticks) : new TimeSpan(DateTime.Parse(Ts2).Ticks);
             // Both strings are parsed onto the same calendar day ("24:00", overtime planned to end
             // at midnight, onto the end of it), so the tick comparison is effectively a
             // time-of-day comparison.
-            if (dt2 > dt1)
+            if (end > start)
             {
-                dt3 = dt1.Subtract(dt2).Duration();
-                int hours = dt3.Hours;
-                s = hours.ToString() + ":" + (dt3.Minutes >= 30 ? dt3.Minutes.ToString() : "00");
+                diff = start.Subtract(end).Duration();
+                s = diff.Hours.ToString() + ":" + (diff.Minutes >= 30 ? diff.Minutes.ToString() : "00");
             }
             return (s);
         }
@@ -748,21 +744,21 @@ namespace PosClient
         /// <returns>结果集中的第一行第一列的值</returns>
         public static object ExecuteScalar(string cmdText)
         {
-            object obj;
+            object result;
             using (SqlConnection conn = new SqlConnection(connString))
             {
                 SqlCommand cmd = new SqlCommand(cmdText, conn);
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandTimeout = 360;
                 conn.Open();
-                obj = cmd.ExecuteScalar();
+                result = cmd.ExecuteScalar();
                 conn.Close();
             }
             // Both a DBNull result and an empty result set come back as null, so callers cannot
             // tell them apart.
-            if (obj != DBNull.Value)
+            if (result != DBNull.Value)
             {
-                return obj;
+                return result;
             }
             return null;
         }
@@ -774,7 +770,7 @@ namespace PosClient
         /// <returns>结果集中的第一行第一列的值</returns>
         public static object ExecuteScalar(string cmdText, SqlParameter[] parms, CommandType cmdtype)
         {
-            object obj;
+            object result;
             using (SqlConnection conn = new SqlConnection(connString))
             {
                 SqlCommand cmd = new SqlCommand(cmdText, conn);
@@ -785,12 +781,12 @@ namespace PosClient
                     cmd.Parameters.AddRange(parms);
                 }
                 conn.Open();
-                obj = cmd.ExecuteScalar();
+                result = cmd.ExecuteScalar();
                 conn.Close();
             }
-            if (obj != DBNull.Value)
+            if (result != DBNull.Value)
             {
-                return obj;
+                return result;
             }
             return null;
         }
@@ -833,12 +829,12 @@ namespace PosClient
                                    new SqlParameter("@DateTime",DateTime.Parse(dt)),
                                    new SqlParameter("@Remark",Remark )
                                };
-            object obj = ExecuteScalar("Pro_InventoryMain_InsertData", parms, CommandType.StoredProcedure);
+            object mainId = ExecuteScalar("Pro_InventoryMain_InsertData", parms, CommandType.StoredProcedure);
             // A null from the procedure becomes 0, and the details would then be filed under main
             // ID 0.
-            if (obj != null)
+            if (mainId != null)
             {
-                return int.Parse(obj.ToString());
+                return int.Parse(mainId.ToString());
             }
             return 0;
         }
@@ -991,8 +987,7 @@ namespace PosClient
             // MainID is an int, so concatenating it into the SQL cannot inject text. Sname is the
             // first non-empty shop name, not one tied to this record.
             string strSql = "select *,(select top 1 Name from dbo.Shop where Name<>'' )as Sname  from dbo.InventoryMain where ID= " + MainID.ToString();
-            DataTable dt = ExecuteDataTable(strSql);
-            return dt;
+            return ExecuteDataTable(strSql);
         }
 
         /// <summary>
@@ -1001,8 +996,7 @@ namespace PosClient
         public static DataTable GetDetailDataByID(int MainID)
         {
             string strSql = "select * from dbo.Inventory where InMainID= " + MainID.ToString();
-            DataTable dt = ExecuteDataTable(strSql);
-            return dt;
+            return ExecuteDataTable(strSql);
         }
 
         /// <summary>
@@ -1013,15 +1007,15 @@ namespace PosClient
         /// <returns>bool类型数据</returns>
         public static bool UpdateByID(int MainID, string Remark)
         {
-            bool flag = false;
+            bool updated = false;
             string strSql = "update dbo.InventoryMain set Remark =@Remark where ID = " + MainID.ToString();
-            int i = ExecuteSql(strSql, new SqlParameter("@Remark", Remark.Trim().ToString()));
+            int i = ExecuteSql(strSql, new SqlParameter("@Remark", Remark.Trim()));
             // Returns true only if at least one row matched the ID.
             if (i > 0)
             {
-                flag = true;
+                updated = true;
             }
-            return flag;
+            return updated;
         }
 
         /// <summary>
@@ -1155,8 +1149,7 @@ namespace PosClient
             SqlParameter[] parms = {
                                   new SqlParameter("@VipNo",VipNo)                             
                                };
-            DataTable dt = ExecuteDataTable("UP_vipInfo_GetVipData_SelectByVipNo", parms, CommandType.StoredProcedure);
-            return dt;
+            return ExecuteDataTable("UP_vipInfo_GetVipData_SelectByVipNo", parms, CommandType.StoredProcedure);
         }
 
         /// <summary>
@@ -1173,7 +1166,7 @@ namespace PosClient
                                    new SqlParameter("@ErpID",DateTime.Parse(dt.Rows[i]["StandordDate"].ToString())),
                                    new SqlParameter("@Area",dt.Rows[i]["ToWorkTime"].ToString()),
                                };
-                    object obj = ExecuteScalar("", parms, CommandType.StoredProcedure);
+                    ExecuteScalar("", parms, CommandType.StoredProcedure);
                 }
                 catch (Exception)
                 {
@@ -1199,7 +1192,7 @@ namespace PosClient
                                    new SqlParameter("@OverOffTime",dt.Rows[i]["OverOffTime"].ToString()),
                                    new SqlParameter("@Reason",dt.Rows[i]["Reason"].ToString())
                                };
-                    object obj = ExecuteScalar("Pro_WorkAttendOverTime_Insert", parms, CommandType.StoredProcedure);
+                    ExecuteScalar("Pro_WorkAttendOverTime_Insert", parms, CommandType.StoredProcedure);
                 }
                 catch (Exception)
                 {
@@ -1265,14 +1258,14 @@ namespace PosClient
             // Returns "" when no upload has been logged, which makes GetUPNO return every
             // inventory record.
             string strSql = "select  top 1 LastUploadNo from dbo.Syslog  where type=88 order by ID desc ";
-            object obj = ExecuteScalar(strSql);
-            if (obj == null)
+            object lastNo = ExecuteScalar(strSql);
+            if (lastNo == null)
             {
                 return "";
             }
             else
             {
-                return obj.ToString();
+                return lastNo.ToString();
             }
         }
 
@@ -1294,7 +1287,7 @@ namespace PosClient
                 // The last upload number is passed as a string and compared against MainID by the
                 // server.
                 strSql = "select MainID from dbo.InventoryMain where MainID > @UploadNo";
-                SqlParameter[] parms = { new SqlParameter("@UploadNo", uploadNo.ToString()) };
+                SqlParameter[] parms = { new SqlParameter("@UploadNo", uploadNo) };
                 return ExecuteDataTable(strSql, parms, CommandType.Text);
             }
         }
@@ -1308,14 +1301,14 @@ namespace PosClient
             // Reads the Discount of whichever Shop row comes first. An empty table or a NULL value
             // gives 0.
             string strSql = " SELECT [Discount] FROM [POS].[dbo].[Shop] ";
-            object obj = ExecuteScalar(strSql);
-            if (obj == null)
+            object discount = ExecuteScalar(strSql);
+            if (discount == null)
             {
                 return 0m;
             }
             else
             {
-                return decimal.Parse(obj.ToString());
+                return decimal.Parse(discount.ToString());
             }
         }
 
@@ -1324,13 +1317,12 @@ namespace PosClient
         /// </summary>
         public bool AddDiscount(DataTable dt)
         {
-            bool flag = false;
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                DateTime strStart = DateTime.Parse(dt.Rows[i]["StartDate"].ToString());
-                DateTime strEnd = DateTime.Parse(dt.Rows[i]["EndDate"].ToString());
+                DateTime startDate = DateTime.Parse(dt.Rows[i]["StartDate"].ToString());
+                DateTime endDate = DateTime.Parse(dt.Rows[i]["EndDate"].ToString());
                 string strSql = "SELECT * FROM [POS].[dbo].[Agio] where [StartDate] = @StartDate and [EndDate] = @EndDate";
-                SqlParameter[] findParms = { new SqlParameter("@StartDate", strStart), new SqlParameter("@EndDate", strEnd) };
+                SqlParameter[] findParms = { new SqlParameter("@StartDate", startDate), new SqlParameter("@EndDate", endDate) };
                 DataTable dtAgio = ExecuteDataTable(strSql, findParms, CommandType.Text);
                 // A row is imported only if no Agio row has the same start and end dates.
                 // Duplicates are skipped silently, and the result is true unless an exception
@@ -1344,7 +1336,7 @@ namespace PosClient
                                    new SqlParameter("@EndDate",DateTime.Parse(dt.Rows[i]["EndDate"].ToString())),
                                    new SqlParameter("@Discount",dt.Rows[i]["Discount"].ToString())
                                };
-                        object obj = ExecuteScalar("Pro_AgioAddDataInfo", parms, CommandType.StoredProcedure);
+                        ExecuteScalar("Pro_AgioAddDataInfo", parms, CommandType.StoredProcedure);
                     }
                     catch (Exception)
                     {
@@ -1352,8 +1344,7 @@ namespace PosClient
                     }
                 }
             }
-            flag = true;
-            return flag;
+            return true;
         }
 
         /// <summary>
@@ -1442,7 +1433,7 @@ namespace PosClient
             else
             {
                 strSql = "select (select AreaNO from dbo.OfficeMain) as off_no,ErpID as emp_no,a.Name as emp_cname,ReDate as atten_date  from dbo.OfficeAttTime as a left join dbo.OfficeInfo as b on a.InfoID=b.ID where a.ID > @UploadNo";
-                parms = new SqlParameter[] { new SqlParameter("@UploadNo", UploadNo.ToString()) };
+                parms = new SqlParameter[] { new SqlParameter("@UploadNo", UploadNo) };
             }
             return ExecuteDataSet(strSql, parms, CommandType.Text);
         }
@@ -1454,14 +1445,14 @@ namespace PosClient
         public static string GetLastUploadNo1()
         {
             string strSql = "select  top 1 LastUploadNo from dbo.Syslog  where type=55 order by ID desc ";
-            object obj = ExecuteScalar(strSql);
-            if (obj == null)
+            object lastNo = ExecuteScalar(strSql);
+            if (lastNo == null)
             {
                 return "";
             }
             else
             {
-                return obj.ToString();
+                return lastNo.ToString();
             }
         }
 
@@ -1535,8 +1526,7 @@ namespace PosClient
             // RcvTotal equal to Price. Point is always 0, because isnull(0,1) is 0.
             string strSql = " SELECT [Id],CargoNo,Color,Size,Price,1 as Agio ,1 as Quantity,Price*1 as Total,Price*1*1 as RcvTotal ,Price*1*isnull(0,1) as Point FROM stock where CargoNo=@ItemNum and Color=@Color and Size =@Size";
             SqlParameter[] parms = { new SqlParameter("@ItemNum", ItemNum ?? ""), new SqlParameter("@Color", Color ?? ""), new SqlParameter("@Size", Size ?? "") };
-            DataTable dt = ExecuteDataTable(strSql, parms, CommandType.Text);
-            return dt;
+            return ExecuteDataTable(strSql, parms, CommandType.Text);
         }
 
         /// <summary>
@@ -1589,8 +1579,7 @@ namespace PosClient
         {
             string strSql = "select * from [POS].[dbo].[Order] where Ch_Id=@Ch_Id";
             SqlParameter[] parms = { new SqlParameter("@Ch_Id", Ch_Id ?? "") };
-            DataTable dt = ExecuteDataTable(strSql, parms, CommandType.Text);
-            return dt;
+            return ExecuteDataTable(strSql, parms, CommandType.Text);
         }
 
         /// <summary>
@@ -1600,8 +1589,7 @@ namespace PosClient
         {
             string strSql = "SELECT *  FROM [POS].[dbo].[OrderDetail] where Ch_Id=@Ch_Id";
             SqlParameter[] parms = { new SqlParameter("@Ch_Id", Ch_Id ?? "") };
-            DataTable dt = ExecuteDataTable(strSql, parms, CommandType.Text);
-            return dt;
+            return ExecuteDataTable(strSql, parms, CommandType.Text);
         }
 
         /// <summary>
@@ -1613,10 +1601,10 @@ namespace PosClient
             // The date range uses today's date formatted as yyyy-MM-dd. Returns 0 when no control
             // row covers today.
             string strSql = "SELECT top 1 [LowestDiscount] FROM [POS].[dbo].[DiscountControl] where StartDate<='" + DateTime.Now.Date.ToString("yyyy-MM-dd") + "' and EndDate>='" + DateTime.Now.Date.ToString("yyyy-MM-dd") + "'";
-            object obj = ExecuteScalar(strSql);
-            if (obj != null)
+            object lowest = ExecuteScalar(strSql);
+            if (lowest != null)
             {
-                disc = decimal.Parse(obj.ToString().Trim());
+                disc = decimal.Parse(lowest.ToString().Trim());
             }
             return disc;
         }
@@ -1787,11 +1775,9 @@ namespace PosClient
         /// </summary>
         public static DataTable GetSingle(string SalesNo)
         {
-            DataTable dt = null;
             string strSql = "SELECT * FROM dbo.Sales_Single_Detail where SalesNo= @SalesNo";
             SqlParameter[] parms = { new SqlParameter("@SalesNo", SalesNo.Trim()) };
-            dt = ExecuteDataTable(strSql, parms, CommandType.Text);
-            return dt;
+            return ExecuteDataTable(strSql, parms, CommandType.Text);
         }
 
         /// <summary>
@@ -1801,16 +1787,16 @@ namespace PosClient
         /// <returns>bool类型数据</returns>
         public static bool UpdateSingle(string no)
         {
-            bool flag = false;
+            bool updated = false;
             // Flag and Flag1 track two separate upload states for the same slip. Each returns true
             // only when a row matched.
             string strSql = "update dbo.Sales_Single set Flag='1' where [NO]=@no";
             int i = ExecuteSql(strSql, new SqlParameter("@no", no ?? ""));
             if (i > 0)
             {
-                flag = true;
+                updated = true;
             }
-            return flag;
+            return updated;
         }
 
         /// <summary>
@@ -1820,14 +1806,14 @@ namespace PosClient
         /// <returns>bool类型数据</returns>
         public static bool UpdateSingle1(string no)
         {
-            bool flag = false;
+            bool updated = false;
             string strSql = "update dbo.Sales_Single set Flag1='1' where [NO]=@no";
             int i = ExecuteSql(strSql, new SqlParameter("@no", no ?? ""));
             if (i > 0)
             {
-                flag = true;
+                updated = true;
             }
-            return flag;
+            return updated;
         }
 
 
@@ -1836,13 +1822,11 @@ namespace PosClient
         /// </summary>
         public static DataTable GetSameCategory_Coat(string strDatetime)
         {
-            DataTable dt = null;
             string strSql = "";
             //添加条件 日期
             strSql = "select [Item],Discount from [POS].[dbo].[Discount] where [BeginDate]<=@strDatetime and @strDatetime<=[EndDate] and Flag ='外衣類折扣' order by Discount desc";
             SqlParameter[] parms = { new SqlParameter("@strDatetime", strDatetime ?? "") };
-            dt = ExecuteDataTable(strSql, parms, CommandType.Text);
-            return dt;
+            return ExecuteDataTable(strSql, parms, CommandType.Text);
         }
 
         /// <summary>
@@ -1850,13 +1834,11 @@ namespace PosClient
         /// </summary>
         public static DataTable GetSameCategory_Underwear(string strDatetime)
         {
-            DataTable dt = null;
             string strSql = "";
             //添加条件 日期
             strSql = "select [Item],Discount from [POS].[dbo].[Discount] where [BeginDate]<=@strDatetime and @strDatetime<=[EndDate] and Flag ='內衣類折扣' order by Discount desc";
             SqlParameter[] parms = { new SqlParameter("@strDatetime", strDatetime ?? "") };
-            dt = ExecuteDataTable(strSql, parms, CommandType.Text);
-            return dt;
+            return ExecuteDataTable(strSql, parms, CommandType.Text);
         }
 
         /// <summary>
@@ -1888,11 +1870,9 @@ namespace PosClient
         /// </summary>
         public static DataTable Getgd(string CargoNo)
         {
-            DataTable dt = null;
             string strSql = "select top 1 [Category] from [POS].[dbo].[Stock] where [CargoNo]=@CargoNo";
             SqlParameter[] parms = { new SqlParameter("@CargoNo", CargoNo ?? "") };
-            dt = ExecuteDataTable(strSql, parms, CommandType.Text);
-            return dt;
+            return ExecuteDataTable(strSql, parms, CommandType.Text);
         }
 
         /// <summary>
@@ -2047,8 +2027,7 @@ namespace PosClient
             string strTime = "";
             try
             {
-                DateTime dt = DateTime.Now.Date;
-                strTime = dt.ToString("yyyy-MM-dd HH:mm:ss");
+                strTime = DateTime.Now.Date.ToString("yyyy-MM-dd HH:mm:ss");
             }
             catch (Exception ex)
             {
@@ -2069,8 +2048,7 @@ namespace PosClient
             string strTime = "";
             try
             {
-                DateTime dt = DateTime.Now.Date;
-                strTime = dt.ToString("yyyy-MM-dd HH:mm:ss");
+                strTime = DateTime.Now.Date.ToString("yyyy-MM-dd HH:mm:ss");
             }
             catch (Exception ex)
             {
@@ -2101,8 +2079,7 @@ namespace PosClient
         {
             string strSql = "select Images from [POS].[dbo].[Sales] where [No]= @No";
             SqlParameter[] parms = { new SqlParameter("@No", strno ?? "") };
-            DataTable dt = ExecuteDataTable(strSql, parms, CommandType.Text);
-            return dt;
+            return ExecuteDataTable(strSql, parms, CommandType.Text);
         }
 
         /// <summary>
@@ -2146,7 +2123,7 @@ namespace PosClient
         /// </summary>
         public static bool GetPinCode(string code)
         {
-            bool Flag = false;
+            bool found = false;
             DataTable dt = null;
             // Matches sales whose PinNo begins with code, comparing the first 6 characters.
             string strSql = "select * from [POS].[dbo].[Sales] where substring([PinNo],1,6) = @code";
@@ -2156,14 +2133,14 @@ namespace PosClient
                 dt = ExecuteDataTable(strSql, parms, CommandType.Text);
                 if (dt.Rows.Count > 0)
                 {
-                    Flag = true;
+                    found = true;
                 }
             }
             catch (Exception)
             {
                 throw;
             }
-            return Flag;
+            return found;
         }
 
         /// <summary>
