@@ -21,9 +21,9 @@ namespace Melrorel.Pos.Data.SQLServerDAL
 		/// </summary>
 		public int GetMaxId()
 		{
-            int a;
+            int rowsAffected;
             SqlParameter[] sqlParams = new SqlParameter[] {};
-            return DbHelperSQL.RunProcedure("UP_vipInfo_GetMaxId", sqlParams, out a);
+            return DbHelperSQL.RunProcedure("UP_vipInfo_GetMaxId", sqlParams, out rowsAffected);
 		}
 
         /// <summary>
@@ -33,25 +33,25 @@ namespace Melrorel.Pos.Data.SQLServerDAL
         public string GetMaxVipNo()
         {
             string SQLString = "select top 1 remark from shop";
-            object o = DbHelperSQL.GetSingle(SQLString);
+            object shopPrefix = DbHelperSQL.GetSingle(SQLString);
 
             SqlParameter[] parameters = new SqlParameter[]{
                  new SqlParameter("@remark",SqlDbType.NVarChar,50)};
-            parameters[0].Value = o.ToString();
+            parameters[0].Value = shopPrefix.ToString();
             // Card numbers are five characters of shop prefix (Shop.remark) followed by a
             // five-digit sequence. max() compares them as strings, which orders them correctly
             // only while every number has this same zero-padded length.
             string SQLString1 = "select max(cardno) from vipinfo where substring(cardno,1,5)=@remark";
-            object o1 = DbHelperSQL.GetSingle(SQLString1, parameters);
+            object maxCardNo = DbHelperSQL.GetSingle(SQLString1, parameters);
             // When the lookup yields null, the base is prefix + "00000", so the first card issued
             // ends in 00001.
-            if (o1 == null)
+            if (maxCardNo == null)
             {
-                return o.ToString() + "00000";
+                return shopPrefix.ToString() + "00000";
             }
             else
             {
-                return o1.ToString();
+                return maxCardNo.ToString();
             }
       
         }
@@ -62,15 +62,15 @@ namespace Melrorel.Pos.Data.SQLServerDAL
         /// <returns></returns>
         public string GetNewVipNo()
         {
-            string tempMaxNo = GetMaxVipNo();
+            string maxNo = GetMaxVipNo();
             // A shop whose sequence has reached 99999 has no five-digit number left: null.
-            if (tempMaxNo == null || tempMaxNo.Substring(5, 5) == "99999")
+            if (maxNo == null || maxNo.Substring(5, 5) == "99999")
             {
                 return null;
             }
             // The input needs at least 10 characters, otherwise Substring throws. For example,
             // "1234500042" becomes "1234500043".
-            string s = tempMaxNo.Substring(0, 5).ToString() + (Validator.ConvertInteger(tempMaxNo.Substring(5, 5)) + 1).ToString("00000");
+            string s = maxNo.Substring(0, 5).ToString() + (Validator.ConvertInteger(maxNo.Substring(5, 5)) + 1).ToString("00000");
             return s;
         }
 		/// <summary>
@@ -78,12 +78,12 @@ namespace Melrorel.Pos.Data.SQLServerDAL
 		/// </summary>
         public bool Exists(int ID)
 		{
-			int a;
+			int rowsAffected;
             SqlParameter[] sqlParams = new SqlParameter[] {
 					new SqlParameter("@ID", SqlDbType.Int,4)
 			};
 			sqlParams[0].Value = ID;
-			int result = DbHelperSQL.RunProcedure("UP_vipInfo_Exists",sqlParams,out a);
+			int result = DbHelperSQL.RunProcedure("UP_vipInfo_Exists",sqlParams,out rowsAffected);
             // True only when the procedure returns exactly 1. Any other value counts as not found.
             if (result == 1)
                 return true;
@@ -198,25 +198,25 @@ namespace Melrorel.Pos.Data.SQLServerDAL
         public int Getid1(string cardno)
         {
             string SQLString = "select top 1 remark from shop";
-            object o = DbHelperSQL.GetSingle(SQLString);
+            object shopPrefix = DbHelperSQL.GetSingle(SQLString);
 
             SqlParameter[] parameters = new SqlParameter[]{
         new SqlParameter("@cardno",SqlDbType.NVarChar,50),
         new SqlParameter("@remark",SqlDbType.NVarChar,50)
 		};
             parameters[0].Value=cardno;
-            parameters[1].Value = o.ToString();
+            parameters[1].Value = shopPrefix.ToString();
             // A card is only found if it carries the current shop's prefix. Cards from other shops
             // give 0, the same result as a missing card.
             string sql="select top 1 id from vipinfo where cardno=@cardno and substring(cardno,1,5)=@remark order by cardno";
-           object o1= DbHelperSQL.GetSingle(sql,parameters);
-            if (o1 == null)
+           object id= DbHelperSQL.GetSingle(sql,parameters);
+            if (id == null)
             {
                 return 0;
             }
             else
             {
-                return int.Parse(o1.ToString());
+                return int.Parse(id.ToString());
             }
         }
 
@@ -315,9 +315,9 @@ namespace Melrorel.Pos.Data.SQLServerDAL
             // The new row's ID is taken from UP_vipInfo_GetMaxId before the insert. The method
             // returns that value, not the procedure's result.
             model.ID = GetMaxId();
-            int result;
+            int rowsAffected;
             SqlParameter[] sqlParams = GetParameters(model);
-            DbHelperSQL.RunProcedure("UP_vipInfo_ADD", sqlParams, out result);
+            DbHelperSQL.RunProcedure("UP_vipInfo_ADD", sqlParams, out rowsAffected);
             return model.ID;
         }
 
@@ -327,9 +327,9 @@ namespace Melrorel.Pos.Data.SQLServerDAL
         public void Update(vipInfoModel model)
         {
 
-            int result;
+            int rowsAffected;
             SqlParameter[] sqlParams = GetParameters(model);
-            DbHelperSQL.RunProcedure("UP_vipInfo_Update", sqlParams, out result);
+            DbHelperSQL.RunProcedure("UP_vipInfo_Update", sqlParams, out rowsAffected);
         }
 
 
@@ -338,11 +338,11 @@ namespace Melrorel.Pos.Data.SQLServerDAL
         /// </summary>
         public void Delete(int ID)
         {
-            int result;
+            int rowsAffected;
             SqlParameter[] sqlParams = new SqlParameter[] {
 					new SqlParameter("@ID", SqlDbType.Int,4)};
             sqlParams[0].Value = ID;
-            DbHelperSQL.RunProcedure("UP_vipInfo_Delete", sqlParams, out result);
+            DbHelperSQL.RunProcedure("UP_vipInfo_Delete", sqlParams, out rowsAffected);
         }
 
         #endregion  增、删、改方法
@@ -355,12 +355,12 @@ namespace Melrorel.Pos.Data.SQLServerDAL
         {
             try
             {
-                int i;
+                int rowsAffected;
                 SqlParameter[] parameter = new SqlParameter[]
 			   {};
                 // The delete runs first and on its own. A later failure in the bulk copy or the
                 // updates does not undo it.
-                DbHelperSQL.RunProcedure("up_vipinfo_deletedate", parameter, out i);//删除表的数据
+                DbHelperSQL.RunProcedure("up_vipinfo_deletedate", parameter, out rowsAffected);//删除表的数据
 
                 // The id column must be added before the Clone below, so that dt1 has the same
                 // schema and ItemArray copies line up column for column.
@@ -373,16 +373,16 @@ namespace Melrorel.Pos.Data.SQLServerDAL
                 // encrypted, and are bulk-inserted. Rows that carry the shop's own prefix are not
                 // inserted; the second loop below only refreshes their points.
                 System.Data.DataRow[] jiadsr = dt.Select("substring(vip_cardNo,1,5)<>'"+remark+"'");
-                int tempcount = 0;
-                int a = this.GetMaxId();
+                int imported = 0;
+                int firstId = this.GetMaxId();
                 DataTable dt1 = new DataTable();
                 dt1 = dt.Clone();
                 foreach (DataRow dr in jiadsr)
                 {
                     // IDs run on from GetMaxId. For example, if it returns 500 and three rows are
                     // imported, they get 500, 501 and 502.
-                    dr["id"] = (int)(tempcount + a);
-                    tempcount++;
+                    dr["id"] = (int)(imported + firstId);
+                    imported++;
 
                     dr["vip_cname"] = Chill.Framework.Common.Security.Encrypt(dr["vip_cname"].ToString());
                     dr["vip_phone"] = Chill.Framework.Common.Security.Encrypt(dr["vip_phone"].ToString());
