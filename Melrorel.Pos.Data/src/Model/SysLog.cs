@@ -88,8 +88,7 @@ namespace Melrorel.Pos.Data.Model
         /// </summary>
         public int Add(SysLog model)
         {
-            int result = dal.Add(model);
-            return result;
+            return dal.Add(model);
         }
         public SysLog GetModel(int ID)
         {

@@ -159,8 +159,7 @@ namespace Melrorel.Pos.Data.SQLServerDAL
 		public DataSet GetList()
 		{
             SqlParameter[] parameters = new SqlParameter[0];
-            DataSet ds = DbHelperSQL.RunProcedure("UP_OrderDetail_GetList", parameters, "ds");
-			return ds;
+            return DbHelperSQL.RunProcedure("UP_OrderDetail_GetList", parameters, "ds");
 		}
 
         /// <summary>

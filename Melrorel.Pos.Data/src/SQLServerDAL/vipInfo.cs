@@ -70,8 +70,7 @@ namespace Melrorel.Pos.Data.SQLServerDAL
             }
             // The input needs at least 10 characters, otherwise Substring throws. For example,
             // "1234500042" becomes "1234500043".
-            string s = maxNo.Substring(0, 5).ToString() + (Validator.ConvertInteger(maxNo.Substring(5, 5)) + 1).ToString("00000");
-            return s;
+            return maxNo.Substring(0, 5) + (Validator.ConvertInteger(maxNo.Substring(5, 5)) + 1).ToString("00000");
         }
 		/// <summary>
 		/// 是否存在该记录
@@ -381,7 +380,7 @@ namespace Melrorel.Pos.Data.SQLServerDAL
                 {
                     // IDs run on from GetMaxId. For example, if it returns 500 and three rows are
                     // imported, they get 500, 501 and 502.
-                    dr["id"] = (int)(imported + firstId);
+                    dr["id"] = imported + firstId;
                     imported++;
 
                     dr["vip_cname"] = Chill.Framework.Common.Security.Encrypt(dr["vip_cname"].ToString());
