@@ -72,25 +72,25 @@ namespace Melrorel.Pos.Data.Model
                 model.Price = Chill.Framework.Common.Validator.ConvertToDecimal(row["Price"]);
                 // Total is copied from the row and is not recomputed from the scaled Agio.
                 model.Total = Chill.Framework.Common.Validator.ConvertToDecimal(row["Total"]);
-                decimal _agio = new decimal(0);
+                decimal agio = new decimal(0);
                 // A zero Agio stays zero. Any other value is scaled by _discount, e.g. 0.9 with a
                 // discount of 0.8 gives 0.72.
                 if (Convert.ToDecimal(row["Agio"]) == new decimal(0))
                 {
-                    _agio = new decimal(0);
+                    agio = new decimal(0);
                 }
                 else
                 {
-                    _agio = Convert.ToDecimal(row["Agio"]) * _discount;               
+                    agio = Convert.ToDecimal(row["Agio"]) * _discount;               
                 }
 
-                model.Agio = _agio;
+                model.Agio = agio;
                 // Built from the scaled Agio: price 100, agio 0.72 and quantity 3 give 216.0. A
                 // midpoint rounds away from zero, so 12.25 becomes 12.3.
-                model.ReceTotal = decimal.Round((Convert.ToDecimal(row["Price"]) * _agio * ((decimal)model.Quantity)), 1, MidpointRounding.AwayFromZero);//四舍五入(小数位)
+                model.ReceTotal = decimal.Round((Convert.ToDecimal(row["Price"]) * agio * ((decimal)model.Quantity)), 1, MidpointRounding.AwayFromZero);//四舍五入(小数位)
                 // The int cast truncates: unitPoint 10, agio 0.72 and quantity 3 give 21.6, which
                 // is stored as 21.
-                model.totalPoint = (int)(Convert.ToDecimal(row["unitPoint"]) * _agio * (decimal)model.Quantity);
+                model.totalPoint = (int)(Convert.ToDecimal(row["unitPoint"]) * agio * (decimal)model.Quantity);
                 model.unitPoint = Chill.Framework.Common.Validator.ConvertToDecimal(row["unitPoint"]);
                 dal.Add(model);
             }
@@ -104,14 +104,14 @@ namespace Melrorel.Pos.Data.Model
                 model.Size = "F";
                 // Quantity is the coupon in hundreds, truncated and never below 1: 250 gives 2,
                 // while 50 or 0 gives 1.
-                int _quantity = (int)(Convert.ToDecimal(_coupon1) / 100) > 1 ? (int)(Convert.ToDecimal(_coupon1) / 100) : 1;
-                model.Quantity = _quantity;
+                int quantity = (int)(Convert.ToDecimal(_coupon1) / 100) > 1 ? (int)(Convert.ToDecimal(_coupon1) / 100) : 1;
+                model.Quantity = quantity;
                 model.Price = new decimal(-100);
                 model.Total = _coupon1 * new decimal(-1);
                 // Agio is the coupon per 100 per unit, so Price × Quantity × Agio equals the
                 // negative coupon: 250 over 2 units gives 1.25, and -100 × 2 × 1.25 = -250.
-                decimal _tagio =  Convert.ToDecimal( _coupon1 / (100*(int)_quantity));
-                model.Agio = decimal.Parse(_tagio.ToString());
+                decimal couponAgio =  Convert.ToDecimal( _coupon1 / (100*(int)quantity));
+                model.Agio = decimal.Parse(couponAgio.ToString());
                 model.ReceTotal =  _coupon1 * new decimal(-1);
                 model.totalPoint = decimal.Parse("0");
                 model.unitPoint = decimal.Parse("0");
