@@ -104,13 +104,13 @@ namespace Melrorel.Pos.Data.Model
                 model.Size = "F";
                 // Quantity is the coupon in hundreds, truncated and never below 1: 250 gives 2,
                 // while 50 or 0 gives 1.
-                int quantity = (int)(Convert.ToDecimal(_coupon1) / 100) > 1 ? (int)(Convert.ToDecimal(_coupon1) / 100) : 1;
+                int quantity = (int)(_coupon1 / 100) > 1 ? (int)(_coupon1 / 100) : 1;
                 model.Quantity = quantity;
                 model.Price = new decimal(-100);
                 model.Total = _coupon1 * new decimal(-1);
                 // Agio is the coupon per 100 per unit, so Price × Quantity × Agio equals the
                 // negative coupon: 250 over 2 units gives 1.25, and -100 × 2 × 1.25 = -250.
-                decimal couponAgio =  Convert.ToDecimal( _coupon1 / (100*(int)quantity));
+                decimal couponAgio =  _coupon1 / (100*quantity);
                 model.Agio = decimal.Parse(couponAgio.ToString());
                 model.ReceTotal =  _coupon1 * new decimal(-1);
                 model.totalPoint = decimal.Parse("0");
