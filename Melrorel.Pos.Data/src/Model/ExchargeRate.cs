@@ -138,8 +138,8 @@ namespace Melrorel.Pos.Data.Model
             //获取本地币种代码   
             Shop shop = new Shop();
             // The shop read is the one whose ID is one below the value Shop.GetMaxId returns.
-            int shopCount = shop.GetMaxId();
-            shop = shop.GetModel(shopCount - 1);
+            int nextShopId = shop.GetMaxId();
+            shop = shop.GetModel(nextShopId - 1);
             // Without a shop or a shop currency, the user is told and nothing is imported, even
             // when dt has rows.
             if (shop == null || Validator.IsNullOrEmpty(shop.Currency))

@@ -15,13 +15,13 @@ namespace Melrorel.Pos.Data.SQLServerDAL
 		#endregion  构造函数
 		public bool Exists(int ID)
 		{
-			int ret;
+			int rowsAffected;
 			SqlParameter[] parameters = {
 					new SqlParameter("@ID", SqlDbType.Int,4)};
 			parameters[0].Value = ID;
             
-            int i = DbHelperSQL.RunProcedure("UP_SysLog_Exists", parameters,out ret);
-			if (i == 1)
+            int result = DbHelperSQL.RunProcedure("UP_SysLog_Exists", parameters,out rowsAffected);
+			if (result == 1)
 			{
 				return true;
 			}
