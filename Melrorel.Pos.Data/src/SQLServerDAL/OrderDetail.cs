@@ -18,21 +18,21 @@ namespace Melrorel.Pos.Data.SQLServerDAL
         /// </summary>
 		public int GetMaxId()
 		{
-            int retu;
+            int rowsAffected;
             SqlParameter[] parameters=new SqlParameter[0];
-            // The id is the value RunProcedure returns; the out value retu is ignored.
-            return DbHelperSQL.RunProcedure("UP_OrderDetail_GetMaxId",parameters, out retu);
+            // The id is the value RunProcedure returns; the out value rowsAffected is ignored.
+            return DbHelperSQL.RunProcedure("UP_OrderDetail_GetMaxId",parameters, out rowsAffected);
 		}
         /// <summary>
         /// 是否存在该记录
         /// </summary>
 		public bool Exists(int Id)
 		{
-		    int retu;
+		    int rowsAffected;
             SqlParameter[] parameters=new SqlParameter[1];
             parameters[0]=new SqlParameter("@Id", SqlDbType.Int,4);
             parameters[0].Value=Id;
-            int result=DbHelperSQL.RunProcedure("UP_OrderDetail_Exists", parameters, out retu);
+            int result=DbHelperSQL.RunProcedure("UP_OrderDetail_Exists", parameters, out rowsAffected);
             // Only a result of exactly 1 counts as existing; 0 or any other value gives false.
             if(result==1)
             {
@@ -49,9 +49,9 @@ namespace Melrorel.Pos.Data.SQLServerDAL
             // Any Id already on the model is overwritten with the value from GetMaxId, and the
             // model is changed in place; that same value is returned to the caller.
             model.Id = GetMaxId(); //暂时不用数据库自增的主键
-            int retu;
+            int rowsAffected;
             SqlParameter[] parameters = GetParameters(model);
-            DbHelperSQL.RunProcedure("UP_OrderDetail_ADD", parameters, out retu);
+            DbHelperSQL.RunProcedure("UP_OrderDetail_ADD", parameters, out rowsAffected);
             return model.Id;
         }
 
@@ -96,9 +96,9 @@ namespace Melrorel.Pos.Data.SQLServerDAL
         /// </summary>
         public void Update(Melrorel.Pos.Data.Model.OrderDetail model)
         {
-            int retu;
+            int rowsAffected;
             SqlParameter[] parameters = GetParameters(model);
-            DbHelperSQL.RunProcedure("UP_OrderDetail_Update",parameters, out retu);
+            DbHelperSQL.RunProcedure("UP_OrderDetail_Update",parameters, out rowsAffected);
         }
 
 		/// <summary>
@@ -106,12 +106,12 @@ namespace Melrorel.Pos.Data.SQLServerDAL
 		/// </summary>
 		public void Delete(int Id)
 		{
-			int retu;
+			int rowsAffected;
 			SqlParameter[] parameters={
 									  new SqlParameter("@Id",SqlDbType.Int,4)
 										};
 			parameters[0].Value = Id;
-			DbHelperSQL.RunProcedure("UP_OrderDetail_Delete",parameters, out retu);
+			DbHelperSQL.RunProcedure("UP_OrderDetail_Delete",parameters, out rowsAffected);
 		}
 		/// <summary>
 		/// The id is sent as NVarChar(50), while Exists and Delete send an Int.
