@@ -24,11 +24,11 @@ namespace PosClient
         /// <summary>
         /// 销售明细表
         /// </summary>
-        DataTable Ndt;
+        DataTable headerTable;
         /// <summary>
         /// 收银明细表
         /// </summary>
-        DataTable Ndt1;
+        DataTable detailTable;
 
         public FrmSalesOrderDetail()
         {
@@ -46,8 +46,8 @@ namespace PosClient
             string SqlString1 = "SELECT * FROM [POS].[dbo].[SaleDetail] where SaleNo= @SaleNo";
             // Both queries run in the constructor, so database errors surface when the form is
             // created. A null number throws at Trim.
-            this.Ndt = FrmSalesOrderDetail.ExecuteDataTable(SqlString, new SqlParameter("@No", this.SalesNo.Trim()));
-            this.Ndt1 = FrmSalesOrderDetail.ExecuteDataTable(SqlString1, new SqlParameter("@SaleNo", this.SalesNo.Trim()));
+            this.headerTable = FrmSalesOrderDetail.ExecuteDataTable(SqlString, new SqlParameter("@No", this.SalesNo.Trim()));
+            this.detailTable = FrmSalesOrderDetail.ExecuteDataTable(SqlString1, new SqlParameter("@SaleNo", this.SalesNo.Trim()));
 
         }
         private void btn_Print_Click(object sender, EventArgs e)
@@ -116,20 +116,20 @@ namespace PosClient
                 sb.AppendFormat("单号:{0}\r\n", SalesNo.PadLeft(33));
                 // The header table must have at least one row here. Rows[0] throws when the order
                 // number matched nothing.
-                sb.AppendFormat("日期:{0}\r\n", Ndt.Rows[0]["SaleDate"].ToString().PadLeft(44));
+                sb.AppendFormat("日期:{0}\r\n", headerTable.Rows[0]["SaleDate"].ToString().PadLeft(44));
                 string shopNoLabel = "店铺号:  " + CommonHelper.Shop.NO;
                 // The shop label is padded to 23 characters so the seller name starts in the same
                 // column whatever the shop number length.
-                sb.AppendFormat("{0}" + "销售员: {1}\r\n", shopNoLabel.PadRight(23), Ndt.Rows[0]["Saller"].ToString());
+                sb.AppendFormat("{0}" + "销售员: {1}\r\n", shopNoLabel.PadRight(23), headerTable.Rows[0]["Saller"].ToString());
                 string vipNo = "";
-                if (Ndt.Rows[0]["VipNo"].ToString().Trim().Length > 0)
+                if (headerTable.Rows[0]["VipNo"].ToString().Trim().Length > 0)
                 {
-                    vipNo = "会员号: " + Ndt.Rows[0]["VipNo"].ToString();
+                    vipNo = "会员号: " + headerTable.Rows[0]["VipNo"].ToString();
                 }
                 // A blank line is still written when there is no member number, so the item table
                 // always begins at the same line.
                 sb.AppendFormat("{0}\r\n", vipNo);
-                if (Ndt == null) return string.Empty;
+                if (headerTable == null) return string.Empty;
                 sb.Append("\r\n");
                 // The column widths 10+7+8+11+6+11 give a 53-character row. PadRight never
                 // truncates, so a longer value pushes the later columns right.
@@ -141,7 +141,7 @@ namespace PosClient
                 sb.Append("总额".PadRight(11));
                 sb.Append("\r\n");
                 string line = "";
-                foreach (DataRow dr in Ndt1.Rows)
+                foreach (DataRow dr in detailTable.Rows)
                 {
                     line += dr["CargoNo"].ToString().PadRight(10);
                     line += dr["Color"].ToString().PadRight(7);
@@ -168,9 +168,9 @@ namespace PosClient
 
                 sb.Append("\r\n");
                 // Cash is printed equal to the order total, and the change line is always 0.00.
-                sb.AppendFormat("总金额t:{0}\r\n", Validator.ConvertToDecimal(Ndt.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(47));
+                sb.AppendFormat("总金额t:{0}\r\n", Validator.ConvertToDecimal(headerTable.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(47));
                 sb.Append("现金:");
-                sb.AppendFormat("{0}\r\n", Validator.ConvertToDecimal(Ndt.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(55));
+                sb.AppendFormat("{0}\r\n", Validator.ConvertToDecimal(headerTable.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(55));
                 sb.Append("找零:");
                 sb.AppendFormat("{0}\r\n", Validator.ConvertToDecimal("0.00").ToString("0.00").PadLeft(43));
 
@@ -191,16 +191,16 @@ namespace PosClient
                 sb.AppendFormat("{0}\r\n", addr.Length > 44 ? addr.Insert(44, "\r\n") : addr);
                 sb.AppendFormat("Tel:{0}\r\n", CommonHelper.Shop.Tel);
                 sb.AppendFormat("Invoice No:{0}\r\n", SalesNo.PadLeft(33));
-                sb.AppendFormat("Date:{0}\r\n", Ndt.Rows[0]["SaleDate"].ToString().PadLeft(44));
+                sb.AppendFormat("Date:{0}\r\n", headerTable.Rows[0]["SaleDate"].ToString().PadLeft(44));
                 string shopNoLabel = "Shop No:  " + CommonHelper.Shop.NO;
-                sb.AppendFormat("{0}" + "Sales : {1}\r\n", shopNoLabel.PadRight(23), Ndt.Rows[0]["Saller"].ToString());
+                sb.AppendFormat("{0}" + "Sales : {1}\r\n", shopNoLabel.PadRight(23), headerTable.Rows[0]["Saller"].ToString());
                 string vipNo = "";
-                if (Ndt.Rows[0]["VipNo"].ToString().Trim().Length > 0)
+                if (headerTable.Rows[0]["VipNo"].ToString().Trim().Length > 0)
                 {
-                    vipNo = "Vip No: " + Ndt.Rows[0]["VipNo"].ToString();
+                    vipNo = "Vip No: " + headerTable.Rows[0]["VipNo"].ToString();
                 }
                 sb.AppendFormat("{0}\r\n", vipNo);
-                if (Ndt == null) return string.Empty;
+                if (headerTable == null) return string.Empty;
                 sb.Append("\r\n");
                 sb.Append("Item No".PadRight(10));
                 sb.Append("Col".PadRight(7));
@@ -210,7 +210,7 @@ namespace PosClient
                 sb.Append("Amount".PadRight(11));
                 sb.Append("\r\n");
                 string line = "";
-                foreach (DataRow dr in Ndt1.Rows)
+                foreach (DataRow dr in detailTable.Rows)
                 {
                     line += dr["CargoNo"].ToString().PadRight(10);
                     line += dr["Color"].ToString().PadRight(7);
@@ -229,9 +229,9 @@ namespace PosClient
                     sb.AppendFormat("{0}\r\n", Validator.ConvertToDecimal(dr["ReceTotal"]).ToString("0.00").PadLeft(69));
                 }
                 sb.Append("\r\n");
-                sb.AppendFormat("Total Amt:{0}\r\n", Validator.ConvertToDecimal(Ndt.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(47));
+                sb.AppendFormat("Total Amt:{0}\r\n", Validator.ConvertToDecimal(headerTable.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(47));
                 sb.Append("Cash:");
-                sb.AppendFormat("{0}\r\n", Validator.ConvertToDecimal(Ndt.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(55));
+                sb.AppendFormat("{0}\r\n", Validator.ConvertToDecimal(headerTable.Rows[0]["TotalMoney"].ToString()).ToString("0.00").PadLeft(55));
                 sb.Append("Change Due:");
                 sb.AppendFormat("{0}\r\n", Validator.ConvertToDecimal("0.00").ToString("0.00").PadLeft(43));
 
@@ -286,17 +286,17 @@ namespace PosClient
         {
             // With no header row, the amount, date and seller boxes stay empty and no exception is
             // raised.
-            if (Ndt.Rows.Count > 0)
+            if (headerTable.Rows.Count > 0)
             {
                 // The form shows RCVMoney while the printed receipt shows TotalMoney.
-                this.txt_Amount.Text = Ndt.Rows[0]["RCVMoney"].ToString();
-                this.txt_Date.Text = Ndt.Rows[0]["SaleDate"].ToString();
-                this.txt_Employee.Text = Ndt.Rows[0]["Saller"].ToString();
+                this.txt_Amount.Text = headerTable.Rows[0]["RCVMoney"].ToString();
+                this.txt_Date.Text = headerTable.Rows[0]["SaleDate"].ToString();
+                this.txt_Employee.Text = headerTable.Rows[0]["Saller"].ToString();
             }
-            if (Ndt1.Rows.Count > 0)
+            if (detailTable.Rows.Count > 0)
             {
                 this.lst_Details.Items.Clear();
-                foreach (DataRow row in Ndt1.Rows)
+                foreach (DataRow row in detailTable.Rows)
                 {
                     ListViewItem item = new ListViewItem(row["CargoNo"].ToString());
                     item.Tag = row["CargoNo"].ToString();
