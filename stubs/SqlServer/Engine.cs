@@ -29,8 +29,8 @@ namespace SqlServerStub
         public static string DbFile;
         public static readonly ConcurrentDictionary<string, Proc> Procs = new ConcurrentDictionary<string, Proc>(StringComparer.OrdinalIgnoreCase);
         public static readonly ConcurrentDictionary<string, List<ColInfo>> Tables = new ConcurrentDictionary<string, List<ColInfo>>(StringComparer.OrdinalIgnoreCase);
-        public static Dictionary<string, bool> CharCols; // column name -> is char-typed in every table that has it
-        public static void Invalidate() { Tables.Clear(); CharCols = null; }
+        public static Dictionary<string, bool> CharCols, DateCols; // column name -> is char- (datetime-) typed in every table that has it
+        public static void Invalidate() { Tables.Clear(); CharCols = DateCols = null; }
     }
 
     public partial class Engine : IScope
@@ -55,21 +55,19 @@ namespace SqlServerStub
 
         // ------------------------------------------------------------ IScope
         public string VarType(string name) => cur.V.TryGetValue(name, out var v) ? v.Type : null;
-        public bool IsCharColumn(string name)
+        public bool IsCharColumn(string name) => ColumnsOfType(ref Catalog.CharCols, ti => ti?.IsChar == true).TryGetValue(name, out var r) && r;
+        public bool IsDateColumn(string name) => ColumnsOfType(ref Catalog.DateCols, ti => ti?.Code == 0x6F).TryGetValue(name, out var r) && r;
+        Dictionary<string, bool> ColumnsOfType(ref Dictionary<string, bool> cache, Func<TI, bool> ofType)
         {
-            var m = Catalog.CharCols;
-            if (m == null)
-            {
-                m = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
-                foreach (var t in TableNames())
-                    foreach (var c in TableCols(t) ?? new List<ColInfo>())
-                    {
-                        bool ch = TI.FromDecl(c.Type)?.IsChar == true;
-                        m[c.Name] = m.TryGetValue(c.Name, out var prev) ? prev && ch : ch;
-                    }
-                Catalog.CharCols = m;
-            }
-            return m.TryGetValue(name, out var r) && r;
+            if (cache != null) return cache;
+            var m = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
+            foreach (var t in TableNames())
+                foreach (var c in TableCols(t) ?? new List<ColInfo>())
+                {
+                    bool ok = ofType(TI.FromDecl(c.Type));
+                    m[c.Name] = m.TryGetValue(c.Name, out var prev) ? prev && ok : ok;
+                }
+            return cache = m;
         }
         public List<string> InsertColumns(string table) => TableCols(table)?.Where(c => !c.Ident).Select(c => c.Name).ToList();
 

@@ -200,6 +200,7 @@ namespace SqlServerStub
     {
         string VarType(string name);           // declared type of a variable, or null
         bool IsCharColumn(string name);        // is a column of that name character-typed (and never numeric)
+        bool IsDateColumn(string name);        // is a column of that name datetime-typed in every table
         List<string> InsertColumns(string table); // non-identity columns in table order
     }
 
@@ -252,7 +253,7 @@ namespace SqlServerStub
                 }
                 switch (k.K)
                 {
-                    case TK.Str: o.Add("'" + k.S.Replace("'", "''") + "'"); continue;
+                    case TK.Str: o.Add(DateText(t, i, s, e, "'" + k.S.Replace("'", "''") + "'")); continue;
                     case TK.Num: o.Add(k.S.StartsWith("0x", StringComparison.OrdinalIgnoreCase) ? "X'" + k.S.Substring(2) + (k.S.Length % 2 == 1 ? "0" : "") + "'" : k.S); continue;
                     case TK.Var:
                         switch (k.U)
@@ -266,7 +267,7 @@ namespace SqlServerStub
                             case "@@SERVERNAME": o.Add("'SQLSTUB'"); continue;
                             case "@@FETCH_STATUS": o.Add("-1"); continue;
                         }
-                        o.Add(k.S.ToLowerInvariant()); Vars.Add(k.S); continue;
+                        o.Add(TI.FromDecl(sc.VarType(k.S))?.IsChar == true ? DateText(t, i, s, e, k.S.ToLowerInvariant()) : k.S.ToLowerInvariant()); Vars.Add(k.S); continue;
                     case TK.Op:
                         if (k.S == "+" && IsConcat(t, i, s, e)) { o.Add("||"); continue; }
                         if (k.S == "!<") { o.Add(">="); continue; }
@@ -351,6 +352,23 @@ namespace SqlServerStub
             if (limit != null) o.Add("LIMIT " + limit);
             return string.Join(" ", o);
         }
+
+        /// <summary>A text value t[i] compared with a datetime column (=, &lt;&gt;, &lt;, &lt;=, &gt;, &gt;=, BETWEEN) is converted to
+        /// datetime first, as SQL Server does (data-type precedence); datetime is stored in one canonical text form.</summary>
+        string DateText(List<Tok> t, int i, int s, int e, string value)
+        {
+            bool date = false;
+            if (i + 2 < e && Cmp(t[i + 1]))
+            {
+                int j = i + 2; while (j + 2 < e && t[j].IsName && t[j + 1].Is(".")) j += 2; // [table].[column]
+                date = t[j].IsName && !(j + 1 < e && t[j + 1].Is("(")) && sc.IsDateColumn(t[j].S);
+            }
+            int k = i - 1;
+            if (k - 2 > s && t[k].Is("AND") && t[k - 2].Is("BETWEEN")) k -= 2; // column BETWEEN x AND y
+            if (k > s && (Cmp(t[k]) || t[k].Is("BETWEEN")) && t[k - 1].IsName && sc.IsDateColumn(t[k - 1].S)) date = true;
+            return date ? "tsql_dt(" + value + ")" : value;
+        }
+        static bool Cmp(Tok k) => k.K == TK.Op && (k.S == "=" || k.S == "<>" || k.S == "!=" || k.S == "<" || k.S == "<=" || k.S == ">" || k.S == ">=" || k.S == "!<" || k.S == "!>");
 
         /// <summary>Is t[i] at the start of an item of a SELECT list (same nesting level)?</summary>
         static bool InSelectList(List<Tok> t, int s, int i)

@@ -306,7 +306,8 @@ namespace SqlServerStub
             if (v is long || v is double) { d = new DateTime(1900, 1, 1).AddDays(ToDouble(v)); return true; }
             return false;
         }
-        public static DateTime ToDate(object v) => TryDate(v, out var d) ? d : throw new SqlErr(241, "Conversion failed when converting date and/or time from character string.");
+        public static DateTime ToDate(object v) => TryDate(v, out var d) ? d : v is string s && s.Trim() == "" ? new DateTime(1900, 1, 1) // as SQL Server: convert(datetime, '')
+            : throw new SqlErr(241, "Conversion failed when converting date and/or time from character string.");
         public static long ToLong(object v) => v switch
         {
             long l => l, int i => i, double d => (long)d, decimal m => (long)m, bool b => b ? 1 : 0,

@@ -107,9 +107,10 @@ namespace PosClient.Tests
         [Fact]
         public void EachShopKeepsItsOwnLowestDiscountForTheSameDates()
         {
-            DataTable two = Table("shp_no,begindate,enddate,discount",
-                new object[] { "SHOP-A", "2026-07-01", "2026-07-31", "0.8" },
-                new object[] { "SHOP-B", "2026-07-01", "2026-07-31", "0.7" });
+            DataTable two = Table("shp_no,begindate,enddate,discount");
+            two.Columns["begindate"].DataType = two.Columns["enddate"].DataType = typeof(DateTime); // as the download types them
+            two.Rows.Add("SHOP-A", new DateTime(2026, 7, 1), new DateTime(2026, 7, 31), "0.8");
+            two.Rows.Add("SHOP-B", new DateTime(2026, 7, 1), new DateTime(2026, 7, 31), "0.7");
             new DiscountControl().AddShopDiscount(two);
             two.Rows[0]["discount"] = "0.6";
             new DiscountControl().AddShopDiscount(two);
